@@ -1,0 +1,6 @@
+using Navigation.Waypoints;
+
+public class BossFightNavigationHelper : BossFightNavigationHelperBase
+{
+    public ObjectSpawner[] barrelSpawners;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain DefaultPanel with no extra behaviour.
+/// </summary>
+public class ContentRevealPanel : DefaultPanel
+{
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CreditsInformationPanel : DefaultPanel
+{
+    public enum ButtonType
+    {
+        None,
+        Cancel,
+    }
+
+    public void OnCancelButton()
+    {
+        OnPanelButtonClicked((int)ButtonType.Cancel);
+    }
+}

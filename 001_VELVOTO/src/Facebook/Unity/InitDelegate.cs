@@ -1,0 +1,6 @@
+namespace Facebook.Unity {
+    /// <summary>
+    /// Facebook initialize delegate.
+    /// </summary>
+    public delegate void InitDelegate();
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+
+public class GaldeVia {
+
+	public static List<string> DirSearch(string sDir, string searchPattern) 
+	{
+		List<string> list = new List<string>();
+		DirSearch (sDir, searchPattern, list);
+		return list;
+
+	}
+
+	/// <summary>
+	/// Adds to and returns currentList. Each subdirectory's files are listed before descending into
+	/// it, giving depth-first order.
+	/// </summary>
+	public static List<string> DirSearch(string sDir, string searchPattern, List<string> currentList) 
+	{
+		foreach (string d in Directory.GetDirectories(sDir)) 
+		{
+			foreach (string f in Directory.GetFiles(d, searchPattern)) 
+			{
+			        currentList.Add(f);
+			}
+			DirSearch(d, searchPattern, currentList);
+		}
+		return currentList;
+	}
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Show and Hide only switch this object's active state, with no transition.
+/// </summary>
+public class LegalLineHelper : MonoBehaviour
+{
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace Navigation.Waypoints
+{
+	[System.Serializable]
+	public class WaypointConnection : IEquatable<WaypointConnection>
+	{
+		public int wpIndexOne;
+		public int wpIndexTwo;
+		
+		public WaypointConnection(int waypointIndexOne, int waypointIndexTwo)
+		{
+			wpIndexOne = waypointIndexOne;
+			wpIndexTwo = waypointIndexTwo;
+		}
+		
+		/// <summary>
+		/// Connections are undirected: (a, b) equals (b, a), so List.Contains finds a duplicate in
+		/// either order.
+		/// </summary>
+		public bool Equals(WaypointConnection obj)
+		{
+			if(obj == null)
+			{
+				return false;
+			}
+			if(wpIndexOne == obj.wpIndexOne && wpIndexTwo == obj.wpIndexTwo)
+			{
+				return true;
+			}
+			if(wpIndexTwo == obj.wpIndexOne && wpIndexOne == obj.wpIndexTwo)
+			{
+				return true;
+			}
+			return false;
+		}
+	}
+}

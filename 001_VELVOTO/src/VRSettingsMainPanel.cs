@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty panel type; it exists so the panel can be found by type.
+/// </summary>
+public class VRSettingsMainPanel : PanelBase
+{
+}

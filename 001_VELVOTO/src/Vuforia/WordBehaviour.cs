@@ -1,0 +1,9 @@
+namespace Vuforia
+{
+    /// <summary>
+    /// This MonoBehaviour implements the Content Placement mechanism for Word targets.
+    /// </summary>
+    public class WordBehaviour : WordAbstractBehaviour
+    {
+    }
+}
