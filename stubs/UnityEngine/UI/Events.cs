@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine (not Unity's code): written from the game's calls.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        // Runtime listeners are not serialized: a clone made by Instantiate starts with none.
+        [NonSerialized] List<Delegate> _calls;
+
+        protected void AddCall(Delegate call)
+        {
+            if (call != null) (_calls ??= new List<Delegate>()).Add(call);
+        }
+
+        protected void RemoveCall(Delegate call)
+        {
+            _calls?.RemoveAll(d => d.Equals(call));
+        }
+
+        public void RemoveAllListeners() { _calls?.Clear(); }
+
+        // A snapshot, so listeners added or removed while invoking take effect on the next Invoke.
+        protected Delegate[] Calls() { return _calls == null ? Array.Empty<Delegate>() : _calls.ToArray(); }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { AddCall(call); }
+        public void RemoveListener(UnityAction call) { RemoveCall(call); }
+        public void Invoke()
+        {
+            foreach (var d in Calls()) ((UnityAction)d)();
+        }
+    }
+
+    [Serializable]
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
+        public void Invoke(T0 arg0)
+        {
+            foreach (var d in Calls()) ((UnityAction<T0>)d)(arg0);
+        }
+    }
+}
