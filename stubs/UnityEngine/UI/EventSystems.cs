@@ -22,11 +22,6 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public abstract class BaseInputModule : UIBehaviour
-    {
-        public abstract void Process();
-    }
-
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }

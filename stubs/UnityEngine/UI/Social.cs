@@ -4,16 +4,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
-    public enum UserScope { Global, FriendsOnly }
-    public enum TimeScope { Today, Week, AllTime }
-
-    public struct Range
-    {
-        public int from;
-        public int count;
-        public Range(int fromValue, int valueCount) { from = fromValue; count = valueCount; }
-    }
+    public enum UserState { Online, Offline }
 
     public interface IUserProfile
     {
@@ -46,14 +37,9 @@ namespace UnityEngine.SocialPlatforms
     public interface ILeaderboard
     {
         void LoadScores(Action<bool> callback);
-        bool loading { get; }
         string id { get; set; }
-        UserScope userScope { get; set; }
-        Range range { get; set; }
-        TimeScope timeScope { get; set; }
         IScore localUserScore { get; }
         IScore[] scores { get; }
-        string title { get; }
     }
 
     public interface ISocialPlatform
@@ -83,21 +69,14 @@ namespace UnityEngine.SocialPlatforms.Impl
     {
         IScore _localUserScore;
         IScore[] _scores = new IScore[0];
-        string _title = "";
 
         public string id { get; set; } = "";
-        public UserScope userScope { get; set; }
-        public Range range { get; set; } = new Range(1, 10);
-        public TimeScope timeScope { get; set; } = TimeScope.AllTime;
         public IScore localUserScore { get { return _localUserScore; } }
         public IScore[] scores { get { return _scores; } }
-        public string title { get { return _title; } }
-        public bool loading { get { return Social.Active.GetLoading(this); } }
 
         public void LoadScores(Action<bool> callback) { Social.Active.LoadScores(this, callback); }
         public void SetLocalUserScore(IScore score) { _localUserScore = score; }
         public void SetScores(IScore[] scores) { _scores = scores; }
-        public void SetTitle(string title) { _title = title; }
     }
 }
 
@@ -107,8 +86,5 @@ namespace UnityEngine
     {
         public static ISocialPlatform Active { get; set; }
         public static ILocalUser localUser { get { return Active.localUser; } }
-        public static ILeaderboard CreateLeaderboard() { return Active.CreateLeaderboard(); }
-        public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { Active.LoadScores(leaderboardID, callback); }
-        public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
     }
 }
