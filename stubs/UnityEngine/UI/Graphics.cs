@@ -8,8 +8,6 @@ namespace UnityEngine
         public Vector3 position;
         public Color32 color;
     }
-
-    public class Font : Object { }
 }
 
 namespace UnityEngine.UI
@@ -31,7 +29,10 @@ namespace UnityEngine.UI
 
         public virtual Color color { get { return _color; } set { _color = value; } }
         public virtual bool raycastTarget { get { return _raycastTarget; } set { _raycastTarget = value; } }
-        public virtual Material material { get { return _material; } set { _material = value; } }
+        // Without a material of its own a graphic uses the shared default UI material, never null.
+        public virtual Material material { get { return _material != null ? _material : DefaultMaterial; } set { _material = value; } }
+        static Material _defaultMaterial;
+        static Material DefaultMaterial { get { return _defaultMaterial ??= new Material((Shader)null) { name = "Default UI Material" }; } }
 
         public virtual void SetVerticesDirty() { }
         protected virtual void OnPopulateMesh(VertexHelper vh) { }
