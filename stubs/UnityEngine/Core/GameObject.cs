@@ -67,6 +67,7 @@ namespace UnityEngine
 				return rt;
 			}
 			var c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitSerialized(c);
 			AttachRaw(c);
 			Engine.ComponentAdded(c);
 			return c;

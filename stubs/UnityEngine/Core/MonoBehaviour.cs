@@ -107,6 +107,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Cloner.InitSerialized(so);
 			Engine.Send(so, "Awake");
 			Engine.Send(so, "OnEnable");
 			return so;

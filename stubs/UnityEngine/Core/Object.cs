@@ -84,6 +84,15 @@ namespace UnityEngine
 				copy.name = so.name + "(Clone)";
 				return copy;
 			}
+			if (!(original is GameObject) && !(original is Component))
+			{
+				var asset = (Object)Activator.CreateInstance(original.GetType(), true);
+				for (var at = original.GetType(); at != typeof(Object); at = at.BaseType)
+					foreach (var fi in at.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!fi.IsInitOnly) fi.SetValue(asset, fi.GetValue(original));
+				asset.name = original.name + "(Clone)";
+				return asset;
+			}
 			var srcGo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var clone = CreateShell(srcGo, map);
@@ -151,6 +160,26 @@ namespace UnityEngine
 					}
 				}
 				return _fields[type] = list.ToArray();
+			}
+		}
+
+		// The engine's serializer never leaves a serialized string, list, array or serializable class null.
+		internal static void InitSerialized(object obj, int depth = 0)
+		{
+			if (depth > 7) return;
+			foreach (var fi in SerializedFields(obj.GetType()))
+			{
+				if (fi.GetValue(obj) != null) continue;
+				var ft = fi.FieldType;
+				if (ft == typeof(string)) fi.SetValue(obj, "");
+				else if (ft.IsArray) fi.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) fi.SetValue(obj, Activator.CreateInstance(ft));
+				else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				{
+					var v = Activator.CreateInstance(ft, true);
+					InitSerialized(v, depth + 1);
+					fi.SetValue(obj, v);
+				}
 			}
 		}
 
