@@ -1,0 +1,158 @@
+// Stand-in for the Unity engine (not Unity's code): written from the game's calls.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        private readonly int _full, _short;
+        private readonly float _normalizedTime, _length;
+
+        internal AnimatorStateInfo(int fullPathHash, int shortNameHash, float normalizedTime, float length)
+        {
+            _full = fullPathHash; _short = shortNameHash; _normalizedTime = normalizedTime; _length = length;
+        }
+
+        public int fullPathHash { get { return _full; } }
+        public int shortNameHash { get { return _short; } }
+        public float normalizedTime { get { return _normalizedTime; } }
+        public float length { get { return _length; } }
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return h == _full || h == _short;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        internal static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
+
+        [SerializeField] private RuntimeAnimatorController _controller;
+        public float speed = 1f;
+        public AnimatorUpdateMode updateMode;
+
+        [System.NonSerialized] private Dictionary<int, float> _floats = new Dictionary<int, float>();
+        [System.NonSerialized] private Dictionary<int, int> _ints = new Dictionary<int, int>();
+        [System.NonSerialized] private Dictionary<int, bool> _bools = new Dictionary<int, bool>();
+        [System.NonSerialized] internal HashSet<int> Triggers = new HashSet<int>();
+        [System.NonSerialized] internal Engine.AnimatorController.State State;
+        [System.NonSerialized] private Engine.AnimatorController.State _pending;
+        [System.NonSerialized] private float _time;
+
+        public static int StringToHash(string name)
+        {
+            uint h = 2166136261;
+            foreach (char c in name) { h ^= c; h *= 16777619; }
+            int hash = (int)h;
+            lock (Names) Names[hash] = name;
+            return hash;
+        }
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return _controller; }
+            set { _controller = value; State = null; _pending = null; }
+        }
+
+        internal override void EngineAwake()
+        {
+            _floats = new Dictionary<int, float>();
+            _ints = new Dictionary<int, int>();
+            _bools = new Dictionary<int, bool>();
+            Triggers = new HashSet<int>();
+            State = _pending = null;
+        }
+
+        public void SetTrigger(string name) { Triggers.Add(StringToHash(name)); }
+        public void SetTrigger(int id) { Triggers.Add(id); }
+        public void ResetTrigger(string name) { Triggers.Remove(StringToHash(name)); }
+        public void ResetTrigger(int id) { Triggers.Remove(id); }
+        public void SetBool(string name, bool value) { _bools[StringToHash(name)] = value; }
+        public void SetBool(int id, bool value) { _bools[id] = value; }
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+        public bool GetBool(int id) { bool v; return _bools.TryGetValue(id, out v) && v; }
+        public void SetInteger(string name, int value) { _ints[StringToHash(name)] = value; }
+        public void SetInteger(int id, int value) { _ints[id] = value; }
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+        public int GetInteger(int id) { int v; _ints.TryGetValue(id, out v); return v; }
+        public void SetFloat(string name, float value) { _floats[StringToHash(name)] = value; }
+        public void SetFloat(int id, float value) { _floats[id] = value; }
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+        public float GetFloat(int id) { float v; _floats.TryGetValue(id, out v); return v; }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            Play(StringToHash(stateName), layer, normalizedTime);
+        }
+
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            var c = _controller as Engine.AnimatorController;
+            if (c == null) return;
+            foreach (var s in c.States)
+                if (s.FullHash == stateNameHash || s.ShortHash == stateNameHash) { _pending = s; return; }
+            Debug.LogWarning("Animator.Play: no state " + stateNameHash + " in " + c.name);
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return State == null ? default(AnimatorStateInfo) : Info(State);
+        }
+
+        private AnimatorStateInfo Info(Engine.AnimatorController.State s)
+        {
+            return new AnimatorStateInfo(s.FullHash, s.ShortHash, s.Length > 0f ? _time / s.Length : 0f, s.Length);
+        }
+
+        internal override void EngineUpdate(float deltaTime)
+        {
+            var c = _controller as Engine.AnimatorController;
+            if (c == null || c.Default == null) return;
+            if (State == null || _pending != null)
+            {
+                var next = _pending ?? c.Default;
+                _pending = null;
+                Switch(next);
+                return;
+            }
+            _time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime) * speed;
+            var current = State;
+            foreach (var b in current.Behaviours) b.OnStateUpdate(this, Info(current), 0);
+            if (State != current || _pending != null) return;
+            var t = Pick(c.Any) ?? Pick(current.Out);
+            if (t == null) return;
+            if (t.Trigger != null) Triggers.Remove(t.TriggerHash);
+            Switch(t.To);
+        }
+
+        private Engine.AnimatorController.Transition Pick(List<Engine.AnimatorController.Transition> list)
+        {
+            foreach (var t in list)
+                if ((t.Trigger == null || Triggers.Contains(t.TriggerHash)) && (t.ExitTime < 0f || _time >= t.ExitTime) && (t.When == null || t.When(this)))
+                    return t;
+            return null;
+        }
+
+        private void Switch(Engine.AnimatorController.State next)
+        {
+            var old = State;
+            if (old != null)
+                foreach (var b in old.Behaviours) b.OnStateExit(this, Info(old), 0);
+            State = next;
+            _time = 0f;
+            foreach (var b in next.Behaviours) b.OnStateEnter(this, Info(next), 0);
+        }
+    }
+}
