@@ -18,6 +18,7 @@ namespace UnityEngine
         private Dictionary<string, Color> _colors = new Dictionary<string, Color>();
         private Dictionary<string, float> _floats = new Dictionary<string, float>();
 
+        private Material() { }
         public Material(Shader shader) { this.shader = shader; }
 
         public Material(Material source)
@@ -172,10 +173,12 @@ namespace UnityEngine
     {
         private Color[] _pixels;
 
+        private Texture2D() : this(4, 4) { }
+
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
+            this.width = width = Math.Max(1, width);
+            this.height = height = Math.Max(1, height);
             _pixels = new Color[width * height];
         }
 
