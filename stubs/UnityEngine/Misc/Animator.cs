@@ -106,6 +106,8 @@ namespace UnityEngine
             Debug.LogWarning("Animator.Play: no state " + stateNameHash + " in " + c.name);
         }
 
+        public void Stop() { }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return State == null ? default(AnimatorStateInfo) : Info(State);
