@@ -9,9 +9,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool loop, mute;
         public bool isPlaying { get; private set; }
         [System.NonSerialized] private bool _paused;
 

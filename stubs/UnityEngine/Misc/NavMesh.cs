@@ -4,14 +4,11 @@ namespace UnityEngine
     public struct NavMeshHit
     {
         public Vector3 position { get; internal set; }
-        public float distance { get; internal set; }
         public bool hit { get; internal set; }
     }
 
     public struct OffMeshLinkData
     {
-        public bool valid { get; internal set; }
-        public Vector3 startPos { get; internal set; }
         public Vector3 endPos { get; internal set; }
     }
 
@@ -31,7 +28,7 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance;
-        public bool autoBraking = true, updateRotation = true, updatePosition = true;
+        public bool autoBraking = true, updateRotation = true;
         public Vector3 velocity;
 
         [System.NonSerialized] private bool _hasPath, _stopped;
@@ -76,7 +73,7 @@ namespace UnityEngine
             Vector3 dir = to / dist;
             float step = speed * deltaTime;
             velocity = dir * speed;
-            if (updatePosition) transform.position = step >= dist ? _destination : pos + dir * step;
+            transform.position = step >= dist ? _destination : pos + dir * step;
             var flat = new Vector3(dir.x, 0f, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f)
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * deltaTime);

@@ -9,11 +9,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         private static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Interactables" };
-        private int _mask;
-
-        public int value { get { return _mask; } set { _mask = value; } }
-        public static implicit operator int(LayerMask mask) { return mask._mask; }
-        public static implicit operator LayerMask(int mask) { return new LayerMask { _mask = mask }; }
 
         public static int NameToLayer(string layerName)
         {
@@ -178,7 +173,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public float mass = 1f;
         public bool useGravity = true, isKinematic, detectCollisions = true;
 
         [NonSerialized] private Vector3? _movePosition;
@@ -205,7 +200,6 @@ namespace UnityEngine
             if (_moveRotation.HasValue) { transform.rotation = _moveRotation.Value; _moveRotation = null; }
             if (isKinematic) return;
             if (useGravity) velocity += Physics.Gravity * dt;
-            if (drag > 0f) velocity *= 1f / (1f + drag * dt);
             transform.position += velocity * dt;
             float w = angularVelocity.magnitude;
             if (w > 0f) transform.rotation = Quaternion.AngleAxis(w * dt * 57.29578f, angularVelocity / w) * transform.rotation;

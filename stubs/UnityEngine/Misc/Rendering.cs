@@ -7,10 +7,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
@@ -41,18 +38,16 @@ namespace UnityEngine
         internal Dictionary<string, float> Floats = new Dictionary<string, float>();
         public void SetFloat(string name, float value) { Floats[name] = value; }
         public float GetFloat(string name) { float f; Floats.TryGetValue(name, out f); return f; }
-        public void Clear() { Floats.Clear(); }
     }
 
     public class Mesh : Object
     {
-        private Vector3[] _vertices = new Vector3[0], _normals = new Vector3[0];
+        private Vector3[] _vertices = new Vector3[0];
         private Vector2[] _uv = new Vector2[0];
         private Color[] _colors = new Color[0];
         private int[] _triangles = new int[0];
 
         public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = (Vector3[])value.Clone(); } }
-        public Vector3[] normals { get { return (Vector3[])_normals.Clone(); } set { _normals = (Vector3[])value.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = (Vector2[])value.Clone(); } }
         public Color[] colors { get { return (Color[])_colors.Clone(); } set { _colors = (Color[])value.Clone(); } }
         public Color32[] colors32
@@ -66,7 +61,7 @@ namespace UnityEngine
 
         public void Clear()
         {
-            _vertices = new Vector3[0]; _normals = new Vector3[0]; _uv = new Vector2[0]; _colors = new Color[0]; _triangles = new int[0];
+            _vertices = new Vector3[0]; _uv = new Vector2[0]; _colors = new Color[0]; _triangles = new int[0];
         }
 
         public void RecalculateBounds()
@@ -97,12 +92,6 @@ namespace UnityEngine
         [NonSerialized] private bool _instanced;
         [NonSerialized] private MaterialPropertyBlock _block;
 
-        public Material sharedMaterial
-        {
-            get { return _materials.Length > 0 ? _materials[0] : null; }
-            set { _materials = new[] { value }; _instanced = false; }
-        }
-
         public Material[] sharedMaterials
         {
             get { return (Material[])_materials.Clone(); }
@@ -110,11 +99,7 @@ namespace UnityEngine
         }
 
         // Reading material(s) gives this renderer its own copies, as the engine does.
-        public Material material
-        {
-            get { return materials[0]; }
-            set { sharedMaterial = value; }
-        }
+        public Material material { get { return materials[0]; } }
 
         public Material[] materials
         {
@@ -129,7 +114,6 @@ namespace UnityEngine
                 }
                 return (Material[])_materials.Clone();
             }
-            set { sharedMaterials = value; }
         }
 
         // World box of the mesh (a unit cube when there is no mesh).
@@ -225,9 +209,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-        public int cullingMask = -1;
-        public Color backgroundColor;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f;
         [SerializeField] private float _aspect = -1f;
 
         // First enabled camera on an active object tagged MainCamera.
@@ -264,25 +246,12 @@ namespace UnityEngine
             Vector3 d = transform.rotation * new Vector3((position.x * 2f - 1f) * t * aspect, (position.y * 2f - 1f) * t, 1f);
             return new Ray(transform.position + d * nearClipPlane, d);
         }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-        }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public float time;
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Simulate(float t, bool withChildren = true, bool restart = true)
-        {
-            time = restart ? t : time + t;
-            isPlaying = false;
-        }
+        public void Stop() { }
+        public void Simulate(float t, bool withChildren = true, bool restart = true) { }
     }
 
     public static class Gizmos
