@@ -56,7 +56,7 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			var found = new List<Object>();
+			var found = new ArrayList();
 			foreach (var go in Engine.AllGameObjects)
 			{
 				if (!go.activeInHierarchy) continue;
@@ -64,7 +64,7 @@ namespace UnityEngine
 				foreach (var c in go.components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
-			return found.ToArray();
+			return (Object[])found.ToArray(type);
 		}
 	}
 
