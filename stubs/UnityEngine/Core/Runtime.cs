@@ -82,6 +82,9 @@ namespace UnityEngine
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
+		public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
+		public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarningFormat(format, args); }
+		public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
 		public static void LogException(Exception exception, Object context) { Write("Exception: ", exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
