@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using TorbeDor;
-using Tobii.Gaming;
 
 public class CallbackInteractable : InteractableObject
 {

@@ -2,7 +2,6 @@ using TorbeDor;
 using UnityEngine;
 using UnityEngine.UI;
 using Screens;
-using Screens.Util;
 using System.Collections;
 
 public class GameOverController : MonoBehaviour

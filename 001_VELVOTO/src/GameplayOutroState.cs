@@ -1,4 +1,3 @@
-using Assets.Scripts.Components;
 using TorbeDor;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TorbeDor;
-using TorbeDor.Audio;
 using UnityEngine;
 using UnityEngine.Assertions.Must;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using Assets.Scripts.Components;
 using TorbeDor;
 using UnityEngine;
 

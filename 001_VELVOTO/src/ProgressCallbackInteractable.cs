@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using System.Collections;
 using System.Collections.Generic;
 using TorbeDor;
-using Tobii.Gaming;
 
 [System.Serializable]
 public class ProgressEvent : UnityEvent<float>

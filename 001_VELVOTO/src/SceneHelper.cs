@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using TorbeDor;
-using TorbeDor.Network;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,5 +1,4 @@
 using TorbeDor;
-using Screens.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,3 @@
-using Warroom.WarroomStates;
 using UnityEngine;
 
 namespace Warroom
