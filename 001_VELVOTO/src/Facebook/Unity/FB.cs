@@ -1,0 +1,34 @@
+// Stand-in for the Facebook SDK (not its code): written from the game's calls.
+// It lives beside the SDK files the game keeps, whose types (HttpMethod, IGraphResult) it uses.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public static class FB
+    {
+        public static readonly List<string> Queries = new List<string>();
+
+        public static bool IsLoggedIn
+        {
+            get { return false; }
+        }
+
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
+        {
+            Queries.Add(method + " " + query);
+            if (callback != null)
+                callback(new ErrorResult());
+        }
+
+        private class ErrorResult : IGraphResult
+        {
+            public string Error { get { return "Not logged in"; } }
+            public IDictionary<string, object> ResultDictionary { get { return null; } }
+            public string RawResult { get { return null; } }
+            public bool Cancelled { get { return false; } }
+            public IList<object> ResultList { get { return null; } }
+            public Texture2D Texture { get { return null; } }
+        }
+    }
+}
