@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (not its code): written from the game's calls.
-// It lives beside the SDK files the game keeps, whose types (HttpMethod, IGraphResult) it uses.
+// It is compiled into the game (VELVOTO.csproj) beside the SDK files the game keeps, whose types (HttpMethod, IGraphResult) it uses.
 using System.Collections.Generic;
 using UnityEngine;
 
