@@ -45,7 +45,7 @@ namespace Services.Leaderboard.Facebook
 
 		public ILeaderboard CreateLeaderboard ()
 		{
-			return new Leaderboard();
+			return new UnityEngine.SocialPlatforms.Impl.Leaderboard();
 		}
 
 		public void LoadAchievementDescriptions (Action<IAchievementDescription[]> callback)
@@ -121,7 +121,7 @@ namespace Services.Leaderboard.Facebook
 				// The board's own scores load first, then the local user's score. The callback
 				// fires only after both have finished.
 				LoadScores(board.id, scores=>{
-					var lboard = board as Leaderboard;
+					var lboard = board as UnityEngine.SocialPlatforms.Impl.Leaderboard;
 					lboard.SetScores(scores);
 
 					LoadScore(lboard.id, Social.localUser.id, score=>{
