@@ -13,7 +13,7 @@ public class ButtonSound : Button
         // afterwards.
         base.OnPointerClick(eventData);
 
-        if ( interactable && OnClickSound != EStandartSounds.NONE )
+        if ( interactable && OnClickSound != EStandartSounds.None )
         {
             ATManager sound = Singleton<ATManager>.Instance;
             if (sound)

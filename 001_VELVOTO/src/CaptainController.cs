@@ -139,7 +139,7 @@ public class CaptainController : PlayerController {
 		// it back on.
 		CanBeStunned = false;
 		_animator.SetTrigger("Throw");
-		Singleton<ATManager>.Instance.PlayShoot();
+		Singleton<ATManager>.Instance.PlayShoot(_useRightHand);
 		Singleton<VRTargetingManager>.Instance.StopInteractibleSearch();
 		StartCoroutine(ShieldTrakingRoutine());
 	}
@@ -164,7 +164,7 @@ public class CaptainController : PlayerController {
 			SuperMeterState = ESuperMeterState.Hidden;
 			CanBeStunned = false;
 			_animator.SetTrigger("Throw");
-			Singleton<ATManager>.Instance.PlayShoot();
+			Singleton<ATManager>.Instance.PlayShoot(_useRightHand);
 			Singleton<VRTargetingManager>.Instance.StopInteractibleSearch();
 			StartCoroutine(ShieldTrakingRoutine());
 		}
@@ -244,7 +244,7 @@ public class CaptainController : PlayerController {
 		}
 
 		_animator.SetTrigger("PrepareForCatch");
-		while (_shieldController.ShieldStatus != EHeroGuyShiledStatus.InHand)
+		while (_shieldController.ShieldStatus != EHeroGuyShiledStatus.Ready)
 		{
 			yield return null;
 		}

@@ -127,7 +127,7 @@ public class CougarController : PlayerController
 	private IEnumerator ResetSuperPowerRoutine()
 	{
 		// Real time, so the wait stays 2 seconds while time is warped.
-		yield return new WaitForSecondsRealTime(2);
+		yield return new WaitForSecondsRealtime(2);
 		ResetSuperPower_internal();
 	}
 

@@ -55,7 +55,7 @@ public class CougarProjectile : WeaponProjectile
 
 	private IEnumerator DestroyRoutine()
 	{
-		yield return new WaitForSecondsRealTime(2.5f);
+		yield return new WaitForSecondsRealtime(2.5f);
 		DestroyProjectile();
 	}
 

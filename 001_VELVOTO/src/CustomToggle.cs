@@ -32,7 +32,7 @@ public class CustomToggle : Toggle {
         if (newVal) // was enabled
         {
             OnEnableEvent.Invoke();
-            if ((SoundEnable != EStandartSounds.NONE) && (sound))
+            if ((SoundEnable != EStandartSounds.None) && (sound))
             {
                 sound.PlaySound(SoundEnable);
             }
@@ -40,7 +40,7 @@ public class CustomToggle : Toggle {
         else // was disabled
         {
             OnDisableEvent.Invoke();
-            if ((SoundDisable != EStandartSounds.NONE) && (sound))
+            if ((SoundDisable != EStandartSounds.None) && (sound))
             {
                 sound.PlaySound(SoundDisable);
             }

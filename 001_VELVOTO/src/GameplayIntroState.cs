@@ -70,7 +70,7 @@ public class GameplayIntroState: BaseStateMachineBehaviour
             PersistentCameraManager.Instance.UpdatedParent(PlayerController.Instance.cameraParent);
             _gameplayHelper.HideAllTravelPoints();
             _currentTravelPoint = tp;
-            RiftFade.Instance.FadeIn(0.5f);
+            RiftFade.Instance.FadeIn(0.5f, 0f);
             _currentTravelPoint.ActivateChildDestinations();
             VRTargetingManager.Instance.ActivateInteractibleSearch();
             VRTargetingManager.Instance.StopVRInputModule();

@@ -118,7 +118,7 @@ public class HeroGuyEnemy : BossEnemy
 			{
 				// A returning shield would otherwise keep flying to a boss that has stopped
 				// catching it.
-				if(_hRCB.Shield.ShieldStatus == ShieldController.States.Returning)
+				if(_hRCB.Shield.ShieldStatus == EHeroGuyShiledStatus.ReturningBack)
 				{
 					_hRCB.ParentShieldToDefaultTransform();
 				}

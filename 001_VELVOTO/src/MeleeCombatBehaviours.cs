@@ -115,12 +115,12 @@ public class MeleeCombatBehaviours : CombatBehaviours
             }
             // Relies on _trackWherePlayerLooksRoutine having been set by TriggerSlomoEffect.
             StopCoroutine(_trackWherePlayerLooksRoutine);
-            yield return new WaitForSecondsRealTime(1.0f);
+            yield return new WaitForSecondsRealtime(1.0f);
         }
         else
         {
             _animationController.FistsPunch();
-            yield return new WaitForSecondsRealTime(1.5f);
+            yield return new WaitForSecondsRealtime(1.5f);
         }
         instance.CompletedAsync();
     }

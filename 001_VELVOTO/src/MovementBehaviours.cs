@@ -290,7 +290,7 @@ public class MovementBehaviours : BehavioursBase
             // stopping point as reaching the waypoint.
             while (_navMeshAgent.enabled == false || Vector3.Distance(transform.position, _navMeshAgent.pathEndPosition) > 0.25f)
             {
-                yield return new WaitForSecondsRealTime(_enemyBase.deltaTime);
+                yield return new WaitForSecondsRealtime(_enemyBase.deltaTime);
             }
 
             // Following the path stops at the first waypoint whose node has more than two incoming
@@ -313,7 +313,7 @@ public class MovementBehaviours : BehavioursBase
         // Arrival here is the agent's velocity reaching zero, not a distance check.
         while (_navMeshAgent.velocity != Vector3.zero)
         {
-            yield return new WaitForSecondsRealTime(_enemyBase.deltaTime);
+            yield return new WaitForSecondsRealtime(_enemyBase.deltaTime);
         }
         _navMeshAgent.updateRotation = false;
         yield return null;

@@ -533,7 +533,7 @@ public abstract class PlayerController : BaseBehaviourSingleton<PlayerController
 		Singleton<RiftFade>.Instance.FadeOut(0.2f, 0.0f, () =>
 			{
 				transform.position = position;
-				Singleton<RiftFade>.Instance.FadeIn(0.3f);
+				Singleton<RiftFade>.Instance.FadeIn(0.3f, 0f);
 			});
 		yield return null;
 	}

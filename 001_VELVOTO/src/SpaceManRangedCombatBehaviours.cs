@@ -136,7 +136,7 @@ public class SpaceManRangedCombatBehaviours : CombatBehaviours
     public void LaunchProjectile()
     {
         // The hand chosen here is the same one the laser spawns from below.
-        _spaceManEnemy.SetChargeEffectActive(_spaceManAnimationController.RightHandInUse);
+        _spaceManEnemy.SetChargeEffectActive(_spaceManAnimationController.RightHandInUse, false);
         var laserGO = Instantiate(projectilePrefab);
 
         if (_spaceManAnimationController.RightHandInUse)

@@ -26,7 +26,7 @@ public class TutorialManagerWarRoom : TutorialManager
 
         // Only the war-room intro and the booster step keep the tutorial position; any other step
         // parks it at -10 and keeps the object hidden.
-        if (TutorialManager.GlobalStep == GlobalSteps.WarroomIntro)
+        if (TutorialManager.GlobalStep == GlobalSteps.Warroom)
         {
             // do nothing
         }

@@ -128,7 +128,7 @@ public class VictoryPanel : MonoBehaviour
 				_animationQueue.Enqueue("ButtonsAppear");
 
 				//unlock BIO
-				if (_unlockedBIO != ECharacterBios.None && _currentCharacter != Character.Cougar)
+				if (_unlockedBIO != ECharacterBios.Unknown && _currentCharacter != Character.Cougar)
 				{
 					_animationQueue.Enqueue("UnlockBIO");
 				}
@@ -143,7 +143,7 @@ public class VictoryPanel : MonoBehaviour
 				}
 
 				//unlock WALLPAPER
-				if (_unlockedChar != Character.None && currentLevel.Contains("BossFight"))
+				if (_unlockedChar != Character.Unknown && currentLevel.Contains("BossFight"))
 				{
 					_animationQueue.Enqueue("UnlockWallpaper");
 				}
@@ -151,7 +151,7 @@ public class VictoryPanel : MonoBehaviour
 			else
 			{
 				//unlock BIO
-				if (_unlockedBIO != ECharacterBios.None)
+				if (_unlockedBIO != ECharacterBios.Unknown)
 				{
 					_animationQueue.Enqueue("UnlockBIO");
 				}

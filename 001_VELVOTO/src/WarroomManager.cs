@@ -60,7 +60,7 @@ public static class WarroomManager
         {
             _congratsPanelHelper.Initialize();
         }
-        else if (_currentCharacter != Character.None)
+        else if (_currentCharacter != Character.Unknown)
         {
             // Forced, because _currentCharacter already equals the character, and without force
             // the beacon and interactable setup would be skipped.
@@ -175,7 +175,7 @@ public static class WarroomManager
     private static WarroomEnvironmentHelper _environmentHelper = null;
     private static WarroomLevelBeaconsHelper _levelBeacondsHelper;
     private static Warroom.CharacterHelper _characterHelper;
-    private static Character _currentCharacter = Character.None;
+    private static Character _currentCharacter = Character.Unknown;
     private static WarroomLightManager _lightManager;
     private static WarroomPlayButtonHelper _playButtonhelper;
     private static CongratsPanelHelper _congratsPanelHelper;

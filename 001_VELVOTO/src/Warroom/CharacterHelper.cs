@@ -10,7 +10,7 @@ namespace Warroom
 
         public void CloseSelectionInteractable(Character charType)
         {
-            if (charType == Character.None)
+            if (charType == Character.Unknown)
             {
                 return;
             }

@@ -87,15 +87,15 @@ namespace VELVOTO.UI
         private void SetupPanel()
         {
             int count = 0;
-            if (LockedContentManager.IsUnlocked("HeroGuy.SECRET"))
+            if (LockedContentManager.IsUnlocked("HeroGuy.SECRET") != 0)
             {
                 count += 1;
             }
-            if (LockedContentManager.IsUnlocked("CharacterBP"))
+            if (LockedContentManager.IsUnlocked("CharacterBP") != 0)
             {
                 count += 1;
             }
-            if (LockedContentManager.IsUnlocked("SpaceMan.SECRET"))
+            if (LockedContentManager.IsUnlocked("SpaceMan.SECRET") != 0)
             {
                 count += 1;
             }
