@@ -33,7 +33,7 @@ public static class Utils
             return colors[0];
 
         float scaled = Mathf.Clamp01(t) * (colors.Length - 1);
-        int i = Mathf.Min((int)scaled, colors.Length - 2);
+        int i = (int)Mathf.Min(scaled, colors.Length - 2);
         return Color.Lerp(colors[i], colors[i + 1], scaled - i);
     }
 
