@@ -9,7 +9,7 @@ namespace Warroom
 
         public void CloseSelectionInteractable(Character charType)
         {
-            if (charType == Character.None)
+            if (charType == Character.Unknown)
             {
                 return;
             }
