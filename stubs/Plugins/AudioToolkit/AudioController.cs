@@ -26,6 +26,11 @@ public static class AudioController
         return audio;
     }
 
+    public static AudioObject Play(string audioID, Transform parentObj)
+    {
+        return Play(audioID, parentObj.position);
+    }
+
     public static AudioObject PlayMusic(string audioID)
     {
         if (Music != null)
