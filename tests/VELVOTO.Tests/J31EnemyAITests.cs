@@ -1,0 +1,48 @@
+using Navigation.Waypoints;
+using UnityEngine;
+using Xunit;
+
+namespace VELVOTO.Tests
+{
+	public class J31EnemyAITests
+	{
+		[Fact]
+		public void HenchmanWalksItsWaypointPathTakesTheClosestSlotPunchesAndFreesItOnDeath()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Name = "J31Level",
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } } } },
+				Content = content =>
+				{
+					var set = LevelScene.Child(content, "Path", new Vector3(0f, 0f, 20f)).AddComponent<WaypointSet>();
+					foreach (var p in new[] { new Vector3(0f, 0f, 7.5f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 1f), new Vector3(1f, 0f, 0.5f) })
+						set.AddWaypoint(new Waypoint { localPosition = p });
+					var area = content.transform.Find("Area1");
+					area.Find("Spawn").localPosition = new Vector3(0f, 0f, 8f);
+					area.GetComponent<ActionArea>().Waves[0]._waypointSets[0] = set;
+				}
+			});
+			var hero = PlayerController.Instance;
+			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Look(LevelScene.Points[0]);
+
+			EnemyBase enemy = null;
+			float widest = 0f;
+			Assert.True(Engine.RunUntil(() =>
+			{
+				enemy = enemy ?? Object.FindObjectOfType<EnemyBase>();
+				if (enemy) widest = Mathf.Max(widest, enemy.transform.position.x);
+				return hero.IsEnemyReachedFightingPosition[1];
+			}, 20f));
+			Assert.InRange(widest, 3.9f, 4.1f);
+			Assert.Same(enemy.gameObject, hero.OccupiedFightingPositions[1]);
+			Assert.False(GameplayManager.Instance.HasPerfectRun);
+			Assert.True(Engine.RunUntil(() => Engine.IsTriggerSet(enemy.GetComponent<Animator>(), "FistPunch"), 5f));
+
+			Assert.True(LevelScene.GazeUntil(enemy, () => enemy.IsDead, 5f));
+			Assert.Null(hero.OccupiedFightingPositions[1]);
+			Assert.False(hero.IsEnemyReachedFightingPosition[1]);
+		}
+	}
+}
