@@ -1,0 +1,114 @@
+using System;
+using UnityEngine;
+
+namespace VELVOTO.Tests
+{
+	// The other heroes and the enemies of the fight jobs, as their prefabs hold them (beside LevelScene's).
+	internal static class FightPrefabs
+	{
+		static GameObject Child(GameObject parent, string name, Vector3 at) { return LevelScene.Child(parent, name, at); }
+
+		public static Func<GameObject> Hero(Character character)
+		{
+			return character == Character.HeroGuy ? Captain : character == Character.Cougar ? (Func<GameObject>)Cougar : LevelScene.IronMan;
+		}
+
+		// Each hero's animator: Punch, its ranged attack and super attack, whose clips call the hero's methods.
+		static Engine.AnimatorController Controller(string ranged, string rangedEvent, string super = null, string superEvent = null)
+		{
+			var c = new Engine.AnimatorController("Hero").AddState("Idle").AddState("Punch", 0.5f).AddState(ranged, 0.5f).AddState("Stunned", 0.5f)
+				.AddTransition(null, "Punch", "Punch").AddTransition(null, ranged, ranged).AddTransition(null, "Stunned", "Stunned")
+				.AddTransition("Punch", "Idle", null, 0.5f).AddTransition(ranged, "Idle", null, 0.5f).AddTransition("Stunned", "Idle", null, 0.5f)
+				.AddEvent("Punch", 0.1f, "DeliverDamage", 100).AddEvent(ranged, 0.1f, rangedEvent, 100);
+			if (super != null)
+				c.AddState(super, 0.5f).AddTransition(null, super, super).AddTransition(super, "Idle", null, 0.5f).AddEvent(super, 0.1f, superEvent);
+			return c;
+		}
+
+		static AnimationCurve Slomo() { return new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 0.25f)); }
+
+		// The HeroGuy hero: CaptainController with the shield (its weapon) hanging from the left hand.
+		public static GameObject Captain()
+		{
+			return Engine.Prefab("Captain", go =>
+			{
+				go.tag = "PlayerCharacter";
+				go.AddComponent<Animator>().runtimeAnimatorController = Controller("Throw", "ThrowShield_Internal");
+				var hero = go.AddComponent<CaptainController>();
+				LevelScene.Hero(hero, go);
+				var left = Child(hero.Get<GameObject>("LeftHand"), "ShieldParentLeft", Vector3.zero);
+				var shield = Child(left, "Shield", Vector3.zero);
+				shield.AddComponent<Rigidbody>().isKinematic = true;
+				var box = shield.AddComponent<BoxCollider>();
+				box.isTrigger = true;
+				var controller = shield.AddComponent<ShieldController>();
+				controller.shieldProjectile = shield.AddComponent<ShieldProjectile>();
+				controller.Set("_diskFlyingLookup", Child(shield, "Flying", Vector3.zero).transform).Set("_diskReturnLookup", left.transform).Set("_shieldCollider", box);
+				hero.Set("ShieldParentLeft", left).Set("ShieldParentRight", Child(hero.Get<GameObject>("HandPunch"), "ShieldParentRight", Vector3.zero));
+				hero.Set("ShieldObject", shield).Set("_superPowerSlomoCurve", Slomo());
+			});
+		}
+
+		// The Cougar hero: CougarController with its slash projectile.
+		public static GameObject Cougar()
+		{
+			return Engine.Prefab("Cougar", go =>
+			{
+				go.tag = "PlayerCharacter";
+				go.AddComponent<Animator>().runtimeAnimatorController = Controller("Shoot", "DeliverRangedDamage_Internal", "SuperAttack", "DeliverSuperPowerWaves_Internal");
+				var hero = go.AddComponent<CougarController>();
+				LevelScene.Hero(hero, go);
+				hero.Set("_superPowerSlomoCurve", Slomo()).Set("_projectilePrefab", Engine.Prefab("Slash", p =>
+				{
+					p.AddComponent<Rigidbody>().isKinematic = true;
+					var trigger = p.AddComponent<SphereCollider>();
+					trigger.isTrigger = true;
+					trigger.radius = 0.4f;
+					var slash = p.AddComponent<CougarProjectile>();
+					foreach (var part in new[] { "_leftSlash", "_rightSlash", "_centerSlash", "_impact" }) slash.Set(part, Child(p, part, Vector3.zero));
+				}));
+			});
+		}
+
+		// An enemy body as LevelScene's henchman has it, with an animator whose Throw clip calls `throwEvent`.
+		public static GameObject Body(string name, GameObject go, string throwEvent)
+		{
+			go.layer = LevelScene.Interactables;
+			var col = go.AddComponent<CapsuleCollider>();
+			col.center = new Vector3(0f, 1f, 0f);
+			col.radius = 0.3f;
+			col.height = 1.8f;
+			go.AddComponent<NavMeshAgent>();
+			var anim = go.AddComponent<Animator>();
+			anim.runtimeAnimatorController = new Engine.AnimatorController(name).AddState("Idle").AddState("Throw", 1f)
+				.AddTransition(null, "Throw", "Throw").AddTransition("Throw", "Idle", null, 1f).AddEvent("Throw", 0.5f, throwEvent);
+			return go;
+		}
+
+		// A grenadier: MobileShooterEnemy that runs into its shooting position and throws explosive grenades.
+		public static GameObject Grenadier()
+		{
+			return Engine.Prefab("Grenadier", go =>
+			{
+				Body("Grenadier", go, "LaunchProjectile");
+				go.AddComponent<HenchmenAnimationController>().Set("_animator", go.GetComponent<Animator>());
+				go.AddComponent<MovementBehaviours>();
+				var ranged = go.AddComponent<RangedCombatBehaviours>();
+				ranged.throwingHand = Child(go, "Hand", new Vector3(0.3f, 1.6f, 0f)).transform;
+				ranged.throwablePrefab = Engine.Prefab("Grenade", g =>
+				{
+					g.AddComponent<SphereCollider>().radius = 0.2f;
+					var body = g.AddComponent<Rigidbody>();
+					body.isKinematic = true;
+					var grenade = g.AddComponent<ExplosiveThrowable>().Set("_rigidBody", body);
+					grenade.meshRenderer = Child(g, "Mesh", Vector3.zero).AddComponent<MeshRenderer>();
+					grenade.trailRenderer = g.AddComponent<TrailRenderer>();
+					grenade.Set("_particleSystemEffect", Child(g, "Blast", Vector3.zero).AddComponent<ParticleSystem>());
+				});
+				var enemy = go.AddComponent<MobileShooterEnemy>();
+				LevelScene.Enemy(enemy, go, go.GetComponent<Collider>());
+				go.AddComponent<EnemyInteractable>();
+			});
+		}
+	}
+}

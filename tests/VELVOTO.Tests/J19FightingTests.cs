@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace VELVOTO.Tests
+{
+	public class J19FightingTests
+	{
+		// One wave of two henchmen: the first spawns far ahead to the right, the second two metres ahead.
+		static LevelSpec TwoHenchmen(string name, Character character)
+		{
+			return new LevelSpec
+			{
+				Name = name, Character = character, Hero = FightPrefabs.Hero(character),
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f } } } },
+				Content = content =>
+				{
+					var area = content.transform.Find("Area1");
+					var wave = area.GetComponent<ActionArea>().Waves[0];
+					wave._spawnTransforms = new[] { LevelScene.Child(area.gameObject, "Far", new Vector3(6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
+					wave._spawnTransforms[0].rotation = wave._spawnTransforms[1].rotation;
+					wave._lut[1].transformID = 1;
+				}
+			};
+		}
+
+		[Theory]
+		[InlineData(Character.HeroGuy, "Throw")]
+		[InlineData(Character.SpaceMan, "Shoot")]
+		[InlineData(Character.Cougar, "Shoot")]
+		public void EachHeroHitsTheFarEnemyFromAfarPunchesTheNearOneAndEachKillFillsTheMeter(Character character, string ranged)
+		{
+			LevelScene.Play(TwoHenchmen("J19" + character, character));
+			LevelScene.Travel(LevelScene.Points[1]);
+			var heroAnimator = PlayerController.Instance.GetComponent<Animator>();
+			var states = new List<string>();
+			EnemyBase[] enemies = null;
+			Assert.True(Engine.RunUntil(() => (enemies = Object.FindObjectsOfType<EnemyBase>()).Length == 2, 3f));
+			var far = enemies[0].transform.position.z > enemies[1].transform.position.z ? enemies[0] : enemies[1];
+			var near = far == enemies[0] ? enemies[1] : enemies[0];
+
+			Assert.True(LevelScene.GazeUntil(far, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return far.IsDead; }, 3f));
+			Assert.Contains(ranged, states);
+			Assert.DoesNotContain("Punch", states);
+			Assert.Equal(5, GameplayManager.Instance.SuperMeterPoints);
+			Assert.True(GameplayManager.Instance.BonustTimer.IsRunning);
+			Assert.False(GameplayManager.Instance.GameTimer.IsRunning);
+
+			states.Clear();
+			Assert.True(LevelScene.GazeUntil(near, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return near.IsDead; }, 5f));
+			Assert.Contains("Punch", states);
+			Assert.Equal(10, GameplayManager.Instance.SuperMeterPoints);
+			Assert.True(Engine.RunUntil(() => LevelScene.Points[2].gameObject.activeSelf, 5f));
+		}
+
+		[Fact]
+		public void AGrenadeStunsTheHeroWhoCannotAttackUntilTheStunWearsOff()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Name = "J19Stun", Character = Character.Cougar, Hero = FightPrefabs.Cougar,
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = FightPrefabs.Grenadier } },
+				Content = content =>
+				{
+					var area = content.transform.Find("Area1");
+					area.Find("Spawn").localPosition = new Vector3(0f, 0f, 9f);
+					var position = LevelScene.Child(area.gameObject, "ShootingPosition", new Vector3(0f, 0f, 7f)).AddComponent<ShootingPosition>();
+					position.boundsSize = new Vector3(1f, 1f, 1f);
+					area.GetComponent<ActionArea>().Waves[0]._shootingPositions[0] = position;
+				}
+			});
+			var hero = PlayerController.Instance;
+			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Look(new Vector3(10f, 1.6f, 20f));
+			EnemyBase grenadier = null;
+			Assert.True(Engine.RunUntil(() => (grenadier = Object.FindObjectOfType<EnemyBase>()) != null && hero.isStunned, 10f));
+			Assert.InRange(grenadier.transform.position.z, 26.5f, 27.5f);
+			Assert.Equal("Stunned", Engine.AnimatorStateName(hero.GetComponent<Animator>()));
+
+			// Gazing at the grenadier does nothing while the stun lasts; once it wears off the hero strikes.
+			Assert.False(LevelScene.GazeUntil(grenadier, () => grenadier.IsDead, 1.5f));
+			Assert.True(hero.isStunned);
+			Assert.True(LevelScene.GazeUntil(grenadier, () => grenadier.IsDead, 2f));
+			Assert.False(hero.isStunned);
+		}
+	}
+}
