@@ -384,6 +384,7 @@ namespace VELVOTO.Tests
         static void BuildGameOver()
         {
             var go = new GameObject("GameOver");
+            go.AddComponent<SceneHelper>().CameraParent = go.transform;
             var ui = Child(go, "UI", Vector3.zero);
             GameOverUI = go.AddComponent<GameOverController>();
             GameOverUI.Set("_UIRoot", ui).Set("_gameOverHeader", Child(ui, "Header", Vector3.zero).AddComponent<Text>())
