@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace VELVOTO.Tests
+{
+    public class J18PlayLevelTests
+    {
+        [Fact]
+        public void HeroSpawnsTravelsOnGazeAndClearsCappedWavesAgainstTheTimer()
+        {
+            var fight = new AreaSpec { ClearingTime = 60f, Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f } } };
+            LevelScene.Play(new LevelSpec { Name = "J18Level", Areas = new[] { new AreaSpec { Waves = null }, fight } });
+            var points = LevelScene.Points;
+            Assert.Equal("J18Level", SceneManager.GetActiveScene().name);
+
+            // The character was spawned at the first travel point, the head on its camera parent.
+            var hero = PlayerController.Instance;
+            Assert.Equal(points[0].transform.position, hero.transform.position);
+            Assert.Same(hero.cameraParent, PersistentCameraManager.Instance.transform.parent);
+            Assert.False(points[0].gameObject.activeSelf);
+            Assert.False(points[2].gameObject.activeSelf);
+
+            // A plain travel point shows only its own destinations.
+            LevelScene.Travel(points[1]);
+            Assert.Equal(points[1].transform.position, hero.transform.position);
+            Assert.Equal("Area1", Engine.AnimatorStateName(LevelScene.LevelAnimator));
+            Assert.True(points[2].gameObject.activeSelf);
+
+            // The combat area: its clearing timer runs, at most six enemies are alive at once.
+            LevelScene.Travel(points[2]);
+            Assert.Equal("Area2", Engine.AnimatorStateName(LevelScene.LevelAnimator));
+            var timer = GameplayManager.Instance.GameTimer;
+            Assert.True(timer.IsRunning);
+            Assert.Equal(60f, timer.TotalDuration);
+            LevelScene.Look(points[0]);
+            Engine.Run(5f);
+            Assert.Equal(6, LevelScene.AliveEnemies());
+            var hud = InGameUIManager.Instance.Get<HG_HUD_MainPanel>("_mainHUDPanel");
+            Assert.StartsWith("00:5", hud.Get<Text>("_gameText").text);
+
+            // Gazing at them, the hero fights them down; the seventh comes once there is room.
+            Assert.True(LevelScene.Fight(2, () => points[3].gameObject.activeSelf, 30f));
+            Assert.Equal(0, LevelScene.AliveEnemies());
+            Assert.False(timer.IsRunning);
+            float spent = GameplayManager.Instance.TotalLevelGameplayTime;
+            Assert.InRange(spent, 5f, 30f);
+        }
+    }
+}
