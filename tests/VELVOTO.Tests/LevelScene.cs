@@ -61,6 +61,7 @@ namespace VELVOTO.Tests
             ResetStatic(typeof(PlayerController), "_stunTimer", null);
             ResetStatic(typeof(TutorialManager), "_globalRead", false);
             GoalCollectionListener.ActiveListeners = 0;
+            ((System.Collections.IDictionary)typeof(DalvarenMessage).GetField("_handlers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             foreach (var t in new[] { typeof(PersistentSingleton<ScreenManager>), typeof(PersistentSingleton<Utilities>), typeof(PersistentSingleton<Localization>) })
                 ResetStatic(t, "_applicationIsQuitting", false);
 
@@ -183,6 +184,17 @@ namespace VELVOTO.Tests
                 Hero(hero, go);
                 hero.superBeam = Child(go, "SuperBeam", new Vector3(0f, 1.4f, 0.5f));
                 hero.superBeam.SetActive(false);
+                hero.projectilePrefab = Engine.Prefab("Blast", p =>
+                {
+                    p.AddComponent<Rigidbody>().isKinematic = true;
+                    var trigger = p.AddComponent<SphereCollider>();
+                    trigger.isTrigger = true;
+                    trigger.radius = 0.1f;
+                    var blast = p.AddComponent<BlasterProjectile>();
+                    blast.projectileEffect = Child(p, "Beam", Vector3.zero);
+                    blast.impactEffect = Child(p, "Impact", Vector3.zero);
+                    blast.impactEffect.SetActive(false);
+                });
             });
         }
 
