@@ -102,6 +102,7 @@ namespace UnityEngine
 				foreach (var go in Engine.AllGameObjects)
 					if (go.transform.parent == null && go.name == parts[0] && go.activeInHierarchy)
 					{
+						if (parts.Length == 1) return go;
 						var t = go.transform.Find(parts[1]);
 						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 					}
