@@ -4,6 +4,7 @@ using VELVOTO.UI;
 
 namespace VELVOTO 
 {
+	using VELVOTO.UI;
 	public class GalleryScreen :BaseScreen 
 	{
 		#region PROPERTIES

@@ -5,6 +5,7 @@ using VELVOTO.UI;
 
 namespace VELVOTO 
 {
+	using VELVOTO.UI;
 	public class IntroScreen : BaseScreen 
 	{
 		#region PROPERTIES

@@ -6,6 +6,7 @@ using TorbeDor.UISystem;
 
 namespace VELVOTO
 {
+    using VELVOTO.UI;
     public class MainMenuScreen : BaseScreen
     {
         private TitlePanel _title;

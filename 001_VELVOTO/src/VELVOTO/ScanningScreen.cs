@@ -7,6 +7,7 @@ using TorbeDor.UISystem;
 
 namespace VELVOTO
 {
+    using VELVOTO.UI;
     /// <summary>
     /// Drives the camera-scanning flow: the scan menu, camera permission, the live scanning panel
     /// and the result popups raised by the VuforiaController singleton.

@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace VELVOTO
 {
+    using VELVOTO.UI;
     public class SettingsScreen : BaseScreen
     {
         private SettingsMainPanel _settingsMain;
