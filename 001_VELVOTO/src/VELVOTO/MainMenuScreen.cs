@@ -1,5 +1,4 @@
 using UnityEngine;
-using VELVOTO.HelperClasses;
 using VELVOTO.UI;
 using TorbeDor;
 using TorbeDor.UISystem;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using VELVOTO.HelperClasses;
 using VELVOTO.UI;
 using TorbeDor;
 using TorbeDor.UISystem;

@@ -1,6 +1,5 @@
 using TorbeDor;
 using TorbeDor.UISystem;
-using VELVOTO.HelperClasses;
 using VELVOTO.UI;
 using UnityEngine;
 
