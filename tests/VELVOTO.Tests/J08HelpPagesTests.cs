@@ -1,132 +1,168 @@
-using System.Reflection;
 using TorbeDor.UISystem;
 using UnityEngine;
 using UnityEngine.UI;
-using VELVOTO.UI;
 using Xunit;
 
 namespace VELVOTO.Tests
 {
+    using VELVOTO.UI; // before the global panels of the same names
+
     public class J08HelpPagesTests
     {
         [Fact]
-        public void HelpPagesOpenPageThroughAndBackLeavesTheScreen()
+        public void FromSettingsHelpPagesOpenPageThroughAndBackReturns()
         {
-            Engine.Reset();
-            GameObject legalLine = null, introGo = null, helpGo = null;
-            HelpMainPanel helpMain = null;
-            HowToPlayPanel howToPlay = null;
-            CanvasGroup[] pages = new CanvasGroup[3];
-            BasePanel[] popups = null;
-            Engine.Build(() =>
-            {
-                // The menu scene: the content group with the legal line, and the screens.
-                legalLine = Child(new GameObject("[Content]"), "LegalLine");
-                legalLine.AddComponent<LegalLineHelper>();
-                var manager = new GameObject("Screens").AddComponent<ScreensManager>();
+            TestHost.Fresh();
+            var scene = new MenuScene();
+            var settingsMain = scene.Settings.GetPanel<SettingsMainPanel>();
+            var helpMain = scene.Help.GetPanel<HelpMainPanel>();
 
-                introGo = Child(manager.gameObject, "Intro");
-                Child(introGo, "IntroMain").AddComponent<IntroMainPanel>();
-                var intro = introGo.AddComponent<IntroScreen>();
-
-                helpGo = Child(manager.gameObject, "Help");
-                helpMain = Child(helpGo, "HelpMain").AddComponent<HelpMainPanel>();
-                foreach (var b in new[] { "_usingVirtualRealityViewerButton", "_bestExperienceButton",
-                    "_motionSicknessButton", "_howToPlayButton", "_scanningButton", "_backButton" })
-                    Set(helpMain, b, Button(helpMain.gameObject, b));
-                popups = new BasePanel[] {
-                    Popup<UsingVRViewerPanel>("_backButton"), Popup<BestExperiencePanel>("_backButton"),
-                    Popup<MotionSicknessPanel>("_backButton"), Popup<ScanningPanel>("_nextButton", "_backButton"),
-                    Popup<ScanParticipatingProductsPanel>("_backButton"),
-                    howToPlay = Popup<HowToPlayPanel>("_nextButton", "_previousButton", "_backButton") };
-                var parent = Child(howToPlay.gameObject, "Pages");
-                var tweens = new CanvasGroupTween[pages.Length];
-                for (int i = 0; i < pages.Length; i++)
-                {
-                    pages[i] = Child(parent, "Page" + i).AddComponent<CanvasGroup>();
-                    tweens[i] = pages[i].gameObject.AddComponent<CanvasGroupTween>();
-                    tweens[i].Duration = 0f;
-                }
-                Set(howToPlay, "_subpanelsParent", parent);
-                Set(howToPlay, "_subPanels", tweens);
-                var help = helpGo.AddComponent<HelpScreen>();
-
-                Set(manager, "_screens", new BaseScreen[] { intro, help });
-                Set(manager, "_routes", new[] { new ScreensManager.ScreenRoute { trigger = "intro", screen = help } });
-            });
-
-            T Popup<T>(params string[] buttons) where T : BasePanel
-            {
-                var panel = Child(helpGo, typeof(T).Name).AddComponent<T>();
-                Set(panel, "_type", "popup"); // opened by the screen, not with it
-                foreach (var b in buttons) Set(panel, b, Button(panel.gameObject, b));
-                return panel;
-            }
-            GameObject Btn(BasePanel panel, string field) { return ((Button)Get(panel, field)).gameObject; }
-
-            // Intro first, legal line hidden; after a second the intro moves on to help.
-            Engine.Step();
-            Assert.True(introGo.activeSelf);
-            Assert.False(legalLine.activeSelf);
+            // Intro, main menu, settings, then help from the settings' help button.
             Engine.Run(1.1f);
-            Assert.False(introGo.activeSelf);
-            Assert.True(legalLine.activeSelf);
-            Assert.Equal(ScreenState.Active, helpGo.GetComponent<HelpScreen>().State);
+            MenuScene.Click(scene.MainMenu.GetPanel<TitlePanel>(), "_settingsButton");
+            Assert.True(settingsMain.gameObject.activeInHierarchy);
+            MenuScene.Click(settingsMain, "_helpButton");
+            Assert.False(scene.Settings.gameObject.activeSelf);
+            Assert.Equal(ScreenState.Active, scene.Help.State);
             Assert.True(helpMain.gameObject.activeSelf);
-            Assert.All(popups, p => Assert.False(p.gameObject.activeSelf));
 
-            // Each simple page opens from the hub and its back hides only that page.
-            string[] hubButtons = { "_usingVirtualRealityViewerButton", "_bestExperienceButton", "_motionSicknessButton" };
-            for (int i = 0; i < hubButtons.Length; i++)
+            // Each page opens from the hub and its back hides only that page.
+            var pages = new BasePanel[] { scene.Help.GetPanel<UsingVRViewerPanel>(), scene.Help.GetPanel<BestExperiencePanel>(),
+                scene.Help.GetPanel<MotionSicknessPanel>(), scene.Help.GetPanel<ScanningPanel>() };
+            string[] hub = { "_usingVirtualRealityViewerButton", "_bestExperienceButton", "_motionSicknessButton", "_scanningButton" };
+            for (int i = 0; i < pages.Length; i++)
             {
-                Engine.Click(Btn(helpMain, hubButtons[i]));
-                Assert.True(popups[i].gameObject.activeSelf);
-                Engine.Click(Btn(popups[i], "_backButton"));
-                Assert.False(popups[i].gameObject.activeSelf);
-                Assert.True(helpMain.gameObject.activeSelf);
+                Assert.False(pages[i].gameObject.activeSelf);
+                MenuScene.Click(helpMain, hub[i]);
+                Assert.True(pages[i].gameObject.activeSelf);
+                if (pages[i] is ScanningPanel)
+                {
+                    // Next shows the products over the scanning page; their back returns to it.
+                    var products = scene.Help.GetPanel<ScanParticipatingProductsPanel>();
+                    MenuScene.Click(pages[i], "_nextButton");
+                    Assert.True(products.gameObject.activeSelf);
+                    MenuScene.Click(products, "_backButton");
+                    Assert.False(products.gameObject.activeSelf);
+                    Assert.True(pages[i].gameObject.activeSelf);
+                }
+                MenuScene.Click(pages[i], "_backButton");
+                Assert.False(pages[i].gameObject.activeSelf);
             }
 
-            // Scanning: next shows the products over it; backing out goes products, then scanning.
-            BasePanel scanning = popups[3], products = popups[4];
-            Engine.Click(Btn(helpMain, "_scanningButton"));
-            Engine.Click(Btn(scanning, "_nextButton"));
-            Assert.True(products.gameObject.activeSelf && scanning.gameObject.activeSelf);
-            Engine.Click(Btn(products, "_backButton"));
-            Assert.False(products.gameObject.activeSelf);
-            Assert.True(scanning.gameObject.activeSelf);
-            Engine.Click(Btn(scanning, "_backButton"));
-            Assert.False(scanning.gameObject.activeSelf);
-
-            // How to play pages through with next and previous shown only where they lead.
-            Engine.Click(Btn(helpMain, "_howToPlayButton"));
-            Assert.True(howToPlay.gameObject.activeSelf);
-            AssertPage(0, next: true, previous: false);
-            Engine.Click(Btn(howToPlay, "_nextButton"));
-            AssertPage(1, next: true, previous: true);
-            Engine.Click(Btn(howToPlay, "_nextButton"));
-            AssertPage(2, next: false, previous: true);
-            Engine.Click(Btn(howToPlay, "_previousButton"));
-            AssertPage(1, next: true, previous: true);
-            Engine.Click(Btn(howToPlay, "_backButton"));
-            Assert.False(howToPlay.gameObject.activeSelf);
-            Engine.Click(Btn(helpMain, "_howToPlayButton"));
-            AssertPage(0, next: true, previous: false);
-            Engine.Click(Btn(howToPlay, "_backButton"));
-
+            // How to play pages through, next and previous shown only where they lead; a new open starts at page 0.
+            var howToPlay = scene.Help.GetPanel<HowToPlayPanel>();
+            var sub = howToPlay.Get<CanvasGroupTween[]>("_subPanels");
             void AssertPage(int page, bool next, bool previous)
             {
-                for (int i = 0; i < pages.Length; i++)
-                    Assert.Equal(i == page ? 1f : 0f, pages[i].gameObject.activeSelf ? pages[i].alpha : 0f);
-                Assert.Equal(next, Btn(howToPlay, "_nextButton").activeSelf);
-                Assert.Equal(previous, Btn(howToPlay, "_previousButton").activeSelf);
+                for (int i = 0; i < sub.Length; i++)
+                    Assert.Equal(i == page ? 1f : 0f, sub[i].gameObject.activeSelf ? sub[i].GetComponent<CanvasGroup>().alpha : 0f);
+                Assert.Equal(next, howToPlay.Get<Button>("_nextButton").gameObject.activeSelf);
+                Assert.Equal(previous, howToPlay.Get<Button>("_previousButton").gameObject.activeSelf);
             }
+            MenuScene.Click(helpMain, "_howToPlayButton");
+            AssertPage(0, next: true, previous: false);
+            MenuScene.Click(howToPlay, "_nextButton");
+            AssertPage(1, next: true, previous: true);
+            MenuScene.Click(howToPlay, "_nextButton");
+            AssertPage(2, next: false, previous: true);
+            MenuScene.Click(howToPlay, "_previousButton");
+            AssertPage(1, next: true, previous: true);
+            MenuScene.Click(howToPlay, "_backButton");
+            Assert.False(howToPlay.gameObject.activeSelf);
+            MenuScene.Click(helpMain, "_howToPlayButton");
+            AssertPage(0, next: true, previous: false);
+            MenuScene.Click(howToPlay, "_backButton");
 
-            // Back on the hub raises "back": help closes and the screen before it opens again.
-            Engine.Click(Btn(helpMain, "_backButton"));
-            Assert.False(helpGo.activeSelf);
-            Assert.False(helpMain.gameObject.activeSelf);
-            Assert.True(introGo.activeSelf);
-            Assert.Equal(ScreenState.Active, introGo.GetComponent<IntroScreen>().State);
+            // Back on the hub raises "back": help closes and settings open again; their back leads to the main menu.
+            MenuScene.Click(helpMain, "_backButton");
+            Assert.False(scene.Help.gameObject.activeSelf);
+            Assert.Equal(ScreenState.Active, scene.Settings.State);
+            Assert.True(settingsMain.gameObject.activeSelf);
+            MenuScene.Click(settingsMain, "_backButton");
+            Assert.False(settingsMain.GoingForHelp);
+            Assert.False(scene.Settings.gameObject.activeSelf);
+            Assert.Equal(ScreenState.Active, scene.MainMenu.State);
+        }
+    }
+
+    // The menu scene as it would hold the second UI system: the content group with the legal line, and the
+    // ScreensManager with the intro, main-menu, settings and help screens, their panels and buttons.
+    class MenuScene
+    {
+        public GameObject LegalLine;
+        public IntroScreen Intro;
+        public MainMenuScreen MainMenu;
+        public SettingsScreen Settings;
+        public HelpScreen Help;
+
+        public MenuScene()
+        {
+            Engine.Build(() =>
+            {
+                LegalLine = Child(new GameObject("[Content]"), "LegalLine");
+                LegalLine.AddComponent<LegalLineHelper>();
+                var manager = new GameObject("Screens").AddComponent<ScreensManager>();
+
+                Intro = Child(manager.gameObject, "Intro").AddComponent<IntroScreen>();
+                Panel<IntroMainPanel>(Intro, false);
+
+                MainMenu = Child(manager.gameObject, "MainMenu").AddComponent<MainMenuScreen>();
+                var title = Panel<TitlePanel>(MainMenu, false, "_settingsButton");
+                title.Set("_version", Child(title.gameObject, "Version").AddComponent<Text>());
+                Panel<GameplayModeChoicePanel>(MainMenu, true);
+                Panel<HealthAndSafetyWarningPanel>(MainMenu, true);
+                Panel<VRViewerInstructionalVideoPanel>(MainMenu, true);
+                Panel<RateAppPopup>(MainMenu, true, "_rateButton", "_laterButton");
+                Panel<NonVRModePopupPanel>(MainMenu, true);
+                Panel<LoadingScreenPanel>(MainMenu, true);
+
+                Settings = Child(manager.gameObject, "Settings").AddComponent<SettingsScreen>();
+                Panel<SettingsMainPanel>(Settings, false, "_helpButton", "_backButton");
+                Panel<LegalInformationPanel>(Settings, true, "_backButton");
+                Panel<CreditsInformationPanel>(Settings, true, "_backButton");
+
+                Help = Child(manager.gameObject, "Help").AddComponent<HelpScreen>();
+                Panel<HelpMainPanel>(Help, false, "_usingVirtualRealityViewerButton", "_bestExperienceButton",
+                    "_motionSicknessButton", "_howToPlayButton", "_scanningButton", "_backButton");
+                Panel<UsingVRViewerPanel>(Help, true, "_backButton");
+                Panel<MotionSicknessPanel>(Help, true, "_backButton");
+                Panel<BestExperiencePanel>(Help, true, "_backButton");
+                Panel<ScanningPanel>(Help, true, "_nextButton", "_backButton");
+                Panel<ScanParticipatingProductsPanel>(Help, true, "_backButton");
+                var howToPlay = Panel<HowToPlayPanel>(Help, true, "_nextButton", "_previousButton", "_backButton");
+                var pages = Child(howToPlay.gameObject, "Pages");
+                var tweens = new CanvasGroupTween[3];
+                for (int i = 0; i < tweens.Length; i++)
+                {
+                    var page = Child(pages, "Page" + i);
+                    page.AddComponent<CanvasGroup>();
+                    tweens[i] = page.AddComponent<CanvasGroupTween>();
+                    tweens[i].Duration = 0f;
+                }
+                howToPlay.Set("_subpanelsParent", pages).Set("_subPanels", tweens);
+
+                manager.Set("_screens", new BaseScreen[] { Intro, MainMenu, Settings, Help });
+                manager.Set("_routes", new[] { Route("intro", MainMenu), Route("settings", Settings), Route("help", Help) });
+            });
+        }
+
+        public static void Click(BasePanel panel, string button)
+        {
+            Engine.Click(panel.Get<Button>(button).gameObject);
+        }
+
+        static ScreensManager.ScreenRoute Route(string trigger, BaseScreen screen)
+        {
+            return new ScreensManager.ScreenRoute { trigger = trigger, screen = screen };
+        }
+
+        // A popup is opened by its screen's code, not with the screen.
+        static T Panel<T>(BaseScreen screen, bool popup, params string[] buttons) where T : BasePanel
+        {
+            var panel = Child(screen.gameObject, typeof(T).Name).AddComponent<T>();
+            if (popup) panel.Set("_type", "popup");
+            foreach (var b in buttons) panel.Set(b, Child(panel.gameObject, b).AddComponent<Button>());
+            return panel;
         }
 
         static GameObject Child(GameObject parent, string name)
@@ -135,23 +171,5 @@ namespace VELVOTO.Tests
             go.transform.SetParent(parent.transform, false);
             return go;
         }
-
-        static Button Button(GameObject parent, string name)
-        {
-            return Child(parent, name).AddComponent<Button>();
-        }
-
-        static FieldInfo Field(object target, string name)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            return null;
-        }
-
-        static void Set(object target, string name, object value) { Field(target, name).SetValue(target, value); }
-        static object Get(object target, string name) { return Field(target, name).GetValue(target); }
     }
 }
