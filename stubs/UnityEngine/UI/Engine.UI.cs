@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): the host's side of the UI.
 using System.Runtime.CompilerServices;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -11,6 +12,9 @@ namespace UnityEngine
         {
             ResetHosts += () => { Social.Active = null; EventSystem.current = null; };
         }
+
+        // A listener as a scene or prefab holds it: the target's method by name, kept by Instantiate.
+        public static void AddPersistentListener(UnityEventBase e, Object target, string method) { e.AddPersistent(target, method); }
 
         // A click on go: every active and enabled pointer-click handler on it gets OnPointerClick.
         public static void Click(GameObject go)

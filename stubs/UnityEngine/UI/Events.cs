@@ -12,6 +12,19 @@ namespace UnityEngine.Events
     {
         // Runtime listeners are not serialized: a clone made by Instantiate starts with none.
         [NonSerialized] List<Delegate> _calls;
+        // Listeners set in a scene or prefab (target and method name) are serialized: a clone calls the cloned target.
+        [SerializeField] List<PersistentCall> _persistent = new List<PersistentCall>();
+
+        [Serializable] class PersistentCall { public Object target; public string method; }
+
+        internal void AddPersistent(Object target, string method) { _persistent.Add(new PersistentCall { target = target, method = method }); }
+
+        // Persistent listeners first, as the engine calls them; a call that throws is logged.
+        protected void InvokePersistent(object arg, bool withArg)
+        {
+            foreach (var p in _persistent.ToArray())
+                if (p.target != null) Engine.Send(p.target, p.method, arg, withArg);
+        }
 
         protected void AddCall(Delegate call)
         {
@@ -36,6 +49,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke()
         {
+            InvokePersistent(null, false);
             foreach (var d in Calls()) ((UnityAction)d)();
         }
     }
@@ -47,6 +61,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(arg0, true);
             foreach (var d in Calls()) ((UnityAction<T0>)d)(arg0);
         }
     }
