@@ -359,6 +359,7 @@ namespace UnityEngine
 				bool more;
 				try { more = top.MoveNext(); }
 				catch (Exception e) { Debug.LogException(e); co.Stop(); break; }
+				if (co.done) break; // stopped while it ran (its object was disabled or destroyed)
 				if (!more) { co.stack.Pop(); co.waitingOn = null; continue; }
 				var y = top.Current;
 				if (y is WaitForSeconds ws) co.waitUntil = Time.time + ws.seconds;
