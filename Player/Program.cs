@@ -1,0 +1,51 @@
+// The host's part (stand-in for the Unity player: it loads the first scene, steps frames, delivers clicks), not the
+// game. Type `click NAME` (an active button), `wait SECONDS`, `quit`; after each, the game runs on and the screen shown
+// and its buttons are printed.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace Player
+{
+    static class Program
+    {
+        const string Help = "[Player] type: click NAME | wait SECONDS | quit";
+
+        static int Main()
+        {
+            Engine.Reset();
+            Engine.PersistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "velvoto")).FullName;
+            Engine.ResourcesPath = Boot.ResourcesFolder;
+            Boot.Register();
+            Engine.LoadScene(Boot.FirstSceneName);
+            RunOn(Boot.IntroTime + 2f);
+            Console.WriteLine(Help);
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                float seconds = 1f;
+                if (words.Length == 0) continue;
+                if (words[0] == "click" && words.Length == 2)
+                {
+                    if (!Boot.Click(words[1])) Console.WriteLine("[Player] no active button " + words[1]);
+                }
+                else if (!(words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
+                {
+                    Console.WriteLine(Help);
+                    continue;
+                }
+                RunOn(seconds);
+            }
+            Engine.Quit();
+            return 0;
+        }
+
+        static void RunOn(float seconds)
+        {
+            Engine.Run(seconds);
+            Console.WriteLine("[Player] screen: " + Boot.Screen + "; buttons: " + string.Join(", ", Boot.Buttons()));
+        }
+    }
+}
