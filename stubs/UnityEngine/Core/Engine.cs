@@ -278,6 +278,7 @@ namespace UnityEngine
 					if (!go.destroyed && go.activeInHierarchy)
 						foreach (var c in go.components.ToList()) if (!c.destroyed && c.awoken && c.IsEnabled) c.EngineUpdate(Time.deltaTime);
 				foreach (var c in Scripts(c => c.started)) Send(c, "LateUpdate");
+				foreach (var c in Scripts(c => c.started)) Send(c, "OnGUI");
 				RunRoutines(w => w is WaitForEndOfFrame);
 				foreach (var d in _destroyLater.Where(d => d.at <= Time.time).ToList()) { _destroyLater.Remove(d); _destroyQueue.Add(d.obj); }
 				while (_destroyQueue.Count > 0) { var o = _destroyQueue[0]; _destroyQueue.RemoveAt(0); DestroyNow(o); }
@@ -359,7 +360,7 @@ namespace UnityEngine
 				bool more;
 				try { more = top.MoveNext(); }
 				catch (Exception e) { Debug.LogException(e); co.Stop(); break; }
-				if (co.done) return; // stopped from inside its own step
+				if (co.done) break;
 				if (!more) { co.stack.Pop(); co.waitingOn = null; continue; }
 				var y = top.Current;
 				if (y is WaitForSeconds ws) co.waitUntil = Time.time + ws.seconds;
