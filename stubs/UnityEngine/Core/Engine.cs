@@ -225,6 +225,12 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
+		// An exception in a script's callback is logged, as the engine does, and the frame goes on.
+		internal static void Guard(Action call)
+		{
+			try { call(); }
+			catch (Exception e) { Debug.LogException(e); }
+		}
 		static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static MethodInfo FindMethod(Type type, string name, int args)
 		{

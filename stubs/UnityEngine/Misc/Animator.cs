@@ -131,7 +131,7 @@ namespace UnityEngine
             }
             _time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime) * speed;
             var current = State;
-            foreach (var b in current.Behaviours) b.OnStateUpdate(this, Info(current), 0);
+            foreach (var b in current.Behaviours) Engine.Guard(() => b.OnStateUpdate(this, Info(current), 0));
             if (State != current || _pending != null) return;
             var t = Pick(c.Any) ?? Pick(current.Out);
             if (t == null) return;
@@ -151,10 +151,10 @@ namespace UnityEngine
         {
             var old = State;
             if (old != null)
-                foreach (var b in old.Behaviours) b.OnStateExit(this, Info(old), 0);
+                foreach (var b in old.Behaviours) Engine.Guard(() => b.OnStateExit(this, Info(old), 0));
             State = next;
             _time = 0f;
-            foreach (var b in next.Behaviours) b.OnStateEnter(this, Info(next), 0);
+            foreach (var b in next.Behaviours) Engine.Guard(() => b.OnStateEnter(this, Info(next), 0));
         }
     }
 }

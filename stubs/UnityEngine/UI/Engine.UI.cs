@@ -24,7 +24,7 @@ namespace UnityEngine
             foreach (var c in go.GetComponents<Component>())
             {
                 if (c is IPointerClickHandler h && (!(c is Behaviour b) || b.enabled))
-                    h.OnPointerClick(data);
+                    Guard(() => h.OnPointerClick(data));
             }
         }
     }
