@@ -138,8 +138,6 @@ namespace VELVOTO.Tests
             return n;
         }
 
-        public static T Get<T>(object target, string field) { return target.Get<T>(field); }
-
         // ---- prefabs ----
 
         // A melee henchman as its prefab holds it: collider on the Interactables layer, nav agent, animation
