@@ -61,6 +61,7 @@ namespace VELVOTO.Tests
             ResetStatic(typeof(PlayerController), "_stunTimer", null);
             ResetStatic(typeof(TutorialManager), "_globalRead", false);
             GoalCollectionListener.ActiveListeners = 0;
+            ((System.Collections.IDictionary)typeof(DalvarenMessage).GetField("_handlers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             foreach (var t in new[] { typeof(PersistentSingleton<ScreenManager>), typeof(PersistentSingleton<Utilities>), typeof(PersistentSingleton<Localization>) })
                 ResetStatic(t, "_applicationIsQuitting", false);
 
@@ -137,8 +138,6 @@ namespace VELVOTO.Tests
             return n;
         }
 
-        public static T Get<T>(object target, string field) { return target.Get<T>(field); }
-
         // ---- prefabs ----
 
         // A melee henchman as its prefab holds it: collider on the Interactables layer, nav agent, animation
@@ -183,6 +182,17 @@ namespace VELVOTO.Tests
                 Hero(hero, go);
                 hero.superBeam = Child(go, "SuperBeam", new Vector3(0f, 1.4f, 0.5f));
                 hero.superBeam.SetActive(false);
+                hero.projectilePrefab = Engine.Prefab("Blast", p =>
+                {
+                    p.AddComponent<Rigidbody>().isKinematic = true;
+                    var trigger = p.AddComponent<SphereCollider>();
+                    trigger.isTrigger = true;
+                    trigger.radius = 0.1f;
+                    var blast = p.AddComponent<BlasterProjectile>();
+                    blast.projectileEffect = Child(p, "Beam", Vector3.zero);
+                    blast.impactEffect = Child(p, "Impact", Vector3.zero);
+                    blast.impactEffect.SetActive(false);
+                });
             });
         }
 
@@ -384,6 +394,7 @@ namespace VELVOTO.Tests
         static void BuildGameOver()
         {
             var go = new GameObject("GameOver");
+            go.AddComponent<SceneHelper>().CameraParent = go.transform;
             var ui = Child(go, "UI", Vector3.zero);
             GameOverUI = go.AddComponent<GameOverController>();
             GameOverUI.Set("_UIRoot", ui).Set("_gameOverHeader", Child(ui, "Header", Vector3.zero).AddComponent<Text>())
