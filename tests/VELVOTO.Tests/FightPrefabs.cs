@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace VELVOTO.Tests
 {
@@ -11,6 +12,36 @@ namespace VELVOTO.Tests
 		public static Func<GameObject> Hero(Character character)
 		{
 			return character == Character.HeroGuy ? Captain : character == Character.Cougar ? (Func<GameObject>)Cougar : LevelScene.IronMan;
+		}
+
+		// The hero with its super power button: a gaze target (the icon) whose interaction calls UseSuperPower.
+		public static Func<GameObject> WithPowerButton(Func<GameObject> hero)
+		{
+			return () =>
+			{
+				var go = hero();
+				var icon = go.transform.Find("SuperPowerButton/Icon").gameObject;
+				icon.AddComponent<SphereCollider>().radius = 0.15f;
+				var button = icon.AddComponent<CallbackInteractable>();
+				button.InteractionCallback = new UnityEvent();
+				button.HoverOnCallback = new UnityEvent();
+				button.HoverOffCallback = new UnityEvent();
+				Engine.AddPersistentListener(button.InteractionCallback, go.GetComponent<PlayerController>(), "UseSuperPower");
+				return go;
+			};
+		}
+
+		// The enemy with its target marker (the LookAt the super power targeting shows over it).
+		public static Func<GameObject> WithMarker(Func<GameObject> enemy)
+		{
+			return () =>
+			{
+				var go = enemy();
+				var marker = Engine.Prefab("Marker", m => go.GetComponent<EnemyBase>().Set("_UI", m.AddComponent<LookAt>()));
+				marker.transform.SetParent(go.transform, false);
+				marker.SetActive(false);
+				return go;
+			};
 		}
 
 		// Each hero's animator: Punch, its ranged attack and super attack, whose clips call the hero's methods.
