@@ -126,7 +126,7 @@ public class HeroGuyEnemy : BossEnemy
 				// Restores normal speed if the kill happened during slow motion.
 				if(Time.timeScale != 1)
 				{
-					TimeController.Instance.StartTimeWarp(TimeController.Instance.sloMoFactorCurve);
+					TimeController.Instance.StartTimeWarp(TimeController.Instance.sloMoFactorCurve, -1f);
 				}
 
 				_bDied           = true;

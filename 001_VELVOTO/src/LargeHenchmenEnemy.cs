@@ -105,7 +105,7 @@ public class LargeHenchmenEnemy : MobileMeleeEnemy
 
 		if(Time.timeScale != 1)
 		{
-			TimeController.Instance.StartTimeWarp(TimeController.Instance.sloMoFactorCurve);
+			TimeController.Instance.StartTimeWarp(TimeController.Instance.sloMoFactorCurve, -1f);
 		}
 	}
 
