@@ -116,6 +116,21 @@ namespace VELVOTO.Tests
 			return go;
 		}
 
+		// An explosive throwable (a grenade, or one of Bossanova's barrels): it stuns the hero it reaches.
+		public static GameObject Grenade()
+		{
+			return Engine.Prefab("Grenade", g =>
+			{
+				g.AddComponent<SphereCollider>().radius = 0.2f;
+				var body = g.AddComponent<Rigidbody>();
+				body.isKinematic = true;
+				var grenade = g.AddComponent<ExplosiveThrowable>().Set("_rigidBody", body);
+				grenade.meshRenderer = Child(g, "Mesh", Vector3.zero).AddComponent<MeshRenderer>();
+				grenade.trailRenderer = g.AddComponent<TrailRenderer>();
+				grenade.Set("_particleSystemEffect", Child(g, "Blast", Vector3.zero).AddComponent<ParticleSystem>());
+			});
+		}
+
 		// A grenadier: MobileShooterEnemy that runs into its shooting position and throws explosive grenades.
 		public static GameObject Grenadier()
 		{
@@ -126,18 +141,74 @@ namespace VELVOTO.Tests
 				go.AddComponent<MovementBehaviours>();
 				var ranged = go.AddComponent<RangedCombatBehaviours>();
 				ranged.throwingHand = Child(go, "Hand", new Vector3(0.3f, 1.6f, 0f)).transform;
-				ranged.throwablePrefab = Engine.Prefab("Grenade", g =>
-				{
-					g.AddComponent<SphereCollider>().radius = 0.2f;
-					var body = g.AddComponent<Rigidbody>();
-					body.isKinematic = true;
-					var grenade = g.AddComponent<ExplosiveThrowable>().Set("_rigidBody", body);
-					grenade.meshRenderer = Child(g, "Mesh", Vector3.zero).AddComponent<MeshRenderer>();
-					grenade.trailRenderer = g.AddComponent<TrailRenderer>();
-					grenade.Set("_particleSystemEffect", Child(g, "Blast", Vector3.zero).AddComponent<ParticleSystem>());
-				});
+				ranged.throwablePrefab = Grenade();
 				var enemy = go.AddComponent<MobileShooterEnemy>();
 				LevelScene.Enemy(enemy, go, go.GetComponent<Collider>());
+				go.AddComponent<EnemyInteractable>();
+			});
+		}
+
+		// A boss with its behaviour components: its animator's Jump clip calls the jump events and its DestroyDoor
+		// clip OnDestroyDoor; the melee target appears on its skeleton.
+		public static Func<GameObject> Boss<T>(BossPhases phase) where T : BossEnemy
+		{
+			return () => Engine.Prefab(typeof(T).Name, go =>
+			{
+				Body(typeof(T).Name, go, "LaunchProjectile");
+				var anim = go.GetComponent<Animator>();
+				((Engine.AnimatorController)anim.runtimeAnimatorController).AddState("Jump", 1.5f).AddState("DestroyDoor", 1f)
+					.AddTransition(null, "Jump", "JumpStart").AddTransition("Jump", "Idle", null, 1.5f).AddTransition(null, "DestroyDoor", "DestroyDoor")
+					.AddTransition("DestroyDoor", "Idle", null, 1f).AddEvent("Jump", 0.05f, "PrepForJump").AddEvent("Jump", 0.1f, "TakeOffGround")
+					.AddEvent("Jump", 1.4f, "ContinueMovement").AddEvent("DestroyDoor", 0.5f, "OnDestroyDoor");
+				var hand = Child(go, "Hand", new Vector3(0.4f, 1.5f, 0f)).transform;
+				if (typeof(T) == typeof(BossanovaEnemy))
+				{
+					go.AddComponent<LargeHenchmenAnimationController>();
+					go.AddComponent<BossanovaMovementBehaviours>();
+					go.AddComponent<BossanovaRangedCombatBehaviours>().throwingHand = hand;
+				}
+				else if (typeof(T) == typeof(SpaceManEnemy))
+				{
+					go.AddComponent<SpaceManBossAnimationController>();
+					go.AddComponent<SpacemanMovementBehaviours>();
+					var ranged = go.AddComponent<SpaceManRangedCombatBehaviours>();
+					ranged.rightHandTransform = ranged.leftHandTransform = hand;
+				}
+				else
+				{
+					go.AddComponent<HeroGuyBossAnimationController>();
+					go.AddComponent<SpacemanMovementBehaviours>();
+					var shield = Child(hand.gameObject, "BossShield", Vector3.zero);
+					var box = shield.AddComponent<BoxCollider>();
+					var thrown = shield.AddComponent<HeroGuyBossShield>().Set("_rigidBody", shield.AddComponent<Rigidbody>()).Set("_collider", box);
+					shield.GetComponent<Rigidbody>().isKinematic = true;
+					thrown.Set("_returnTransform", hand).Set("_visibleGO", Child(shield, "Visible", Vector3.zero)).Set("_trailRenderer", shield.AddComponent<TrailRenderer>());
+					go.AddComponent<HeroGuyRangedCombatBehaviours>().Set("_shield", thrown).Set("_shieldDefaultTransform", hand);
+				}
+				go.GetComponent<HenchmenAnimationController>().Set("_animator", anim);
+				go.AddComponent<MeleeCombatBehaviours>();
+				var boss = go.AddComponent<T>();
+				LevelScene.Enemy(boss, go, go.GetComponent<Collider>());
+				boss.bossPhase = phase;
+				boss._characterAnimator = anim;
+				boss.skeletonRoot = Child(go, "Skeleton", new Vector3(0f, 1.3f, 0.2f)).transform;
+				var target = Child(go, "MeleeTarget", Vector3.zero);
+				target.layer = LevelScene.Interactables;
+				target.AddComponent<SphereCollider>().radius = 0.3f;
+				target.AddComponent<Animator>();
+				var melee = target.AddComponent<SpecialMeleeEnemyInteractable>();
+				melee.lookAtComponent = target.AddComponent<LookAt>();
+				boss.Set("_meleeInteractable", melee);
+				if (boss is SpaceManEnemy sm)
+				{
+					sm.rightHandLaser = sm.leftHandLaser = sm.laserChargeEffectsLeft = sm.laserChargeEffectsRight = Child(go, "Laser", Vector3.zero);
+					sm.footThrusters = sm.handThrusters = new[] { Child(go, "Thruster", Vector3.zero) };
+				}
+				if (boss is HeroGuyEnemy)
+				{
+					boss.Set("_shieldReturnTransform", hand);
+					go.GetComponentInChildren<HeroGuyBossShield>().Set("_heroGuyOwner", boss);
+				}
 				go.AddComponent<EnemyInteractable>();
 			});
 		}
