@@ -38,6 +38,8 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == _parent) return;
+			// No cycles: a transform is never put under itself or one of its children.
+			if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot parent " + name + " under itself or its child " + p.name); return; }
 			Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
 			int sceneHandle = gameObject.sceneHandle;
 			Engine.ChangeActive(gameObject, () =>
