@@ -40,15 +40,16 @@ namespace VELVOTO.Tests
 			return new AreaSpec { Waves = new[] { new[] { 0f } }, Enemy = FightPrefabs.Boss<T>(phase), State = state };
 		}
 
-		// Fights the boss by gaze: its melee target while that shows, its body otherwise.
-		static bool Beat(Func<bool> done, float maxSeconds)
+		// Fights the boss by gaze: its melee target while that shows, its body otherwise. To finish it in melee, the
+		// hero holds fire at its last 300 points while it can be shot (ranged stage) and looks aside.
+		static bool Beat(BossEnemy boss, bool finishInMelee)
 		{
 			return Engine.RunUntil(() =>
 			{
-				var boss = UnityEngine.Object.FindObjectOfType<BossEnemy>();
-				if (boss) LevelScene.Look(boss.MeleeInteractable.IsActive ? boss.MeleeInteractable.transform.position : boss.ShootingTarget.position);
-				return done();
-			}, maxSeconds);
+				bool hold = finishInMelee && boss.GetHealthPoints <= 300 && boss.Collider.enabled;
+				LevelScene.Look(hold ? boss.transform.position + new Vector3(8f, 1.6f, 0f) : boss.MeleeInteractable.IsActive ? boss.MeleeInteractable.transform.position : boss.ShootingTarget.position);
+				return boss.IsDead;
+			}, 120f);
 		}
 
 		static T State<T>() where T : BaseStateMachineBehaviour { return ScriptableObject.CreateInstance<T>(); }
@@ -105,13 +106,19 @@ namespace VELVOTO.Tests
 				Assert.True(Engine.RunUntil(() => (boss = UnityEngine.Object.FindObjectOfType<BossEnemy>()) != null, 3f));
 				Assert.Equal(health[(int)boss.bossPhase], boss.GetHealthPoints);
 				Assert.Equal(phase == 1, boss.IsInFinalPhase);
-				Assert.True(Beat(() => boss.IsDead, 90f));
+				Assert.True(Beat(boss, phase == 0));
 				LevelScene.Look(LevelScene.Points[phase + 1].transform.position + new Vector3(10f, 1.6f, 0f));
 				if (phase == 0)
 				{
-					// Beaten before its last phase, the boss runs off to its retreat and leaves the area.
+					// Beaten in melee before its last phase, the boss jumps back, taunts, runs off to its retreat and leaves.
 					Vector3 last = boss.transform.position;
-					Assert.True(Engine.RunUntil(() => { if (boss) last = boss.transform.position; return !boss && LevelScene.Points[2].gameObject.activeSelf; }, 30f));
+					bool jumped = false;
+					Assert.True(Engine.RunUntil(() =>
+					{
+						if (boss) { last = boss.transform.position; jumped |= boss.GetComponent<HenchmenAnimationController>().IsJumping; }
+						return !boss && LevelScene.Points[2].gameObject.activeSelf;
+					}, 30f));
+					Assert.True(jumped);
 					Assert.InRange(Vector3.Distance(last, LevelScene.Points[1].transform.position + new Vector3(0f, 0f, 14f)), 0f, 0.5f);
 				}
 			}
