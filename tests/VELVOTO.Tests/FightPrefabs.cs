@@ -148,9 +148,9 @@ namespace VELVOTO.Tests
 			});
 		}
 
-		// A boss with its behaviour components: its animator's Jump clip calls the jump events and its DestroyDoor
-		// clip OnDestroyDoor; the melee target appears on its skeleton.
-		public static Func<GameObject> Boss<T>(BossPhases phase) where T : BossEnemy
+		// A large henchman or a boss with its behaviour components: its animator's Jump clip calls the jump events and
+		// its DestroyDoor clip OnDestroyDoor; the melee target appears on its skeleton.
+		public static Func<GameObject> Boss<T>(BossPhases phase = BossPhases.PhaseOne) where T : LargeHenchmenEnemy
 		{
 			return () => Engine.Prefab(typeof(T).Name, go =>
 			{
@@ -174,7 +174,7 @@ namespace VELVOTO.Tests
 					var ranged = go.AddComponent<SpaceManRangedCombatBehaviours>();
 					ranged.rightHandTransform = ranged.leftHandTransform = hand;
 				}
-				else
+				else if (typeof(T) == typeof(HeroGuyEnemy))
 				{
 					go.AddComponent<HeroGuyBossAnimationController>();
 					go.AddComponent<SpacemanMovementBehaviours>();
@@ -185,12 +185,20 @@ namespace VELVOTO.Tests
 					thrown.Set("_returnTransform", hand).Set("_visibleGO", Child(shield, "Visible", Vector3.zero)).Set("_trailRenderer", shield.AddComponent<TrailRenderer>());
 					go.AddComponent<HeroGuyRangedCombatBehaviours>().Set("_shield", thrown).Set("_shieldDefaultTransform", hand);
 				}
+				else
+				{
+					go.AddComponent<LargeHenchmenAnimationController>();
+					go.AddComponent<MovementBehaviours>();
+				}
 				go.GetComponent<HenchmenAnimationController>().Set("_animator", anim);
 				go.AddComponent<MeleeCombatBehaviours>();
 				var boss = go.AddComponent<T>();
 				LevelScene.Enemy(boss, go, go.GetComponent<Collider>());
-				boss.bossPhase = phase;
-				boss._characterAnimator = anim;
+				if (boss is BossEnemy b)
+				{
+					b.bossPhase = phase;
+					b._characterAnimator = anim;
+				}
 				boss.skeletonRoot = Child(go, "Skeleton", new Vector3(0f, 1.3f, 0.2f)).transform;
 				var target = Child(go, "MeleeTarget", Vector3.zero);
 				target.layer = LevelScene.Interactables;

@@ -83,5 +83,56 @@ namespace VELVOTO.Tests
 			Assert.True(LevelScene.GazeUntil(grenadier, () => grenadier.IsDead, 2f));
 			Assert.False(hero.isStunned);
 		}
+
+		[Fact]
+		public void ALargeHenchmanFightsInSlowMotionUntilItsMeleeTargetIsPunchedThriceThenTimeComesBack()
+		{
+			LevelScene.Play(new LevelSpec { Name = "J19Slomo", Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = FightPrefabs.Boss<LargeHenchmenEnemy>() } } });
+			LevelScene.Travel(LevelScene.Points[1]);
+			LargeHenchmenEnemy big = null;
+			Assert.True(Engine.RunUntil(() => (big = Object.FindObjectOfType<LargeHenchmenEnemy>()) != null, 3f));
+			Assert.Equal(300, big.GetHealthPoints);
+
+			float slowest = 1f;
+			Assert.True(Engine.RunUntil(() =>
+			{
+				slowest = Mathf.Min(slowest, Time.timeScale);
+				LevelScene.Look(big.MeleeInteractable.IsActive ? big.MeleeInteractable.transform.position : big.ShootingTarget.position);
+				return big.IsDead;
+			}, 30f));
+			Assert.InRange(slowest, 0f, 0.5f);
+			LevelScene.Look(new Vector3(10f, 1.6f, 20f));
+			Engine.Run(3f);
+			Assert.Equal(1f, Time.timeScale);
+		}
+
+		[Fact]
+		public void AShotBarrelExplodesKillingTheEnemiesAroundItAndGoesAway()
+		{
+			ExplodableInteractable barrel = null;
+			LevelScene.Play(new LevelSpec
+			{
+				Name = "J19Barrel", Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f } } } },
+				Content = content =>
+				{
+					var go = LevelScene.Child(content, "Barrel", new Vector3(2f, 0.5f, 25f));
+					go.layer = LevelScene.Interactables;
+					go.AddComponent<SphereCollider>();
+					barrel = go.AddComponent<ExplodableInteractable>();
+					barrel.Epicenter = go.transform;
+					barrel.Set("_explosion", LevelScene.Child(go, "Explosion", Vector3.zero).AddComponent<Explosion>());
+					barrel.Set("_mesh", LevelScene.Child(go, "Mesh", Vector3.zero)).Set("_explosionRadius", 4f);
+				}
+			});
+			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Look(LevelScene.Points[0]);
+			Assert.True(Engine.RunUntil(() => LevelScene.AliveEnemies() == 2, 3f));
+			var heroAnimator = PlayerController.Instance.GetComponent<Animator>();
+			var states = new List<string>();
+			Assert.True(LevelScene.GazeUntil(barrel, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return LevelScene.AliveEnemies() == 0; }, 3f));
+			Assert.Contains("Shoot", states);
+			Assert.Equal(10, GameplayManager.Instance.SuperMeterPoints);
+			Assert.True(Engine.RunUntil(() => !barrel, 3f));
+		}
 	}
 }
