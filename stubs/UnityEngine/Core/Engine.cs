@@ -278,6 +278,7 @@ namespace UnityEngine
 					if (!go.destroyed && go.activeInHierarchy)
 						foreach (var c in go.components.ToList()) if (!c.destroyed && c.awoken && c.IsEnabled) c.EngineUpdate(Time.deltaTime);
 				foreach (var c in Scripts(c => c.started)) Send(c, "LateUpdate");
+				foreach (var c in Scripts(c => c.started)) Send(c, "OnGUI");
 				RunRoutines(w => w is WaitForEndOfFrame);
 				foreach (var d in _destroyLater.Where(d => d.at <= Time.time).ToList()) { _destroyLater.Remove(d); _destroyQueue.Add(d.obj); }
 				while (_destroyQueue.Count > 0) { var o = _destroyQueue[0]; _destroyQueue.RemoveAt(0); DestroyNow(o); }
