@@ -163,12 +163,16 @@ namespace UnityEngine
 			}
 		}
 
-		// The engine's serializer never leaves a serialized string, list, array or serializable class null.
+		// The engine's serializer never leaves a serialized string, list, array or serializable class null
+		// (also inside the game's serializable structs).
 		internal static void InitSerialized(object obj, int depth = 0)
 		{
 			if (depth > 7) return;
 			foreach (var fi in SerializedFields(obj.GetType()))
 			{
+				var st = fi.FieldType;
+				if (st.IsValueType && !st.IsPrimitive && !st.IsEnum && st.IsSerializable && st.Assembly != typeof(Object).Assembly && st.Assembly != typeof(object).Assembly)
+				{ var sv = fi.GetValue(obj); InitSerialized(sv, depth + 1); fi.SetValue(obj, sv); continue; }
 				if (fi.GetValue(obj) != null) continue;
 				var ft = fi.FieldType;
 				if (ft == typeof(string)) fi.SetValue(obj, "");
