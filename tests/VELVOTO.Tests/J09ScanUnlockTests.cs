@@ -116,6 +116,12 @@ namespace VELVOTO.Tests
             VuforiaScene.Scan("Oreo");
             menu.Confirm<BoosterReceivedPanel>("_oKButton");
             Assert.Equal(2, PlayerProgress.GetBoosterCount());
+
+            // Back leaves the camera: the AR scene is unloaded.
+            MenuScene.Click(menu.Panel<VuforiaScanningMainPanel>(), "_backButton");
+            Engine.Run(1f);
+            Assert.Null(Object.FindObjectOfType<VuforiaBehaviour>());
+            Assert.False(menu.Panel<VuforiaScanningMainPanel>().gameObject.activeSelf);
         }
     }
 
