@@ -225,6 +225,12 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
+		// An exception in a script's callback is logged, as the engine does, and the frame goes on.
+		internal static void Guard(Action call)
+		{
+			try { call(); }
+			catch (Exception e) { Debug.LogException(e); }
+		}
 		static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static MethodInfo FindMethod(Type type, string name, int args)
 		{
@@ -278,6 +284,7 @@ namespace UnityEngine
 					if (!go.destroyed && go.activeInHierarchy)
 						foreach (var c in go.components.ToList()) if (!c.destroyed && c.awoken && c.IsEnabled) c.EngineUpdate(Time.deltaTime);
 				foreach (var c in Scripts(c => c.started)) Send(c, "LateUpdate");
+				foreach (var c in Scripts(c => c.started)) Send(c, "OnGUI");
 				RunRoutines(w => w is WaitForEndOfFrame);
 				foreach (var d in _destroyLater.Where(d => d.at <= Time.time).ToList()) { _destroyLater.Remove(d); _destroyQueue.Add(d.obj); }
 				while (_destroyQueue.Count > 0) { var o = _destroyQueue[0]; _destroyQueue.RemoveAt(0); DestroyNow(o); }
@@ -359,6 +366,7 @@ namespace UnityEngine
 				bool more;
 				try { more = top.MoveNext(); }
 				catch (Exception e) { Debug.LogException(e); co.Stop(); break; }
+				if (co.done) break;
 				if (!more) { co.stack.Pop(); co.waitingOn = null; continue; }
 				var y = top.Current;
 				if (y is WaitForSeconds ws) co.waitUntil = Time.time + ws.seconds;
