@@ -1,11 +1,10 @@
+using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace VELVOTO.Tests
 {
-    using Screens; // before the VELVOTO screens of the same names
-
     public class J03IntroTests
     {
         [Fact]
@@ -13,22 +12,22 @@ namespace VELVOTO.Tests
         {
             TestHost.Fresh();
             AudioController.Playing.Clear();
+            Boot.Register();
             bool loadingShown = false;
             Engine.RegisterScene("LoadingMenuScene", () => loadingShown = true);
-            var animator = MenuHost.Enter(ScriptableObject.CreateInstance<IntroScreen>(),
-                g => MenuHost.Child<IntroMainPanel>(g).gameObject.SetActive(false));
-            var intro = MenuHost.Panel<IntroMainPanel>();
+            Engine.LoadScene(Boot.FirstSceneName);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<IntroMainPanel>() != null, 2f));
+            var intro = Object.FindObjectOfType<IntroMainPanel>();
             var legal = Constants.Scene.GetHelperInContent<LegalLineHelper>();
 
             Assert.True(loadingShown);
-            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-            Assert.True(intro.gameObject.activeSelf);
+            Assert.Equal(Boot.MenuScene, SceneManager.GetActiveScene().name);
             Assert.False(legal.gameObject.activeSelf);
             Engine.Step();
             Assert.Contains(AudioController.Playing, a => a.AudioID == "Music_MainMenu");
 
-            animator.SetTrigger("Previous");
-            Engine.Step();
+            Engine.Run(Boot.IntroTime);
+            Assert.Equal("MainMenu", Boot.Screen);
             Assert.False(intro.gameObject.activeSelf);
             Assert.True(legal.gameObject.activeSelf);
         }

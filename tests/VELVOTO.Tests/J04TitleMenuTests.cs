@@ -1,3 +1,5 @@
+using System.Reflection;
+using Player;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,53 +9,51 @@ namespace VELVOTO.Tests
     public class J04TitleMenuTests
     {
         [Fact]
-        public void TitleButtonsSetTheirTriggersAndPlayOpensModeChoiceOnceIntroHasUnlocked()
+        public void TitleButtonsSetTheirTriggersAndThePanelLocksAfterTheFirstClick()
         {
             TestHost.Fresh();
-            var animator = MenuHost.MainMenu();
-            var title = MenuHost.Panel<TitlePanel>();
-            var modeChoice = MenuHost.Panel<PlayModeChoosingPanel>();
+            Boot.Register();
+            typeof(TitlePanel).GetField("bRuninngFirstTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+            Engine.LoadScene(Boot.FirstSceneName);
+            Assert.True(Engine.RunUntil(() => Boot.Screen == "MainMenu", Boot.IntroTime + 2f));
+            var animator = Object.FindObjectOfType<ScreenManager>().GetComponent<Animator>();
+            Assert.Equal("Version: 1.0", Object.FindObjectOfType<TitlePanel>().Get<Text>("_version").text);
 
-            Assert.True(title.gameObject.activeSelf);
-            Assert.Equal("Version: 1.0", title.Get<Text>("_version").text);
-            Assert.True(Engine.IsTriggerSet(title.Get<Animator>("_panelAnimator"), "Intro"));
+            // Locked while its intro clip plays: the click is dropped. Then Play opens the mode choice.
+            Boot.Click("Play");
+            Assert.DoesNotContain("Nope", Boot.Buttons());
+            Engine.Run(Boot.ClipLength + 0.1f);
+            Boot.Click("Play");
+            Assert.Contains("Nope", Boot.Buttons());
+            Boot.Click("Cancel");
+            Assert.DoesNotContain("Nope", Boot.Buttons());
 
-            // Locked while the intro clip plays: the click is dropped.
-            title.OnPlayButton();
-            Assert.False(modeChoice.gameObject.activeSelf);
-            title.OnIntroAnimationFinished();
-            title.OnPlayButton();
-            Assert.True(modeChoice.gameObject.activeSelf);
-            modeChoice.OnCancelButton();
-            Assert.False(modeChoice.gameObject.activeSelf);
-
-            // Each button sets its trigger; the panel then stays locked, so a second click is dropped, until the
-            // screen is left (the panel hides) and entered again.
-            var buttons = new (System.Action click, string trigger)[] { (title.OnScanButton, "MainMenu.Scan"),
-                (title.OnSettingsButton, "MainMenu.Settings"), (title.OnGalleryButton, "MainMenu.Gallery") };
-            foreach (var (click, trigger) in buttons)
+            // Each button sets its trigger; the panel then stays locked, so a second click is dropped.
+            foreach (var (button, back) in new[] { ("Settings", "Cancel"), ("Gallery", "Back"), ("Scan", null) })
             {
-                click();
-                title.OnPlayButton();
-                Assert.Equal(new[] { trigger }, Engine.SetTriggers(animator));
-                Assert.False(modeChoice.gameObject.activeSelf);
-                animator.ResetTrigger(trigger);
-                animator.SetTrigger("Previous");
-                Engine.Step();
-                animator.SetTrigger("Screen");
-                Engine.Step();
+                Boot.Click(button);
+                Boot.Click("Play");
+                Assert.DoesNotContain("Nope", Boot.Buttons());
+                Assert.Equal(new[] { "MainMenu." + button }, Engine.SetTriggers(animator));
+                Engine.Run(1f);
+                Assert.Equal(button, Boot.Screen);
+                if (back == null) break;
+                Boot.Click(back);
+                Engine.Run(1f);
+                Assert.Equal("MainMenu", Boot.Screen);
             }
 
             // The older title manager: its state sets the camera's state and the one canvas that takes input.
             TitleScreenManager manager = null;
             Engine.Build(() =>
             {
-                manager = new GameObject("Title").AddComponent<TitleScreenManager>();
-                manager.CameraAnimator = manager.gameObject.AddComponent<Animator>();
-                manager.CanvasMainMenu = MenuHost.Child<GraphicRaycaster>(manager.gameObject);
-                manager.CanvasScanMenu = MenuHost.Child<GraphicRaycaster>(manager.gameObject);
-                manager.CanvasSettings = MenuHost.Child<GraphicRaycaster>(manager.gameObject);
-                manager.CanvasFacebook = MenuHost.Child<GraphicRaycaster>(manager.gameObject);
+                var go = new GameObject("Title");
+                manager = go.AddComponent<TitleScreenManager>();
+                manager.CameraAnimator = go.AddComponent<Animator>();
+                manager.CanvasMainMenu = new GameObject("Main").AddComponent<GraphicRaycaster>();
+                manager.CanvasScanMenu = new GameObject("Scan").AddComponent<GraphicRaycaster>();
+                manager.CanvasSettings = new GameObject("Settings").AddComponent<GraphicRaycaster>();
+                manager.CanvasFacebook = new GameObject("Facebook").AddComponent<GraphicRaycaster>();
             });
             manager.CurrentState = TitleScreenManager.ScreenStates.SettingsMenu;
             Assert.Equal(3, manager.CameraAnimator.GetInteger("StateScreen"));

@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -5,31 +6,30 @@ namespace VELVOTO.Tests
 {
     public class J05PlayModeTests
     {
-        Animator _animator;
-        VRInstructionPanel _instruction;
-
-        // Title → Play → Yes → health and safety → Continue: the VR instruction shows, the legal line hidden.
-        void ToInstruction()
+        static void ToModeChoice()
         {
             TestHost.Fresh();
-            _animator = MenuHost.MainMenu();
-            var title = MenuHost.Panel<TitlePanel>();
-            title.OnIntroAnimationFinished();
-            title.OnPlayButton();
-            MenuHost.Panel<PlayModeChoosingPanel>().OnYesButton();
-            var safety = MenuHost.Panel<HealthAndSafetyPanel>();
-            Assert.True(safety.gameObject.activeSelf);
-            safety.OnContinueButton();
-            _instruction = MenuHost.Panel<VRInstructionPanel>();
-            Assert.True(_instruction.gameObject.activeSelf);
-            Assert.False(Constants.Scene.GetHelperInContent<LegalLineHelper>().gameObject.activeSelf);
+            Boot.Register();
+            Engine.LoadScene(Boot.FirstSceneName);
+            Engine.Run(Boot.IntroTime + 1f);
+            Boot.Click("Play");
         }
 
-        void AssertPlayStarted(bool inVR)
+        // Yes, then Continue on health and safety: the VR instruction shows, the legal line hidden.
+        static void ToInstruction()
         {
-            Assert.True(Engine.IsTriggerSet(_animator, "MainMenu.Play"));
-            Assert.Equal(inVR, _animator.GetBool("PlayInVR"));
-            Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
+            ToModeChoice();
+            Boot.Click("Yes");
+            Assert.NotNull(Object.FindObjectOfType<HealthAndSafetyPanel>());
+            Boot.Click("Continue");
+            Assert.NotNull(Object.FindObjectOfType<VRInstructionPanel>());
+            Assert.Null(Object.FindObjectOfType<LegalLineHelper>());
+        }
+
+        static void AssertPlaying(bool inVR)
+        {
+            Assert.Equal("WarRoom", Boot.Screen);
+            Assert.Equal(inVR, Object.FindObjectOfType<ScreenManager>().GetComponent<Animator>().GetBool("PlayInVR"));
         }
 
         [Fact]
@@ -37,10 +37,9 @@ namespace VELVOTO.Tests
         {
             ToInstruction();
             Engine.Run(14.9f);
-            Assert.False(Engine.IsTriggerSet(_animator, "MainMenu.Play"));
+            Assert.Equal("MainMenu", Boot.Screen);
             Engine.Run(0.2f);
-            Assert.False(_instruction.gameObject.activeSelf);
-            AssertPlayStarted(inVR: true);
+            AssertPlaying(inVR: true);
         }
 
         [Fact]
@@ -53,22 +52,19 @@ namespace VELVOTO.Tests
             Engine.Run(1.5f);
             Engine.SetAcceleration(new Vector3(-1f, 0f, 0f));
             Engine.Run(1.9f);
-            Assert.False(Engine.IsTriggerSet(_animator, "MainMenu.Play"));
+            Assert.Equal("MainMenu", Boot.Screen);
             Engine.Run(0.2f);
-            AssertPlayStarted(inVR: true);
+            AssertPlaying(inVR: true);
         }
 
         [Fact]
         public void NopePlaysInNonVRAtOnce()
         {
-            TestHost.Fresh();
-            _animator = MenuHost.MainMenu();
-            var title = MenuHost.Panel<TitlePanel>();
-            title.OnIntroAnimationFinished();
-            title.OnPlayButton();
-            MenuHost.Panel<PlayModeChoosingPanel>().OnNopeButton();
-            Assert.True(TorbeDor.PersistentSingleton<ScreenManager>.Instance.PlayInNonVR);
-            AssertPlayStarted(inVR: false);
+            ToModeChoice();
+            Boot.Click("Nope");
+            Engine.Step();
+            Assert.True(ScreenManager.Instance.PlayInNonVR);
+            AssertPlaying(inVR: false);
         }
     }
 }

@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using Player;
 using Prime31;
+using TorbeDor.UISystem;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace VELVOTO.Tests
 {
@@ -29,35 +33,83 @@ namespace VELVOTO.Tests
             EtceteraAndroid.savedImages.Clear();
             LockedContentManager.LockItem("WallpaperIM");
             LockedContentManager.UnlockItem("WallpaperCA");
-            var animator = MenuHost.Enter(ScriptableObject.CreateInstance<Screens.GalleryScreen>(), g =>
-            {
-                var panel = MenuHost.Child<GalleryMainPanel>(g);
-                var prompt = MenuHost.Child<GallerySavePromptPanel>(g);
-                panel.Set("_lockedPanel", MenuHost.Child<GalleryLockedPanel>(g)).Set("_savePromptPanel", prompt);
-                prompt.Set("_savedPanel", MenuHost.Child<GallerySavedPanel>(g));
-                foreach (Transform t in g.transform) t.gameObject.SetActive(false);
-            });
-            var main = MenuHost.Panel<GalleryMainPanel>();
-            var locked = MenuHost.Panel<GalleryLockedPanel>();
-            var save = MenuHost.Panel<GallerySavePromptPanel>();
-            Assert.True(main.gameObject.activeSelf);
+            Boot.Register();
+            Engine.LoadScene(Boot.FirstSceneName);
+            Engine.Run(Boot.IntroTime + 1f);
+            Boot.Click("Gallery");
+            Engine.Run(1f);
+            Assert.Equal("Gallery", Boot.Screen);
 
-            main.OnSelectWallpaper("WallpaperIM");
-            Assert.True(locked.gameObject.activeSelf);
-            Assert.False(save.gameObject.activeSelf);
-            locked.Hide();
+            Boot.Click("WallpaperIM");
+            Assert.NotNull(Object.FindObjectOfType<GalleryLockedPanel>());
+            Assert.DoesNotContain("Yes", Boot.Buttons());
+            Boot.Click("OK");
 
-            main.OnSelectWallpaper("WallpaperCA");
-            Assert.True(save.gameObject.activeSelf);
-            save.OnYesButton();
-            Assert.False(save.gameObject.activeSelf);
-            Assert.True(MenuHost.Panel<GallerySavedPanel>().gameObject.activeSelf);
+            Boot.Click("WallpaperCA");
+            Boot.Click("Yes");
+            Assert.DoesNotContain("Yes", Boot.Buttons());
+            Assert.NotNull(Object.FindObjectOfType<GallerySavedPanel>());
             AssertSaved("WallpaperCA");
 
-            main.OnBackButton();
+            Boot.Click("OK");
+            Boot.Click("Back");
+            Engine.Run(1f);
+            Assert.Equal("MainMenu", Boot.Screen);
+        }
+
+        [Fact]
+        public void SecondUISystemGalleryLocksOrSavesTheSelectedWallpaper()
+        {
+            TestHost.Fresh();
+            EtceteraAndroid.savedImages.Clear();
+            LockedContentManager.LockItem("WallpaperIM");
+            LockedContentManager.UnlockItem("WallpaperCA");
+            VELVOTO.UI.GalleryMainPanel main = null;
+            BasePanel locked = null, save = null, saved = null;
+            Engine.Build(() =>
+            {
+                var manager = new GameObject("Screens").AddComponent<ScreensManager>();
+                var gallery = Child<GalleryScreen>(manager.gameObject, "Gallery");
+                main = Child<VELVOTO.UI.GalleryMainPanel>(gallery.gameObject, "Main");
+                locked = Popup<VELVOTO.UI.WallpaperLockedPanel>(gallery, "_oKButton");
+                save = Popup<VELVOTO.UI.SaveWallpaperPanel>(gallery, "_yesButton", "_noButton");
+                saved = Popup<VELVOTO.UI.SavedPromptPanel>(gallery, "_oKButton");
+                manager.Set("_screens", new TorbeDor.UISystem.BaseScreen[] { gallery }).Set("_routes", new ScreensManager.ScreenRoute[0]);
+            });
             Engine.Step();
-            Assert.Equal("Out", Engine.AnimatorStateName(animator));
-            Assert.False(main.gameObject.activeSelf);
+            Assert.True(main.gameObject.activeSelf);
+
+            main.SelectedWallpaper("WallpaperIM");
+            Assert.True(locked.gameObject.activeSelf);
+            Click(locked, "_oKButton");
+            Assert.False(locked.gameObject.activeSelf);
+
+            main.SelectedWallpaper("WallpaperCA");
+            Assert.True(save.gameObject.activeSelf);
+            Click(save, "_yesButton");
+            Assert.False(save.gameObject.activeSelf);
+            Assert.True(saved.gameObject.activeSelf);
+            AssertSaved("WallpaperCA");
+        }
+
+        static void Click(BasePanel panel, string button)
+        {
+            Engine.Click(panel.Get<Button>(button).gameObject);
+        }
+
+        // A popup of the screen (opened by the screen's code) with its buttons.
+        static T Popup<T>(Component screen, params string[] buttons) where T : BasePanel
+        {
+            var panel = Child<T>(screen.gameObject, typeof(T).Name).Set("_type", "popup");
+            foreach (var b in buttons) panel.Set(b, Child<Button>(panel.gameObject, b));
+            return panel;
+        }
+
+        static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
         }
     }
 }
