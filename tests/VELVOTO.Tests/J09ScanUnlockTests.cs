@@ -1,67 +1,36 @@
 using System.Linq;
+using Player;
 using Prime31;
-using Screens;
 using TorbeDor.UISystem;
 using UnityEngine;
 using UnityEngine.UI;
 using VELVOTO.UI;
 using Vuforia;
 using Xunit;
-using BaseScreen = TorbeDor.UISystem.BaseScreen;
 
 namespace VELVOTO.Tests
 {
     public class J09ScanUnlockTests
     {
         [Fact]
-        public void CharacterPackScannedFromTheScanMenuUnlocksCharacterBP()
+        public void CharacterPackScannedFromTheTitleMenusScanUnlocksCharacterBP()
         {
             TestHost.Fresh();
             J27ProgressTests.Launch();
             FlurryAnalytics.events.Clear();
-            Animator screens = null;
-            Engine.SetBuildScenes("MainMenu", "VuforiaScene");
+            Boot.Register();
             VuforiaScene.Register("Walmart");
-            // The menu scene: its audio and scan controller, the panels container and the screen flow with the scan menu's state.
-            Engine.RegisterScene("MainMenu", () =>
-            {
-                new GameObject("Audio").AddComponent<MainMenuAudioManager>().gameObject.AddComponent<VuforiaController>();
-                var container = new GameObject("Panels") { tag = "PanelsContainer" };
-                VuforiaScene.Child(container, "Normal", true);
-                var panels = Engine.Prefab("ScanPanels", group =>
-                {
-                    var notice = VuforiaScene.Child(group, "CameraNotice", false).AddComponent<CameraNoticePanel>();
-                    var main = VuforiaScene.Child(group, "Main", true);
-                    main.AddComponent<TelmevioMainPanel>().Set("_cameraNotice", notice)
-                        .Set("_unlockedCounterText", VuforiaScene.Child(main, "Counter", true).AddComponent<Text>())
-                        .Set("_boosterCountText", VuforiaScene.Child(main, "Boosters", true).AddComponent<Text>())
-                        .Set("_boosterLock", VuforiaScene.Child(main, "BoosterLock", true));
-                    var scan = VuforiaScene.Child(group, "ScanUI", false);
-                    scan.AddComponent<ScanUIPanel>().Set("_scanMiddle", VuforiaScene.Child(scan, "Middle", true))
-                        .Set("_loadMainMenu", VuforiaScene.Child(scan, "LoadMenu", true)).Set("_loadScanning", VuforiaScene.Child(scan, "LoadScan", true));
-                });
-                var screen = ScriptableObject.CreateInstance<TelmevioScreen>().Set("_panelGroupPrefab", panels).Set("_levelName", "MainMenu");
-                var flow = new GameObject("ScreenManager");
-                flow.AddComponent<ScreenHelper>();
-                screens = flow.AddComponent<Animator>();
-                screens.runtimeAnimatorController = new Engine.AnimatorController("Screens").AddState("MainMenu").AddState("Scan", screen)
-                    .AddTransition("MainMenu", "Scan", "MainMenu.Scan").AddTransition("Scan", "MainMenu", "Previous");
-                flow.AddComponent<ScreenManager>().Set("_animator", screens);
-            });
-            Engine.LoadScene("MainMenu");
-            Engine.Step();
-
-            ScreenManager.Instance.TriggerTransitionWithName("MainMenu.Scan");
-            Engine.Step();
-            var container = GameObject.FindWithTag("PanelsContainer");
-            var mainPanel = container.GetComponentInChildren<TelmevioMainPanel>(true);
-            var scanUI = container.GetComponentInChildren<ScanUIPanel>(true);
-            Assert.True(mainPanel.gameObject.activeInHierarchy);
+            Engine.LoadScene(Boot.FirstSceneName);
+            Assert.True(Engine.RunUntil(() => Boot.Screen == "MainMenu", Boot.IntroTime + 2f));
+            Engine.Run(Boot.ClipLength + 0.1f);
+            Boot.Click("Scan");
+            Engine.Run(1f);
+            Assert.Equal("Scan", Boot.Screen);
 
             // Scan, then yes to the camera notice: the scan UI loads the AR scene over the menu.
-            mainPanel.OnScanButton();
-            container.GetComponentInChildren<CameraNoticePanel>(true).OnYesButton();
-            Assert.False(mainPanel.gameObject.activeSelf);
+            Boot.Click("Scan");
+            Boot.Click("Yes");
+            var scanUI = Object.FindObjectOfType<ScanUIPanel>();
             Assert.True(Engine.RunUntil(() => !scanUI.Get<GameObject>("_scanMiddle").activeSelf, 2f));
             Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.Mode);
 
@@ -71,8 +40,8 @@ namespace VELVOTO.Tests
                 FlurryAnalytics.events.Select(e => e.name + ":" + e.parameters.Values.Single()));
 
             // Back returns to the scan menu and drops the AR scene.
-            scanUI.OnBackButton();
-            Assert.True(mainPanel.gameObject.activeSelf);
+            Boot.Click("Back");
+            Assert.Contains("Scan", Boot.Buttons());
             Assert.Null(Object.FindObjectOfType<VuforiaBehaviour>());
         }
 
