@@ -129,8 +129,11 @@ namespace UnityEngine
                 Switch(next);
                 return;
             }
+            float before = _time;
             _time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime) * speed;
             var current = State;
+            foreach (var e in current.Events.ToArray())
+                if (e.time > before && e.time <= _time && State == current) Engine.SendMessageTo(gameObject, e.function, e.arg);
             foreach (var b in current.Behaviours) b.OnStateUpdate(this, Info(current), 0);
             if (State != current || _pending != null) return;
             var t = Pick(c.Any) ?? Pick(current.Out);

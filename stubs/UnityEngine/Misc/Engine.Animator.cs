@@ -17,6 +17,7 @@ namespace UnityEngine
                 public float Length;
                 public StateMachineBehaviour[] Behaviours;
                 public readonly List<Transition> Out = new List<Transition>();
+                public readonly List<(float time, string function, object arg)> Events = new List<(float, string, object)>();
             }
 
             internal sealed class Transition
@@ -68,6 +69,14 @@ namespace UnityEngine
                     ExitTime = exitTime, When = when
                 };
                 (from == null ? Any : Find(from).Out).Add(t);
+                return this;
+            }
+
+            // An animation event of the state's clip: at `time` seconds into the state, `function` is called
+            // (with `arg`, if any) on the scripts of the animator's object.
+            public AnimatorController AddEvent(string state, float time, string function, object arg = null)
+            {
+                Find(state).Events.Add((time, function, arg));
                 return this;
             }
 
