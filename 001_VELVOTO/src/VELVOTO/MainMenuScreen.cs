@@ -5,6 +5,7 @@ using TorbeDor.UISystem;
 
 namespace VELVOTO
 {
+    using VELVOTO.UI;
     public class MainMenuScreen : BaseScreen
     {
         private TitlePanel _title;
