@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using Xunit;
 using static VELVOTO.Tests.WarroomScene;
@@ -10,7 +11,7 @@ namespace VELVOTO.Tests
         public void WarroomOpensWithGazeInIdleAndTrailerDrivesMovieAndMusic()
         {
             // Gaze search stays off during the intro and is on in the idle state.
-            Boot();
+            Begin();
             ScreenManager.Instance.ReturnToWarRoom();
             Assert.True(Engine.RunUntil(() => WarroomAnimator != null && Engine.AnimatorStateName(WarroomAnimator) == "Warroom.Intro", 3f));
             Engine.Run(0.1f);
@@ -46,6 +47,23 @@ namespace VELVOTO.Tests
             Assert.True(AudioController.MusicPaused);
             Engine.Run(0.5f);
             Assert.True(Movie.IsPlaying && Movie.PlayPosition > 0);
+        }
+
+        [Fact]
+        public void PlayInThePlayersTitleMenuReachesTheWarroomIdle()
+        {
+            TestHost.Fresh();
+            Boot.Register();
+            Engine.LoadScene(Boot.FirstSceneName);
+            Engine.Run(Boot.IntroTime + 2f);
+            Assert.True(Boot.Click("Play"));
+            Assert.True(Engine.RunUntil(() => Boot.Click("Nope"), 2f));
+            Assert.True(Engine.RunUntil(() =>
+            {
+                var room = GameObject.FindWithTag("GameplayContainer");
+                return room != null && Engine.AnimatorStateName(room.GetComponentInChildren<Animator>()) == "Warroom.Idle";
+            }, 10f));
+            Assert.True(IsSearching);
         }
     }
 }

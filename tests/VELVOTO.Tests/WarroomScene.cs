@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using Player;
 using Screens;
 using TorbeDor;
 using UnityEngine;
@@ -12,11 +13,10 @@ using UnityEngine.UI;
 namespace VELVOTO.Tests
 {
     // What the war-room scene and the prefabs it uses hold, with the game's persistent managers around it:
-    // ScreenManager (screen states Boot, WarRoom and one per level transition; Utilities, CALeaderboard); the
-    // "PersistentCamera" scene that the war room's SceneHelper loads (VR rig, VRTargetingManager, RiftFade,
-    // InGameUIManager); and "WarRoom": [Content] with the war-room helpers, the character buttons, the level
-    // beacons, the trailer, the settings and the tutorial; [Gameplay] with GameplayManager, TonemappingManager,
-    // the war-room audio and its animator (Idle -Next-> Warroom.Intro -1 s-> Warroom.Idle -Outro-> Warroom.Outro).
+    // ScreenManager (screen states Boot, WarRoom and one per level, with their scenes; Utilities, CALeaderboard);
+    // the Player's persistent camera scenes, which the war room's SceneHelper loads; and "WarRoom": [Content] with
+    // the war-room helpers, the character buttons, the level beacons, the trailer, the settings and the tutorial;
+    // the Player's war-room [Gameplay] with its animator (Idle -Next-> Warroom.Intro -> Warroom.Idle).
     // The player stands at the origin; what can be gazed at stands five metres away at its own bearing.
     internal static class WarroomScene
     {
@@ -41,12 +41,12 @@ namespace VELVOTO.Tests
         // up, in the war room's idle state.
         public static void Enter(TutorialManager.GlobalSteps step = TutorialManager.GlobalSteps.Over, Action setup = null)
         {
-            Boot(step, setup);
+            Begin(step, setup);
             Return();
         }
 
         // The same world before the war room is entered.
-        public static void Boot(TutorialManager.GlobalSteps step = TutorialManager.GlobalSteps.Over, Action setup = null)
+        public static void Begin(TutorialManager.GlobalSteps step = TutorialManager.GlobalSteps.Over, Action setup = null)
         {
             TestHost.Fresh();
             WarroomAnimator = null;
@@ -71,17 +71,8 @@ namespace VELVOTO.Tests
             foreach (var levels in Levels)
                 foreach (var level in levels)
                     Engine.RegisterScene(level, () => Level(level));
-            Engine.RegisterScene("PersistentCamera", CameraScene);
-            Engine.RegisterScene("Cardboard_CameraRig", () =>
-            {
-                var rig = new GameObject("CameraRig");
-                var head = Child(rig, "Head", Vector3.zero);
-                head.AddComponent<AudioListener>();
-                var helper = Add<VRCameraHelper>(rig);
-                helper._cardboard = Add<Cardboard>(rig);
-                helper.headTransform = head.transform;
-                helper.mainCamera = Add<Camera>(head);
-            });
+            Engine.RegisterScene("PersistentCamera", Boot.PersistentCameraScene);
+            Engine.RegisterScene("Cardboard_CameraRig", Boot.CameraRigScene);
             Engine.Build(Managers);
         }
 
@@ -156,27 +147,6 @@ namespace VELVOTO.Tests
             go.AddComponent<CALeaderboard>();
         }
 
-        static void CameraScene()
-        {
-            var go = new GameObject("PersistentCamera");
-            go.tag = "PersistentCamera";
-            go.AddComponent<PersistentCameraManager>();
-            Add<VRTargetingManager>(go).Set("_vrInputModule", Add<EventSystem>(Child(go, "VRInputModule", Vector3.zero)));
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<RiftFade>();
-            var ui = Add<InGameUIManager>(go);
-            ui.Set("_heroGuyHUDPrefab", Engine.Prefab("HUD", p =>
-            {
-                var hud = Add<HG_HUD_MainPanel>(p).Set("_reticleAnimator", p.AddComponent<Animator>()).Set("_slomoText", Add<Text>(Child(p, "Slomo", Vector3.zero)));
-                hud.Set("_rightSegmentEmpty", Child(p, "Empty", Vector3.zero)).Set("_rightSegmentFilled", Child(p, "Filled", Vector3.zero));
-                hud.SuperMeter = Add<SuperMeter>(Child(p, "SuperMeter", Vector3.zero)).Set("_superMeterFillImage", Add<Image>(Child(p, "Fill", Vector3.zero)));
-            }));
-            ui.Set("_warRoomHUDPanelPrefab", Engine.Prefab("WarroomHUD", p => Add<WarroomHUD_Reticle>(p).Set("_reticleAnimator", p.AddComponent<Animator>())));
-            foreach (var parent in new[] { "_GenericHUDParent", "_mainHUDPanelParent", "_warroomHUDPanelParent", "_victoryPanelParent" })
-                ui.Set(parent, Child(go, parent, Vector3.zero).transform);
-            ui.Set("_slomoFXGO", Child(go, "SlomoFX", Vector3.zero));
-        }
-
         static void Room()
         {
             var content = new GameObject(Constants.Scene.ContentGroupName);
@@ -228,21 +198,7 @@ namespace VELVOTO.Tests
             Trailer(content);
             Settings(content);
 
-            var container = new GameObject(Constants.Scene.GameplayContainerName);
-            container.tag = "GameplayContainer";
-            Add<GameplayManager>(container);
-            Add<TonemappingManager>(container);
-            Add<WarroomAudioManager>(container).AmbientPosition = container.transform;
-            var machine = Child(container, "StateMachine", Vector3.zero);
-            Add<StateHelper>(machine).Set("_routineRunnerPrefab", Engine.Prefab("RoutineRunner", r => r.AddComponent<RoutineRunner>()));
-            WarroomAnimator = machine.AddComponent<Animator>();
-            WarroomAnimator.runtimeAnimatorController = new Engine.AnimatorController("Warroom").AddState("Idle")
-                .AddState("Warroom.Intro", ScriptableObject.CreateInstance<WarroomIntroState>())
-                .AddState("Warroom.Idle", ScriptableObject.CreateInstance<WarroomIdleState>())
-                .AddState("Warroom.Outro", ScriptableObject.CreateInstance<WarroomOutroState>())
-                .AddTransition("Idle", "Warroom.Intro", "Next").AddTransition("Warroom.Intro", "Warroom.Idle", null, 1f)
-                .AddTransition("Warroom.Idle", "Warroom.Outro", "Outro");
-            WarroomAnimator.enabled = false;
+            WarroomAnimator = Boot.WarRoomGameplay();
         }
 
         // A level scene as far as the war room's jobs reach it: its gameplay container (the training level's with
