@@ -2,6 +2,7 @@ using System.Linq;
 using Services.Leaderboard.Facebook;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
+using UnityEngine.UI;
 using Xunit;
 
 namespace VELVOTO.Tests
@@ -54,6 +55,31 @@ namespace VELVOTO.Tests
             Assert.Equal(new[] { true, false, false, true, true }, scores.Select(s => s.IsBoosterUsed));
             Assert.Equal("00:12:500", scores[3].formattedValue);
             Assert.Equal(4, board.localUserScore.rank);
+        }
+
+        [Fact]
+        public void WarroomBeaconShowsItsLevelsBoardAndThePlayersRank()
+        {
+            WarroomScene.Begin(setup: () => PlayerProgress.SetLevelTiming("HeroGuy.HG_Level_01", false, 12.5f));
+            foreach (var (id, time, booster) in new[] { ("p1", 9.75f, true), ("p2", 11.5f, false), ("p3", 14.125f, true), ("p4", 20.375f, false), ("p5", 25f, false), ("p6", 10.25f, false) })
+            {
+                PlayerPrefs.SetString("user_id", id);
+                CALeaderboard.Instance.Authenticate();
+                bool? reported = null;
+                CALeaderboard.Instance.ReportScore(time, booster, "HeroGuy.HG_Level_01", ok => reported = ok);
+                Assert.True(Engine.RunUntil(() => reported != null, 1f) && reported.Value);
+            }
+            PlayerPrefs.SetString("user_id", "me");
+
+            // The beacons load their boards as the war room opens.
+            WarroomScene.Return();
+            var panel = WarroomScene.Beacons[Character.HeroGuy][0].GetComponentInChildren<Warroom.LevelInfoLeaderboardPanel>(true);
+            Assert.True(Engine.RunUntil(() => panel.Get<Text>("_currentRank").text != "", 1f));
+            Assert.Equal("4", panel.Get<Text>("_currentRank").text);
+            var rows = panel.Get<Warroom.LevelInfoRankHelper>("_rankHelper");
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, rows.Get<Text[]>("_ranks").Select(t => t.text));
+            Assert.Equal(new[] { "00:09:750", "00:10:250", "00:11:500", "00:14:125", "00:20:375" }, rows.Get<Text[]>("_times").Select(t => t.text));
+            Assert.Equal(new[] { true, false, false, true, false }, rows.Get<Image[]>("_icons").Select(i => i.gameObject.activeSelf));
         }
     }
 }

@@ -83,6 +83,7 @@ namespace VELVOTO.Tests
             ScreenManager.Instance.ReturnToWarRoom();
             if (!Engine.RunUntil(() => WarroomAnimator != null && Engine.AnimatorStateName(WarroomAnimator) == "Warroom.Idle", 10f))
                 throw new InvalidOperationException("The war room did not reach its idle state");
+            Engine.Step();
         }
 
         // The player's head turned to an object (its collider's centre, if it has one).
@@ -272,6 +273,10 @@ namespace VELVOTO.Tests
         // booster hint there), the look-around hints, the beacon groups it hides, the bio statue it keeps off.
         static void Tutor(GameObject content, InteractableGroup[] beaconGroups)
         {
+            // The bio statues' group wakes before the tutorial (which turns it off in its Awake): the group's Awake
+            // takes the statue's layer then as the layer to give back.
+            BioStatue = Gazed<Warroom.CharacterInteractable>(content, "BioStatue", At(-120f)).gameObject;
+            var bios = Add<InteractableGroup>(Child(content, "Bios", Vector3.zero)).Set("_interactables", new[] { BioStatue });
             var go = Child(content, "Tutorial", Vector3.zero);
             Tutorial = Add<TutorialManagerWarRoom>(go);
             var steps = new GameObject[4];
@@ -281,7 +286,6 @@ namespace VELVOTO.Tests
             BoosterStep = steps[3] = trigger.gameObject;
             BoosterFTUE = Child(content, "BoosterFTUE", Vector3.zero);
             BoosterFTUE.SetActive(false);
-            BioStatue = Gazed<Warroom.CharacterInteractable>(content, "BioStatue", At(-120f)).gameObject;
             Tutorial.TutorialSteps = steps;
             Tutorial.Beacons = beaconGroups;
             Tutorial.BoosterFTUE = BoosterFTUE;
@@ -289,7 +293,7 @@ namespace VELVOTO.Tests
             Tutorial.LookAroundFTUEnonVR = Child(go, "LookAroundNonVR", Vector3.zero);
             Tutorial.LookAroundFTUEVR.SetActive(false);
             Tutorial.LookAroundFTUEnonVR.SetActive(false);
-            Tutorial.Set("_characterInteractableGroup", Add<InteractableGroup>(Child(content, "Bios", Vector3.zero)).Set("_interactables", new[] { BioStatue }));
+            Tutorial.Set("_characterInteractableGroup", bios);
         }
 
         // The trailer, behind the player: the video panel with its movie screen, the gallery, the control buttons
