@@ -6,14 +6,8 @@ using Object = UnityEngine.Object;
 
 namespace VELVOTO.Tests
 {
-    public class J07SettingsTests : IDisposable
+    public class J07SettingsTests
     {
-        // The sound settings are kept in statics: later tests start with sound on again.
-        public void Dispose()
-        {
-            ATManager.IsSFXEnabled = ATManager.IsMusicEnabled = true;
-        }
-
         static bool Shown<T>() where T : Object
         {
             return Object.FindObjectOfType<T>() != null;
