@@ -102,7 +102,7 @@ namespace VELVOTO.Tests
 		}
 
 		// An enemy body as LevelScene's henchman has it, with an animator whose Throw clip calls `throwEvent`.
-		public static GameObject Body(string name, GameObject go, string throwEvent)
+		static GameObject Body(string name, GameObject go, string throwEvent)
 		{
 			go.layer = LevelScene.Interactables;
 			var col = go.AddComponent<CapsuleCollider>();
@@ -180,8 +180,9 @@ namespace VELVOTO.Tests
 					go.AddComponent<SpacemanMovementBehaviours>();
 					var shield = Child(hand.gameObject, "BossShield", Vector3.zero);
 					var box = shield.AddComponent<BoxCollider>();
-					var thrown = shield.AddComponent<HeroGuyBossShield>().Set("_rigidBody", shield.AddComponent<Rigidbody>()).Set("_collider", box);
-					shield.GetComponent<Rigidbody>().isKinematic = true;
+					var body = shield.AddComponent<Rigidbody>();
+					body.isKinematic = true;
+					var thrown = shield.AddComponent<HeroGuyBossShield>().Set("_rigidBody", body).Set("_collider", box);
 					thrown.Set("_returnTransform", hand).Set("_visibleGO", Child(shield, "Visible", Vector3.zero)).Set("_trailRenderer", shield.AddComponent<TrailRenderer>());
 					go.AddComponent<HeroGuyRangedCombatBehaviours>().Set("_shield", thrown).Set("_shieldDefaultTransform", hand);
 				}

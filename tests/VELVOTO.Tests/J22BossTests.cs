@@ -8,8 +8,8 @@ namespace VELVOTO.Tests
 {
 	public class J22BossTests
 	{
-		// The arena of a boss area (beside its travel point, which hides once reached): a waypoint set whose navigation helper holds the jump-back, retreat and ranged
-		// positions (and Bossanova's barrel groups).
+		// The arena of a boss area (beside its travel point, which hides once reached): a waypoint set whose navigation
+		// helper holds the jump-back, retreat and ranged positions (and Bossanova's barrel groups).
 		static WaypointSet Arena(Transform area, bool barrels)
 		{
 			var go = LevelScene.Child(area.parent.gameObject, "Arena", area.localPosition);
