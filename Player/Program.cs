@@ -1,6 +1,6 @@
 // The host's part (stand-in for the Unity player: it loads the first scene, steps frames, delivers clicks), not the
-// game. Type `click NAME` (an active button), `wait SECONDS`, `quit`; after each, the game runs on and the screen shown
-// and its buttons are printed.
+// game. Type `click NAME` (an active button), `look NAME` (turn the head to an object), `wait SECONDS`, `quit`; after
+// each, the game runs on and the screen shown, its buttons and the gaze targets are printed.
 using System;
 using System.Globalization;
 using System.IO;
@@ -10,7 +10,7 @@ namespace Player
 {
     static class Program
     {
-        const string Help = "[Player] type: click NAME | wait SECONDS | quit";
+        const string Help = "[Player] type: click NAME | look NAME | wait SECONDS | quit";
 
         static int Main()
         {
@@ -31,6 +31,10 @@ namespace Player
                 {
                     if (!Boot.Click(words[1])) Console.WriteLine("[Player] no active button " + words[1]);
                 }
+                else if (words[0] == "look" && words.Length == 2)
+                {
+                    if (!Boot.Look(words[1])) Console.WriteLine("[Player] nothing active named " + words[1]);
+                }
                 else if (!(words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
                 {
                     Console.WriteLine(Help);
@@ -44,8 +48,8 @@ namespace Player
 
         static void RunOn(float seconds)
         {
-            Engine.Run(seconds);
-            Console.WriteLine("[Player] screen: " + Boot.Screen + "; buttons: " + string.Join(", ", Boot.Buttons()));
+            Boot.Run(seconds);
+            Console.WriteLine("[Player] screen: " + Boot.Screen + "; buttons: " + string.Join(", ", Boot.Buttons()) + "; targets: " + string.Join(", ", Boot.Targets()));
         }
     }
 }

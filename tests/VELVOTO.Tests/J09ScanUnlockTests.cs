@@ -17,7 +17,6 @@ namespace VELVOTO.Tests
         {
             TestHost.Fresh();
             J27ProgressTests.Launch();
-            FlurryAnalytics.events.Clear();
             Boot.Register();
             VuforiaScene.Register("Walmart");
             Engine.LoadScene(Boot.FirstSceneName);
@@ -34,6 +33,7 @@ namespace VELVOTO.Tests
             Assert.True(Engine.RunUntil(() => !scanUI.Get<GameObject>("_scanMiddle").activeSelf, 2f));
             Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.Mode);
 
+            FlurryAnalytics.events.Clear();
             VuforiaScene.Scan("Walmart");
             Assert.Equal(1, LockedContentManager.IsUnlocked("CharacterBP"));
             Assert.Equal(new[] { "OnUnlock:CharacterBP", "OnScanSuccess:Walmart" },

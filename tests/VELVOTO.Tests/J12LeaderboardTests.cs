@@ -1,3 +1,4 @@
+using Player;
 using System.Linq;
 using Services.Leaderboard.Facebook;
 using UnityEngine;
@@ -60,20 +61,20 @@ namespace VELVOTO.Tests
         [Fact]
         public void WarroomBeaconShowsItsLevelsBoardAndThePlayersRank()
         {
-            WarroomScene.Begin(setup: () => PlayerProgress.SetLevelTiming("HeroGuy.HG_Level_01", false, 12.5f));
+            WarroomScene.Begin(setup: () => PlayerProgress.SetLevelTiming("HeroGuy.NYCBlockBuild_01_DevCopy", false, 12.5f));
             foreach (var (id, time, booster) in new[] { ("p1", 9.75f, true), ("p2", 11.5f, false), ("p3", 14.125f, true), ("p4", 20.375f, false), ("p5", 25f, false), ("p6", 10.25f, false) })
             {
                 PlayerPrefs.SetString("user_id", id);
                 CALeaderboard.Instance.Authenticate();
                 bool? reported = null;
-                CALeaderboard.Instance.ReportScore(time, booster, "HeroGuy.HG_Level_01", ok => reported = ok);
+                CALeaderboard.Instance.ReportScore(time, booster, "HeroGuy.NYCBlockBuild_01_DevCopy", ok => reported = ok);
                 Assert.True(Engine.RunUntil(() => reported != null, 1f) && reported.Value);
             }
             PlayerPrefs.SetString("user_id", "me");
 
             // The beacons load their boards as the war room opens.
             WarroomScene.Return();
-            var panel = WarroomScene.Beacons[Character.HeroGuy][0].GetComponentInChildren<Warroom.LevelInfoLeaderboardPanel>(true);
+            var panel = Boot.Beacons[Character.HeroGuy][0].GetComponentInChildren<Warroom.LevelInfoLeaderboardPanel>(true);
             Assert.True(Engine.RunUntil(() => panel.Get<Text>("_currentRank").text != "", 1f));
             Assert.Equal("4", panel.Get<Text>("_currentRank").text);
             var rows = panel.Get<Warroom.LevelInfoRankHelper>("_rankHelper");

@@ -2,6 +2,7 @@ using Player;
 using UnityEngine;
 using Xunit;
 using static VELVOTO.Tests.WarroomScene;
+using static Player.Boot;
 
 namespace VELVOTO.Tests
 {

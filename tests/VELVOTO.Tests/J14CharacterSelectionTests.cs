@@ -1,7 +1,9 @@
+using Player;
 using UnityEngine;
 using Warroom;
 using Xunit;
 using static VELVOTO.Tests.WarroomScene;
+using static Player.Boot;
 
 namespace VELVOTO.Tests
 {
@@ -21,7 +23,7 @@ namespace VELVOTO.Tests
             // Another hero: the first button closes and the beacons swap.
             Assert.True(Select(Character.SpaceMan));
             Assert.Equal(Character.SpaceMan, ScreenManager.Instance.CharacterType);
-            Assert.False(Buttons[Character.HeroGuy].IsFullyOpen);
+            Assert.False(HeroButtons[Character.HeroGuy].IsFullyOpen);
             Assert.Equal(ELevelBeaconState.Inactive, Beacons[Character.HeroGuy][0].BeaconState);
             Assert.Equal(ELevelBeaconState.Active, Beacons[Character.SpaceMan][0].BeaconState);
 
@@ -36,7 +38,7 @@ namespace VELVOTO.Tests
         public void LockedCougarCannotBePicked()
         {
             Enter();
-            var cougar = Buttons[Character.Cougar];
+            var cougar = HeroButtons[Character.Cougar];
             Assert.True(cougar.Get<GameObject>("_lockedImage").activeSelf);
             Assert.False(Gaze(cougar, () => GameplayManager.Instance.GetCurrentCharacter() != Character.Unknown, 3f));
             Assert.Equal(Character.Unknown, ScreenManager.Instance.CharacterType);

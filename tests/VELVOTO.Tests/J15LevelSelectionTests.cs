@@ -1,15 +1,17 @@
+using Player;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Warroom;
 using Xunit;
 using static VELVOTO.Tests.WarroomScene;
+using static Player.Boot;
 
 namespace VELVOTO.Tests
 {
     public class J15LevelSelectionTests
     {
-        const string Level = "HeroGuy.HG_Level_01";
+        const string Level = "HeroGuy.NYCBlockBuild_01_DevCopy";
 
         static void PlayedBefore()
         {
@@ -17,9 +19,10 @@ namespace VELVOTO.Tests
             PlayerProgress.SetFoundCollectibles(new[] { 1, 0, 1 }, Level);
         }
 
-        static void WaitForLevel(string transition)
+        // Waits until the level is loaded and its hero spawned.
+        static void WaitForLevel(string level)
         {
-            Assert.True(Engine.RunUntil(() => Engine.AnimatorStateName(ScreenAnimator) == transition, 3f));
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == level && PlayerController.Instance != null, 15f));
         }
 
         [Fact]
@@ -31,17 +34,17 @@ namespace VELVOTO.Tests
             Assert.True(Open(beacon));
 
             var panel = Panel(beacon);
-            Assert.Equal("HG_Level_01", panel.Get<Text>("_levelNumberText").text);
+            Assert.Equal("NYC", panel.Get<Text>("_levelNumberText").text);
             Assert.Equal("03:20:250", panel.Get<Text>("_levelTime").text);
             Assert.Equal(2, panel.Get<LevelInfoStarHelper>("_starHelper").Get<GameObject[]>("_Stars").Count(s => s.activeSelf));
             Assert.Equal("2", panel.Get<Text>("_foundTokensCountText").text);
 
-            // Play offers the booster (one at the start); using it spends it and the level's transition fires.
+            // Play offers the booster (one at the start); using it spends it, and the level loaded uses it.
             Engine.Click(panel.Get<CustomToggle>("_playButton").gameObject);
             Assert.True(Engine.IsTriggerSet(panel.Get<Animator>("_animator"), "PlayOn"));
             Engine.Click(panel.transform.Find("UseBooster").gameObject);
             Assert.Equal(0, PlayerProgress.GetBoosterCount());
-            WaitForLevel("Gameplay.HG_Level_01");
+            WaitForLevel("NYCBlockBuild_01_DevCopy");
             Assert.True(GameplayManager.Instance.UsingBooster);
         }
 
@@ -61,7 +64,7 @@ namespace VELVOTO.Tests
             var panel = Panel(beacon);
             Engine.Click(panel.Get<CustomToggle>("_playButton").gameObject);
             Assert.False(Engine.IsTriggerSet(panel.Get<Animator>("_animator"), "PlayOn"));
-            WaitForLevel("Gameplay.HG_Level_01");
+            WaitForLevel("NYCBlockBuild_01_DevCopy");
             Assert.False(GameplayManager.Instance.UsingBooster);
             Assert.Equal(0, PlayerProgress.GetBoosterCount());
         }

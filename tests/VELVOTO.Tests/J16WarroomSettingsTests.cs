@@ -1,6 +1,8 @@
+using Player;
 using UnityEngine;
 using Xunit;
 using static VELVOTO.Tests.WarroomScene;
+using static Player.Boot;
 
 namespace VELVOTO.Tests
 {

@@ -1,6 +1,8 @@
+using Player;
 using UnityEngine;
 using Xunit;
 using static VELVOTO.Tests.WarroomScene;
+using static Player.Boot;
 
 namespace VELVOTO.Tests
 {
@@ -18,7 +20,7 @@ namespace VELVOTO.Tests
             Assert.Equal(0, BioStatue.layer);
 
             // Picking a hero hides every beacon but the training one.
-            var training = Beacons[Character.HeroGuy][2];
+            var training = Beacons[Character.HeroGuy][5];
             Assert.True(Select(Character.HeroGuy));
             Assert.False(Beacons[Character.HeroGuy][0].gameObject.activeInHierarchy);
             Assert.True(training.gameObject.activeInHierarchy);
@@ -35,8 +37,8 @@ namespace VELVOTO.Tests
             Assert.True(Select(Character.HeroGuy));
             Assert.True(Beacons[Character.HeroGuy][0].gameObject.activeInHierarchy);
             Assert.True(Gaze(BoosterStep.transform, () => Step == (int)TutorialManager.GlobalSteps.Over));
-            Assert.True(BoosterFTUE.activeSelf);
-            Assert.Same(Beacons[Character.HeroGuy][0].transform, BoosterFTUE.transform.parent);
+            Assert.True(Tutorial.BoosterFTUE.activeSelf);
+            Assert.Same(Beacons[Character.HeroGuy][0].transform, Tutorial.BoosterFTUE.transform.parent);
             Assert.Equal(Interactables, BioStatue.layer);
         }
     }

@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,9 +12,9 @@ namespace VELVOTO.Tests
         public void HeroSpawnsTravelsOnGazeAndClearsCappedWavesAgainstTheTimer()
         {
             var fight = new AreaSpec { ClearingTime = 60f, Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f } } };
-            LevelScene.Play(new LevelSpec { Name = "J18Level", Areas = new[] { new AreaSpec { Waves = null }, fight } });
-            var points = LevelScene.Points;
-            Assert.Equal("J18Level", SceneManager.GetActiveScene().name);
+            LevelScene.Play(new LevelSpec { Areas = new[] { new AreaSpec { Waves = null }, fight } });
+            var points = Boot.Points;
+            Assert.Equal("SpaceMan_Level_01", SceneManager.GetActiveScene().name);
 
             // The character was spawned at the first travel point, the head on its camera parent.
             var hero = PlayerController.Instance;
@@ -25,16 +26,16 @@ namespace VELVOTO.Tests
             // A plain travel point shows only its own destinations.
             LevelScene.Travel(points[1]);
             Assert.Equal(points[1].transform.position, hero.transform.position);
-            Assert.Equal("Area1", Engine.AnimatorStateName(LevelScene.LevelAnimator));
+            Assert.Equal("Area1", Engine.AnimatorStateName(Boot.LevelAnimator));
             Assert.True(points[2].gameObject.activeSelf);
 
             // The combat area: its clearing timer runs, at most six enemies are alive at once.
             LevelScene.Travel(points[2]);
-            Assert.Equal("Area2", Engine.AnimatorStateName(LevelScene.LevelAnimator));
+            Assert.Equal("Area2", Engine.AnimatorStateName(Boot.LevelAnimator));
             var timer = GameplayManager.Instance.GameTimer;
             Assert.True(timer.IsRunning);
             Assert.Equal(60f, timer.TotalDuration);
-            LevelScene.Look(points[0]);
+            Boot.Look(points[0]);
             Engine.Run(5f);
             Assert.Equal(6, LevelScene.AliveEnemies());
             var hud = InGameUIManager.Instance.Get<HG_HUD_MainPanel>("_mainHUDPanel");

@@ -1,3 +1,4 @@
+using Player;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -7,17 +8,17 @@ namespace VELVOTO.Tests
 	public class J19FightingTests
 	{
 		// One wave of two henchmen: the first spawns far ahead to the right, the second two metres ahead.
-		static LevelSpec TwoHenchmen(string name, Character character)
+		static LevelSpec TwoHenchmen(Character character)
 		{
 			return new LevelSpec
 			{
-				Name = name, Character = character, Hero = FightPrefabs.Hero(character),
+				Name = LevelScene.FirstLevel(character), Character = character,
 				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f } } } },
 				Content = content =>
 				{
 					var area = content.transform.Find("Area1");
 					var wave = area.GetComponent<ActionArea>().Waves[0];
-					wave._spawnTransforms = new[] { LevelScene.Child(area.gameObject, "Far", new Vector3(6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
+					wave._spawnTransforms = new[] { Boot.Child(area.gameObject, "Far", new Vector3(6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
 					wave._spawnTransforms[0].rotation = wave._spawnTransforms[1].rotation;
 					wave._lut[1].transformID = 1;
 				}
@@ -30,8 +31,8 @@ namespace VELVOTO.Tests
 		[InlineData(Character.Cougar, "Shoot")]
 		public void EachHeroHitsTheFarEnemyFromAfarPunchesTheNearOneAndEachKillFillsTheMeter(Character character, string ranged)
 		{
-			LevelScene.Play(TwoHenchmen("J19" + character, character));
-			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Play(TwoHenchmen(character));
+			LevelScene.Travel(Boot.Points[1]);
 			var heroAnimator = PlayerController.Instance.GetComponent<Animator>();
 			var states = new List<string>();
 			EnemyBase[] enemies = null;
@@ -39,7 +40,7 @@ namespace VELVOTO.Tests
 			var far = enemies[0].transform.position.z > enemies[1].transform.position.z ? enemies[0] : enemies[1];
 			var near = far == enemies[0] ? enemies[1] : enemies[0];
 
-			Assert.True(LevelScene.GazeUntil(far, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return far.IsDead; }, 3f));
+			Assert.True(LevelScene.GazeUntil(far.Collider, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return far.IsDead; }, 3f));
 			Assert.Contains(ranged, states);
 			Assert.DoesNotContain("Punch", states);
 			Assert.Equal(5, GameplayManager.Instance.SuperMeterPoints);
@@ -47,10 +48,10 @@ namespace VELVOTO.Tests
 			Assert.False(GameplayManager.Instance.GameTimer.IsRunning);
 
 			states.Clear();
-			Assert.True(LevelScene.GazeUntil(near, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return near.IsDead; }, 5f));
+			Assert.True(LevelScene.GazeUntil(near.Collider, () => { states.Add(Engine.AnimatorStateName(heroAnimator)); return near.IsDead; }, 5f));
 			Assert.Contains("Punch", states);
 			Assert.Equal(10, GameplayManager.Instance.SuperMeterPoints);
-			Assert.True(Engine.RunUntil(() => LevelScene.Points[2].gameObject.activeSelf, 5f));
+			Assert.True(Engine.RunUntil(() => Boot.Points[2].gameObject.activeSelf, 5f));
 		}
 
 		[Fact]
@@ -58,50 +59,54 @@ namespace VELVOTO.Tests
 		{
 			LevelScene.Play(new LevelSpec
 			{
-				Name = "J19Stun", Character = Character.Cougar, Hero = FightPrefabs.Cougar,
-				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = FightPrefabs.Grenadier } },
+				Name = "Cougar_Level_01", Character = Character.Cougar,
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = Boot.Grenadier } },
 				Content = content =>
 				{
 					var area = content.transform.Find("Area1");
 					area.Find("Spawn").localPosition = new Vector3(0f, 0f, 9f);
-					var position = LevelScene.Child(area.gameObject, "ShootingPosition", new Vector3(0f, 0f, 7f)).AddComponent<ShootingPosition>();
+					var position = Boot.Child(area.gameObject, "ShootingPosition", new Vector3(0f, 0f, 7f)).AddComponent<ShootingPosition>();
 					position.boundsSize = new Vector3(1f, 1f, 1f);
 					area.GetComponent<ActionArea>().Waves[0]._shootingPositions[0] = position;
 				}
 			});
 			var hero = PlayerController.Instance;
-			LevelScene.Travel(LevelScene.Points[1]);
-			LevelScene.Look(new Vector3(10f, 1.6f, 20f));
+			LevelScene.Travel(Boot.Points[1]);
+			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			EnemyBase grenadier = null;
 			Assert.True(Engine.RunUntil(() => (grenadier = Object.FindObjectOfType<EnemyBase>()) != null && hero.isStunned, 10f));
 			Assert.InRange(grenadier.transform.position.z, 26.5f, 27.5f);
 			Assert.Equal("Stunned", Engine.AnimatorStateName(hero.GetComponent<Animator>()));
 
 			// Gazing at the grenadier does nothing while the stun lasts; once it wears off the hero strikes.
-			Assert.False(LevelScene.GazeUntil(grenadier, () => grenadier.IsDead, 1.5f));
+			Assert.False(LevelScene.GazeUntil(grenadier.Collider, () => grenadier.IsDead, 1.5f));
 			Assert.True(hero.isStunned);
-			Assert.True(LevelScene.GazeUntil(grenadier, () => grenadier.IsDead, 2f));
+			Assert.True(LevelScene.GazeUntil(grenadier.Collider, () => grenadier.IsDead, 2f));
 			Assert.False(hero.isStunned);
 		}
 
 		[Fact]
 		public void ALargeHenchmanFightsInSlowMotionUntilItsMeleeTargetIsPunchedThriceThenTimeComesBack()
 		{
-			LevelScene.Play(new LevelSpec { Name = "J19Slomo", Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = FightPrefabs.Boss<LargeHenchmenEnemy>() } } });
-			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Play(new LevelSpec { Name = LevelScene.FirstLevel(Character.HeroGuy), Character = Character.HeroGuy, Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = Boot.Boss<LargeHenchmenEnemy>() } } });
+			LevelScene.Travel(Boot.Points[1]);
 			LargeHenchmenEnemy big = null;
 			Assert.True(Engine.RunUntil(() => (big = Object.FindObjectOfType<LargeHenchmenEnemy>()) != null, 3f));
 			Assert.Equal(300, big.GetHealthPoints);
 
 			float slowest = 1f;
+			var health = new HashSet<float>();
 			Assert.True(Engine.RunUntil(() =>
 			{
 				slowest = Mathf.Min(slowest, Time.timeScale);
-				LevelScene.Look(big.MeleeInteractable.IsActive ? big.MeleeInteractable.transform.position : big.ShootingTarget.position);
+				health.Add(big.GetHealthPoints);
+				Boot.Look(big.MeleeInteractable.IsActive ? big.MeleeInteractable.transform.position : big.ShootingTarget.position);
 				return big.IsDead;
 			}, 30f));
 			Assert.InRange(slowest, 0f, 0.5f);
-			LevelScene.Look(new Vector3(10f, 1.6f, 20f));
+			// A disk counts once: the first leaves two thirds of its health.
+			Assert.Contains(200f, health);
+			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Engine.Run(3f);
 			Assert.Equal(1f, Time.timeScale);
 		}
@@ -112,20 +117,20 @@ namespace VELVOTO.Tests
 			ExplodableInteractable barrel = null;
 			LevelScene.Play(new LevelSpec
 			{
-				Name = "J19Barrel", Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f } } } },
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f } } } },
 				Content = content =>
 				{
-					var go = LevelScene.Child(content, "Barrel", new Vector3(2f, 0.5f, 25f));
-					go.layer = LevelScene.Interactables;
+					var go = Boot.Child(content, "Barrel", new Vector3(2f, 0.5f, 25f));
+					go.layer = Boot.Interactables;
 					go.AddComponent<SphereCollider>();
 					barrel = go.AddComponent<ExplodableInteractable>();
 					barrel.Epicenter = go.transform;
-					barrel.Set("_explosion", LevelScene.Child(go, "Explosion", Vector3.zero).AddComponent<Explosion>());
-					barrel.Set("_mesh", LevelScene.Child(go, "Mesh", Vector3.zero)).Set("_explosionRadius", 4f);
+					barrel.Set("_explosion", Boot.Child(go, "Explosion", Vector3.zero).AddComponent<Explosion>());
+					barrel.Set("_mesh", Boot.Child(go, "Mesh", Vector3.zero)).Set("_explosionRadius", 4f);
 				}
 			});
-			LevelScene.Travel(LevelScene.Points[1]);
-			LevelScene.Look(LevelScene.Points[0]);
+			LevelScene.Travel(Boot.Points[1]);
+			Boot.Look(Boot.Points[0]);
 			Assert.True(Engine.RunUntil(() => LevelScene.AliveEnemies() == 2, 3f));
 			var heroAnimator = PlayerController.Instance.GetComponent<Animator>();
 			var states = new List<string>();

@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -13,23 +14,23 @@ namespace VELVOTO.Tests
 		{
 			LevelScene.Play(new LevelSpec
 			{
-				Name = "J20" + character, Character = character, Hero = FightPrefabs.WithPowerButton(FightPrefabs.Hero(character)),
-				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f }, new[] { 0.1f, 0.2f } }, Enemy = FightPrefabs.WithMarker(LevelScene.Henchman) } }
+				Name = LevelScene.FirstLevel(character), Character = character,
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f }, new[] { 0.1f, 0.2f } } } }
 			});
 			var hero = PlayerController.Instance;
 			var manager = GameplayManager.Instance;
-			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Travel(Boot.Points[1]);
 			manager.UsingBooster = true;
 
 			// Five kills with the booster fill the meter (9 points each); the power is offered once it is full.
 			Assert.True(LevelScene.Fight(1, () => manager.SuperMeterPoints == 45 && LevelScene.AliveEnemies() == 0, 20f));
 			Assert.Equal(45, manager.SuperMeterPoints);
 			var button = hero.Get<GameObject>("_superPowerButton");
-			LevelScene.Look(new Vector3(10f, 1.6f, 20f));
+			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Assert.True(Engine.RunUntil(() => button.activeSelf, 6f));
 			Assert.Equal(45, manager.SuperMeterPoints);
 
-			var icon = button.transform.Find("Icon");
+			var icon = button.transform.Find("SuperPower");
 			Assert.True(LevelScene.GazeUntil(icon, () => hero.IsInSuperTargeting || hero.IsPerformingSuperPower, 3f));
 			// Gazing at the enemies, the power (beam, or marked targets hit at once) kills them; firing it empties the meter.
 			int lowest = 45;
@@ -46,9 +47,9 @@ namespace VELVOTO.Tests
 		[Fact]
 		public void AfterFiveSecondsWithoutKillsTheMeterDrainsToItsLastFullSegment()
 		{
-			LevelScene.Play(new LevelSpec { Name = "J20Drain", Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f }, new[] { 30f } } } } });
+			LevelScene.Play(new LevelSpec { Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f }, new[] { 30f } } } } });
 			var manager = GameplayManager.Instance;
-			LevelScene.Travel(LevelScene.Points[1]);
+			LevelScene.Travel(Boot.Points[1]);
 			Assert.True(LevelScene.Fight(1, () => manager.SuperMeterPoints == 20 && LevelScene.AliveEnemies() == 0, 20f));
 			Engine.Run(4.9f);
 			Assert.Equal(20, manager.SuperMeterPoints);

@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -8,16 +9,16 @@ namespace VELVOTO.Tests
         [Fact]
         public void GazedTokensAreCountedSavedOnVictoryAndAllThreeUnlockTheBio()
         {
-            const string level = "SpaceMan.J21Level";
-            LevelScene.Play(new LevelSpec { Name = "J21Level", Bio = ECharacterBios.WarMachine });
-            foreach (var token in LevelScene.Tokens)
+            const string level = "SpaceMan.SpaceMan_Level_01";
+            LevelScene.Play(new LevelSpec());
+            foreach (var token in Boot.Tokens)
                 Assert.True(LevelScene.GazeUntil(token, () => token == null, 2f));
             Assert.Equal(3, GameplayManager.Instance.HiddenCollectiblesFoundCount);
             Assert.Equal(3, InGameUIManager.Instance.CollectibleCount);
             Assert.Equal(0, PlayerProgress.GetFoundCollectibleCount(level));
 
-            LevelScene.Travel(LevelScene.Points[1]);
-            Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(LevelScene.LevelAnimator) == "Outro", 30f));
+            LevelScene.Travel(Boot.Points[1]);
+            Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(Boot.LevelAnimator) == "Outro", 30f));
             Engine.Step();
             var found = new int[3];
             Assert.True(PlayerProgress.GetFoundCollectiblesArray(found, level));

@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,22 +10,22 @@ namespace VELVOTO.Tests
         [Fact]
         public void ClearedLevelSavesBestTimeShowsStarsUnlocksNextLevelAndReturnsToWarRoom()
         {
-            LevelScene.Play(new LevelSpec { Name = "J25Level", NextLevel = "J25Next" });
-            LevelScene.Travel(LevelScene.Points[1]);
-            Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(LevelScene.LevelAnimator) == "Outro", 30f));
+            LevelScene.Play(new LevelSpec());
+            LevelScene.Travel(Boot.Points[1]);
+            Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(Boot.LevelAnimator) == "Outro", 30f));
             Engine.Step();
 
             float time = GameplayManager.Instance.TotalLevelGameplayTime;
             Assert.InRange(time, 1f, 60f);
-            Assert.Equal(time, PlayerProgress.GetLevelTiming("SpaceMan.J25Level"));
-            Assert.True(PlayerProgress.IsLevelUnlocked("SpaceMan.J25Next"));
+            Assert.Equal(time, PlayerProgress.GetLevelTiming("SpaceMan.SpaceMan_Level_01"));
+            Assert.True(PlayerProgress.IsLevelUnlocked("SpaceMan.SpaceMan_Level_02"));
 
             var panel = InGameUIManager.Instance.Get<VictoryPanel>("_victoryPanel");
             Assert.True(panel.gameObject.activeSelf);
             var animator = panel.Get<Animator>("_animator");
             Assert.Equal(3, animator.GetInteger("StarCount"));
             Assert.True(Engine.IsTriggerSet(animator, "Intro"));
-            Assert.Equal("Next Level", InGameUIManager.Instance.VictoryPanelNextLevelPrettyName);
+            Assert.Equal("Level 2", InGameUIManager.Instance.VictoryPanelNextLevelPrettyName);
             Assert.StartsWith("00:0", panel.Get<Text>("_levelTimeText").text);
 
             panel.OnReturnToWarroom();
@@ -34,12 +35,12 @@ namespace VELVOTO.Tests
         [Fact]
         public void StarThresholdsAreExclusiveAndALevelMissingFromTheSceneDataGetsNone()
         {
-            LevelScene.Boot(new LevelSpec { Name = "J25Stars" });
+            LevelScene.Prepare(new LevelSpec());
             var screens = ScreenManager.Instance;
-            Assert.Equal(3, screens.GetStarCountForTiming("J25Stars", Character.SpaceMan, 59.9f));
-            Assert.Equal(2, screens.GetStarCountForTiming("J25Stars", Character.SpaceMan, 60f));
-            Assert.Equal(1, screens.GetStarCountForTiming("J25Stars", Character.SpaceMan, 90f));
-            Assert.Equal(0, screens.GetStarCountForTiming("J25Stars", Character.SpaceMan, 120f));
+            Assert.Equal(3, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 179.9f));
+            Assert.Equal(2, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 180f));
+            Assert.Equal(1, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 240f));
+            Assert.Equal(0, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 300f));
             Assert.Equal(0, screens.GetStarCountForTiming("Missing", Character.SpaceMan, 1f));
         }
     }

@@ -1,3 +1,4 @@
+using Player;
 using Navigation.Waypoints;
 using UnityEngine;
 using Xunit;
@@ -11,11 +12,10 @@ namespace VELVOTO.Tests
 		{
 			LevelScene.Play(new LevelSpec
 			{
-				Name = "J31Level",
 				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } } } },
 				Content = content =>
 				{
-					var set = LevelScene.Child(content, "Path", new Vector3(0f, 0f, 20f)).AddComponent<WaypointSet>();
+					var set = Boot.Child(content, "Path", new Vector3(0f, 0f, 20f)).AddComponent<WaypointSet>();
 					foreach (var p in new[] { new Vector3(0f, 0f, 7.5f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 1f), new Vector3(1f, 0f, 0.5f) })
 						set.AddWaypoint(new Waypoint { localPosition = p });
 					var area = content.transform.Find("Area1");
@@ -24,8 +24,8 @@ namespace VELVOTO.Tests
 				}
 			});
 			var hero = PlayerController.Instance;
-			LevelScene.Travel(LevelScene.Points[1]);
-			LevelScene.Look(LevelScene.Points[0]);
+			LevelScene.Travel(Boot.Points[1]);
+			Boot.Look(Boot.Points[0]);
 
 			EnemyBase enemy = null;
 			float widest = 0f;
@@ -40,7 +40,7 @@ namespace VELVOTO.Tests
 			Assert.False(GameplayManager.Instance.HasPerfectRun);
 			Assert.True(Engine.RunUntil(() => Engine.IsTriggerSet(enemy.GetComponent<Animator>(), "FistPunch"), 5f));
 
-			Assert.True(LevelScene.GazeUntil(enemy, () => enemy.IsDead, 5f));
+			Assert.True(LevelScene.GazeUntil(enemy.Collider, () => enemy.IsDead, 5f));
 			Assert.Null(hero.OccupiedFightingPositions[1]);
 			Assert.False(hero.IsEnemyReachedFightingPosition[1]);
 		}
