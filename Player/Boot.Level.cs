@@ -212,7 +212,10 @@ namespace Player
             var container = new GameObject(Constants.Scene.GameplayContainerName) { tag = Constants.Scene.Tags.GameplayContainer };
             container.AddComponent<TimeController>().sloMoFactorCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.25f));
             container.AddComponent<TonemappingManager>();
-            container.AddComponent<GameplayAudioManager>().Set("_mixer", new AudioMixer());
+            var audio = container.AddComponent<GameplayAudioManager>().Set("_mixer", new AudioMixer());
+            audio.PeaceMusicID = "Music_Peace";
+            audio.ActionMusicID = "Music_Action";
+            audio.AmbientSfxID = "Amb_Level";
 
             var controller = new Engine.AnimatorController("Level").AddState("Idle").AddState("Intro", ScriptableObject.CreateInstance<GameplayIntroState>())
                 .AddState("Outro", ScriptableObject.CreateInstance<GameplayOutroState>()).AddTransition("Idle", "Intro", "Next").AddTransition(null, "Outro", "Outro");

@@ -11,10 +11,11 @@ namespace VELVOTO.Tests
         [Fact]
         public void WarroomOpensWithGazeInIdleAndTrailerDrivesMovieAndMusic()
         {
-            // Gaze search stays off during the intro and is on in the idle state.
-            Begin();
-            ScreenManager.Instance.ReturnToWarRoom();
-            Assert.True(Engine.RunUntil(() => WarroomAnimator != null && Engine.AnimatorStateName(WarroomAnimator) == "Warroom.Intro", 3f));
+            // From the Player's title menu, Play without VR: gaze search stays off during the intro and is on in the idle state.
+            Begin(fromTitle: true);
+            Assert.True(Boot.Click("Play"));
+            Assert.True(Engine.RunUntil(() => Boot.Click("Nope"), 2f));
+            Assert.True(Engine.RunUntil(() => WarroomAnimator != null && Engine.AnimatorStateName(WarroomAnimator) == "Warroom.Intro", 10f));
             Engine.Run(0.1f);
             Assert.False(IsSearching);
             Assert.Equal(ELevelScreenType.WarRoom, ScreenManager.Instance.LevelScreenType);
@@ -48,23 +49,6 @@ namespace VELVOTO.Tests
             Assert.True(AudioController.MusicPaused);
             Engine.Run(0.5f);
             Assert.True(Movie.IsPlaying && Movie.PlayPosition > 0);
-        }
-
-        [Fact]
-        public void PlayInThePlayersTitleMenuReachesTheWarroomIdle()
-        {
-            TestHost.Fresh();
-            Boot.Register();
-            Engine.LoadScene(Boot.FirstSceneName);
-            Engine.Run(Boot.IntroTime + 2f);
-            Assert.True(Boot.Click("Play"));
-            Assert.True(Engine.RunUntil(() => Boot.Click("Nope"), 2f));
-            Assert.True(Engine.RunUntil(() =>
-            {
-                var room = GameObject.FindWithTag("GameplayContainer");
-                return room != null && Engine.AnimatorStateName(room.GetComponentInChildren<Animator>()) == "Warroom.Idle";
-            }, 10f));
-            Assert.True(IsSearching);
         }
     }
 }

@@ -1,3 +1,4 @@
+using Player;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
@@ -7,81 +8,35 @@ namespace VELVOTO.Tests
 {
     public class J26BackNavigationTests
     {
-        Animator _screens;
-        GameObject _rig, _hud;
-        AudioMixer _mixer = new AudioMixer();
-
-        // The persistent screen manager and camera rig, and a level's managers with its HUD.
-        void Boot()
-        {
-            TestHost.Fresh();
-            Engine.SetBuildScenes("Cardboard_CameraRig", "LoadingMenuScene", "MainMenu");
-            var meleeFx = Engine.Prefab("MeleeFX", go => { });
-            Engine.Build(() =>
-            {
-                var managers = new GameObject("ScreenManager") { tag = "GameManagers" };
-                _screens = managers.AddComponent<Animator>();
-                managers.AddComponent<ScreenManager>().Set("_animator", _screens);
-                Object.DontDestroyOnLoad(managers);
-
-                var camera = new GameObject("PersistentCamera") { tag = "PersistentCamera" };
-                camera.AddComponent<PersistentCameraManager>();
-                _rig = new GameObject("CameraRig");
-                _rig.transform.SetParent(camera.transform);
-                var fade = new GameObject("Fade");
-                fade.transform.SetParent(camera.transform);
-                fade.AddComponent<MeshRenderer>();
-                fade.AddComponent<RiftFade>();
-
-                var level = new GameObject("Level");
-                level.AddComponent<GameplayAudioManager>().Set("_mixer", _mixer);
-                level.AddComponent<TonemappingManager>();
-                level.AddComponent<TimeController>().sloMoFactorCurve =
-                    new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.25f));
-                level.AddComponent<VRTargetingManager>().Set("_vrInputModule", level.AddComponent<AudioListener>());
-                level.AddComponent<GameplayManager>();
-                level.AddComponent<InGameUIManager>().Set("_slomoFXGO", new GameObject("SlowMo"));
-                _hud = new GameObject("HUD");
-                _hud.SetActive(false);
-
-                var player = new GameObject("Player").AddComponent<IronManController>();
-                player.Set("_meleeSFXPrefab", meleeFx).Set("PunchSFXLookup", new GameObject("Fx"))
-                    .Set("_superPowerButton", new GameObject("Super"))
-                    .Set("_superPowerButtonIcon", new GameObject("Icon").AddComponent<UnityEngine.UI.Image>());
-            });
-            // What the rig and the level's start have set up by now.
-            PersistentCameraManager.Instance.VRCameraRig = _rig;
-            InGameUIManager.Instance.Set("_mainHUDPanel", _hud.AddComponent<HG_HUD_MainPanel>());
-            Engine.Step();
-        }
-
         [Fact]
         public void BackLeavesGameplayForTheWarRoomThenTheWarRoomForTheMenuInPortrait()
         {
-            Boot();
-            Screen.orientation = ScreenOrientation.LandscapeLeft;
-            ScreenManager.Instance.LevelScreenType = ELevelScreenType.Gameplay;
+            LevelScene.Play(new LevelSpec());
+            var ui = InGameUIManager.Instance;
+            var mixer = Object.FindObjectOfType<GameplayAudioManager>().Get<AudioMixer>("_mixer");
+            Assert.True(ui.Get<HG_HUD_MainPanel>("_mainHUDPanel") != null);
             ScreenManager.GoBackSafe();
 
             // Slow motion eases out first; the teardown and the war room wait for it.
             Engine.Step();
             Assert.InRange(Time.timeScale, 0.2f, 0.5f);
-            Assert.False(Engine.IsTriggerSet(_screens, "WarRoom"));
-            Assert.True(_hud != null);
-            Assert.True(Engine.RunUntil(() => Engine.IsTriggerSet(_screens, "WarRoom"), 2f));
+            Assert.Equal("SpaceMan_Level_01", Boot.Screen);
+            Assert.True(Engine.RunUntil(() => Boot.Screen == "WarRoom", 2f));
             Assert.Equal(1f, Time.timeScale);
-            Assert.True(_mixer.GetFloat("Pitch", out float pitch) && pitch == 1f);
-            Assert.True(_hud == null);
+            Assert.True(mixer.GetFloat("Pitch", out float pitch) && pitch == 1f);
+            Assert.True(ui.Get<HG_HUD_MainPanel>("_mainHUDPanel") == null);
+
+            Assert.True(Engine.RunUntil(() => Boot.WarroomAnimator != null && Engine.AnimatorStateName(Boot.WarroomAnimator) == "Warroom.Idle", 10f));
 
             // From the war room: the VR rig goes, the menu loads through its loading scene in portrait.
-            ScreenManager.Instance.LevelScreenType = ELevelScreenType.WarRoom;
+            var rig = PersistentCameraManager.Instance.VRCameraRig;
             ScreenManager.GoBackSafe();
-            Assert.True(Engine.RunUntil(() => Engine.IsTriggerSet(_screens, "MainMenu"), 1f));
-            Assert.True(_rig == null);
+            Assert.True(Engine.RunUntil(() => Boot.Screen == "MainMenu", 1f));
+            Assert.True(rig == null);
             Engine.Step();
             Assert.Equal("LoadingMenuScene", SceneManager.GetActiveScene().name);
-            Assert.True(Engine.RunUntil(() => GameObject.FindWithTag("PersistentCamera") == null, 3f));
-            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "MainMenu", 3f));
+            Assert.Null(GameObject.FindWithTag("PersistentCamera"));
             Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
             Assert.True(ScreenManager.Instance != null);
         }
@@ -89,13 +44,12 @@ namespace VELVOTO.Tests
         [Fact]
         public void BackIsIgnoredWhileASceneIsLoading()
         {
-            Boot();
-            ScreenManager.Instance.LevelScreenType = ELevelScreenType.WarRoom;
-            SceneManager.LoadSceneAsync("MainMenu");
+            LevelScene.Play(new LevelSpec());
+            SceneManager.LoadSceneAsync("SpaceMan_Level_01");
             ScreenManager.GoBackSafe();
             Engine.Run(1f);
-            Assert.False(Engine.IsTriggerSet(_screens, "MainMenu"));
-            Assert.True(_rig != null);
+            Assert.Equal("SpaceMan_Level_01", Boot.Screen);
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Player;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -13,45 +14,36 @@ namespace VELVOTO.Tests
         [Fact]
         public void SoundsPlayByTheirIdsSettingsMuteTheirCategoriesSlowMotionLowersThePitch()
         {
-            TestHost.Fresh();
-            ATManager.IsSFXEnabled = true;
-            ATManager.IsMusicEnabled = false; // a saved setting
+            var spec = new LevelSpec();
+            LevelScene.Prepare(spec);
             AudioController.Playing.Clear();
             AudioController.CategoryVolumes.Clear();
-            AudioController.Music = null;
             AudioController.ItemCategories.Clear();
             foreach (var id in new[] { "Amb_Level", "UI_ButtonOk", "UI_ButtonBack" })
                 AudioController.ItemCategories[id] = "SFX";
+            ATManager.IsSFXEnabled = true;
+            ATManager.IsMusicEnabled = false; // a saved setting
 
-            // A level's audio manager, the camera's listener, a button and a toggle with sounds.
-            var mixer = new AudioMixer();
-            GameplayAudioManager audio = null;
+            // The level's audio manager: peace music (muted by its category) and the ambient loop, then action music in the area.
+            LevelScene.Enter(spec);
+            var audio = Object.FindObjectOfType<GameplayAudioManager>();
+            Assert.Equal("Music_Peace", AudioController.Music.AudioID);
+            Assert.True(Plays("Amb_Level"));
+            Assert.Equal(0f, AudioController.CategoryVolumes["Music"]);
+            LevelScene.Travel(Boot.Points[1]);
+            Assert.True(Engine.RunUntil(() => AudioController.Music.AudioID == "Music_Action", 2f));
+
+            // A button and a toggle with sounds: clicks play their sounds by id; a sound stops by its enum.
             ButtonSound button = null;
             CustomToggle toggle = null;
             Engine.Build(() =>
             {
-                audio = new GameObject("Audio").AddComponent<GameplayAudioManager>().Set("_mixer", mixer);
-                audio.PeaceMusicID = "Music_Peace";
-                audio.ActionMusicID = "Music_Action";
-                audio.AmbientSfxID = "Amb_Level";
                 button = new GameObject("Ok").AddComponent<ButtonSound>();
                 button.OnClickSound = EStandartSounds.ButtonOk;
                 toggle = new GameObject("Sfx").AddComponent<CustomToggle>().Set("_isOn", true);
                 toggle.ImageChange = toggle.gameObject.AddComponent<Image>();
                 toggle.SoundDisable = EStandartSounds.ButtonBack;
             });
-            Engine.Run(0.1f);
-            Assert.False(Plays("Music_Peace")); // no listener yet
-            Engine.Build(() => new GameObject("Camera").AddComponent<AudioListener>());
-            Engine.Run(0.1f);
-            Assert.Equal("Music_Peace", AudioController.Music.AudioID);
-            Assert.True(Plays("Amb_Level"));
-            Assert.Equal(0f, AudioController.CategoryVolumes["Music"]); // applied at wake-up
-            audio.OnStartAction();
-            Assert.Equal("Music_Action", AudioController.Music.AudioID);
-            Assert.False(Plays("Music_Peace"));
-
-            // Clicks play their sounds by id; a sound stops by its enum.
             Engine.Click(button.gameObject);
             Engine.Click(toggle.gameObject);
             Assert.True(Plays("UI_ButtonOk") && Plays("UI_ButtonBack"));
@@ -68,17 +60,21 @@ namespace VELVOTO.Tests
             Assert.True(AudioController.Music.IsPlaying);
             Assert.Null(audio.PlaySound(EStandartSounds.ButtonOk));
             Assert.Equal(0, PlayerPrefs.GetInt("Audio_SFX_Enabled"));
-            ATManager.IsSFXEnabled = true;
 
-            // Slow motion lowers the mixer pitch with the time scale.
-            Time.timeScale = 0.5f;
-            audio.UpdateTimeScale();
-            Assert.True(mixer.GetFloat("Pitch", out float pitch));
-            Assert.Equal(0.625f, pitch, 4);
-            Time.timeScale = 1f;
-            audio.UpdateTimeScale();
-            mixer.GetFloat("Pitch", out pitch);
-            Assert.Equal(1f, pitch, 4);
+            // Slow motion (the warp out of the level on back) lowers the mixer pitch with the time scale, frame by frame.
+            var mixer = audio.Get<AudioMixer>("_mixer");
+            int slowFrames = 0;
+            ScreenManager.GoBackSafe();
+            Assert.True(Engine.RunUntil(() =>
+            {
+                if (Time.timeScale < 1f && mixer.GetFloat("Pitch", out float pitch))
+                {
+                    Assert.Equal(1f - (1f - Time.timeScale) * 0.75f, pitch, 4);
+                    slowFrames++;
+                }
+                return Boot.Screen == "WarRoom";
+            }, 3f));
+            Assert.True(slowFrames > 5);
         }
     }
 }

@@ -13,15 +13,7 @@ namespace VELVOTO.Tests
 			LevelScene.Play(new LevelSpec
 			{
 				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } } } },
-				Content = content =>
-				{
-					var set = Boot.Child(content, "Path", new Vector3(0f, 0f, 20f)).AddComponent<WaypointSet>();
-					foreach (var p in new[] { new Vector3(0f, 0f, 7.5f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 1f), new Vector3(1f, 0f, 0.5f) })
-						set.AddWaypoint(new Waypoint { localPosition = p });
-					var area = content.transform.Find("Area1");
-					area.Find("Spawn").localPosition = new Vector3(0f, 0f, 8f);
-					area.GetComponent<ActionArea>().Waves[0]._waypointSets[0] = set;
-				}
+				Content = LevelScene.Path(new Vector3(0f, 0f, 7.5f), new Vector3(4f, 0f, 6f), new Vector3(4f, 0f, 1f), new Vector3(1f, 0f, 0.5f))
 			});
 			var hero = PlayerController.Instance;
 			LevelScene.Travel(Boot.Points[1]);

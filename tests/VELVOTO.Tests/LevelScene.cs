@@ -36,6 +36,12 @@ namespace VELVOTO.Tests
         public static void Play(LevelSpec spec)
         {
             Prepare(spec);
+            Enter(spec);
+        }
+
+        // Enters the prepared level through its screen transition.
+        public static void Enter(LevelSpec spec)
+        {
             ScreenManager.Instance.TriggerTransitionWithName(Boot.SceneData.GetTransitionByLevelName(spec.Name));
             if (!Engine.RunUntil(() => Boot.Points != null && !Boot.Points[0].gameObject.activeSelf && Boot.Points[1].gameObject.activeSelf, 5f))
                 throw new InvalidOperationException("The level intro did not show the first destination");
@@ -67,6 +73,19 @@ namespace VELVOTO.Tests
         public static bool Fight(int area, Func<bool> done, float maxSeconds = 30f)
         {
             return Engine.RunUntil(() => { Boot.Look(SpawnChest(area)); return done(); }, maxSeconds);
+        }
+
+        // Area 1's enemies spawn eight metres ahead and come along a waypoint path, taking the hero's fighting slots.
+        public static Action<GameObject> Path(params Vector3[] points)
+        {
+            return content =>
+            {
+                var set = Boot.Child(content, "Path", new Vector3(0f, 0f, 20f)).AddComponent<Navigation.Waypoints.WaypointSet>();
+                foreach (var p in points) set.AddWaypoint(new Navigation.Waypoints.Waypoint { localPosition = p });
+                var area = content.transform.Find("Area1");
+                area.Find("Spawn").localPosition = new Vector3(0f, 0f, 8f);
+                area.GetComponent<ActionArea>().Waves[0]._waypointSets[0] = set;
+            };
         }
 
         public static int AliveEnemies()

@@ -20,23 +20,28 @@ namespace VELVOTO.Tests
             Return();
         }
 
-        // The same world before the war room is entered.
-        public static void Begin(TutorialManager.GlobalSteps step = TutorialManager.GlobalSteps.Over, Action setup = null)
+        // The same world before the war room is entered: the managers up, or (fromTitle) the Player's boot at the title menu.
+        public static void Begin(TutorialManager.GlobalSteps step = TutorialManager.GlobalSteps.Over, Action setup = null, bool fromTitle = false)
         {
             TestHost.Fresh();
             Boot.WarroomAnimator = null;
             PlayerPrefs.SetInt("TUTORIAL_GLOBAL_STEP", (int)step);
             Static(typeof(TutorialManager), "_globalRead", false);
             Static(typeof(WarroomManager), "_currentCharacter", Character.Unknown);
-            Static(typeof(PlayerProgress), "_data", new PlayerProgress.PlayerProgressEntry());
-            Static(typeof(LockedContentManager), "_info", new LockedContentManager.TimingInfo());
             AudioController.Playing.Clear();
             AudioController.CategoryVolumes.Clear();
             AudioController.Music = null;
             AudioController.MusicPaused = false;
             Parse.ParseObject.Tables.Clear();
             if (setup != null) setup();
-            TestHost.Managers();
+            if (!fromTitle)
+            {
+                TestHost.Managers();
+                return;
+            }
+            Boot.Register();
+            Engine.LoadScene(Boot.FirstSceneName);
+            Engine.Run(Boot.IntroTime + 1f);
         }
 
         // To the war room through the screen transition (from the boot or a level); returns in its idle state.

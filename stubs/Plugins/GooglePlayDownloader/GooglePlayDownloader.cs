@@ -1,6 +1,7 @@
 // Stand-in for the Play expansion-file downloader (not its code): written from the game's calls.
-// This is not Android: there is no expansion storage, and fetch requests are only counted.
+// This is not Android; its expansion storage is a folder of the persistent data, and fetch requests are only counted.
 using System.IO;
+using UnityEngine;
 
 public static class GooglePlayDownloader
 {
@@ -13,7 +14,7 @@ public static class GooglePlayDownloader
 
     public static string GetExpansionFilePath()
     {
-        return null;
+        return Path.Combine(Application.persistentDataPath, "obb");
     }
 
     public static string GetMainOBBPath(string expansionFilePath)
