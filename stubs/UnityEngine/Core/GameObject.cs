@@ -56,7 +56,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (var req in type.GetCustomAttributes<RequireComponent>(true))
-				foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
 					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
 			if (type == typeof(RectTransform))
 			{
