@@ -15,10 +15,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
@@ -28,23 +24,14 @@ namespace UnityEngine
 		}
 
 		internal int sceneHandle { get { var r = transform.root.gameObject; return r == this ? _scene : r.sceneHandle; } set { _scene = value; } }
-		public SceneManagement.Scene scene => Engine.SceneFor(sceneHandle);
 		public Transform transform => _transform;
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf => selfActive;
 		public bool activeInHierarchy => selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool CompareTag(string t) { return tag == t; }
 
 		internal void AttachRaw(Component c) { c.owner = this; components.Add(c); }
-		internal Transform ReplaceTransform(Transform t)
-		{
-			components[components.IndexOf(_transform)] = t;
-			t.owner = this;
-			_transform = t;
-			return t;
-		}
 
 		public void SetActive(bool value)
 		{
@@ -58,14 +45,6 @@ namespace UnityEngine
 			foreach (var req in type.GetCustomAttributes<RequireComponent>(true))
 				foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
 					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
-			if (type == typeof(RectTransform))
-			{
-				if (_transform is RectTransform rt0) return rt0;
-				var old = _transform;
-				var rt = (RectTransform)ReplaceTransform(new RectTransform());
-				rt.CopyFrom(old);
-				return rt;
-			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			Cloner.InitSerialized(c);
 			AttachRaw(c);
@@ -75,13 +54,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return transform.GetComponentsInParent<T>(includeInactive); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -126,13 +101,9 @@ namespace UnityEngine
 		public Transform transform => owner.transform;
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public new string name { get { return owner.name; } set { owner.name = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -152,14 +123,6 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (var t = transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, parameter, options); }
 
 		internal virtual void EngineAwake() { }
