@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static int ActiveSceneHandle;
 		static bool _inFrame;
 
-		class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
+		class InvokeEntry { public MonoBehaviour target; public string method; public float at; }
 
 		public static void Reset()
 		{
@@ -96,7 +96,7 @@ namespace UnityEngine
 			while (_pendingLoads.Count > 0)
 			{
 				var (scene, additive, op) = _pendingLoads[0];
-				if (!op.allowSceneActivation) { op._progress = 0.9f; return; }
+				if (!op.allowSceneActivation) return;
 				_pendingLoads.RemoveAt(0);
 				if (!additive)
 				{
@@ -107,7 +107,7 @@ namespace UnityEngine
 				_loaded.Add(scene);
 				if (!additive) { ActiveSceneHandle = scene.handle; Time.LevelLoaded(); }
 				BuildInto(scene.handle, () => _scenes[scene.buildIndex].build?.Invoke(scene));
-				op._progress = 1f; op._done = true;
+				op._done = true;
 				foreach (var go in _objects.ToList())
 					if (!go.destroyed && go.activeInHierarchy) SendMessageTo(go, "OnLevelWasLoaded", scene.buildIndex);
 			}
@@ -379,13 +379,11 @@ namespace UnityEngine
 		}
 
 		// ---- Invoke ----
-		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat) { _invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + delay, repeat = repeat }); }
-		internal static void CancelInvokes(MonoBehaviour target, string method) { _invokes.RemoveAll(i => i.target == target && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour target, string method) { return _invokes.Any(i => i.target == target && (method == null || i.method == method)); }
+		internal static void AddInvoke(MonoBehaviour target, string method, float delay) { _invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + delay }); }
 		static void RunInvoke(InvokeEntry i)
 		{
-			if (i.repeat > 0f) i.at += i.repeat; else _invokes.Remove(i);
-			if (i.target == null) { _invokes.Remove(i); return; }
+			_invokes.Remove(i);
+			if (i.target == null) return;
 			Send(i.target, i.method);
 		}
 	}

@@ -141,7 +141,7 @@ namespace UnityEngine
 			JsonConvert.PopulateObject(json.ToString(), asset, settings);
 			return asset;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { _done = true, _progress = 1f }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { _done = true }; }
 
 		class SerializedFieldsResolver : Newtonsoft.Json.Serialization.DefaultContractResolver
 		{
