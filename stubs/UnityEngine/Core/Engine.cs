@@ -42,7 +42,6 @@ namespace UnityEngine
 			PlayerPrefs.Clear();
 			Input.ResetInput();
 			Random.Reseed(12345);
-			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.systemLanguage = SystemLanguage.English;
 			ResetHosts?.Invoke();
 		}

@@ -20,11 +20,9 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get; private set; }
 		public static float fixedTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static int frameCount { get; private set; }
 		public static float deltaTime => _inFixed ? fixedDeltaTime : _deltaTime;
 		public static float unscaledDeltaTime => _unscaledDeltaTime;
-		public static float smoothDeltaTime => deltaTime;
 		public static float timeScale { get { return _timeScale; } set { if (value < 0f || value > 100f) throw new ArgumentException("Time.timeScale is out of range."); _timeScale = value; } }
 
 		internal static void ResetClock()
@@ -44,34 +42,24 @@ namespace UnityEngine
 		internal static void LevelLoaded() { timeSinceLevelLoad = 0f; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-	public enum SystemLanguage { English, French, German, Spanish, Italian, Portuguese, Dutch, Polish, Russian, Japanese, Chinese, Korean, Unknown }
+	public enum SystemLanguage { English, French, German }
 
 	public static class Application
 	{
 		public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "velvoto-data");
 		public static string streamingAssetsPath { get; internal set; } = "";
 		public static string dataPath { get; internal set; } = "";
-		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static bool isEditor => false;
 		public static bool isPlaying => true;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-		public static string version { get; set; } = "1.0";
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static bool isLoadingLevel => Engine.IsLoading;
 		public static string loadedLevelName => Engine.ActiveScene.name;
-		public static int loadedLevel => Engine.ActiveScene.buildIndex;
 		public static readonly List<string> OpenedURLs = new List<string>();
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); OpenedURLs.Add(url); }
-		public static void Quit() { Engine.Quit(); QuitRequested = true; }
-		public static bool QuitRequested { get; internal set; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		static void Write(string kind, object message) { Console.WriteLine(kind + (message == null ? "Null" : message.ToString())); }
 		public static void Log(object message) { Write("", message); }
 		public static void Log(object message, Object context) { Write("", message); }
@@ -86,9 +74,6 @@ namespace UnityEngine
 		public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarningFormat(format, args); }
 		public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void LogException(Exception exception, Object context) { Write("Exception: ", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
 	}
 
 	// Kept in a file in the persistent data folder: written on Save() and on quit, read at start.
@@ -117,7 +102,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return _values.ContainsKey(key); }
 		public static void DeleteKey(string key) { _values.Remove(key); }
-		public static void DeleteAll() { _values.Clear(); }
 	}
 
 	// Assets ship under the game's Resources folder as <path>.json: "$class" names the class, the rest are its serialized fields.
@@ -158,7 +142,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow = 273, DownArrow, RightArrow, LeftArrow }
+	public enum KeyCode { Space = 32 }
 
 	public static class Input
 	{
@@ -175,10 +159,9 @@ namespace UnityEngine
 		// Device input: the acceleration that Input.acceleration reports, and a key pressed during the next frame.
 		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 		public static void PressKey(KeyCode key) { Input.PressKey(key); }
-		public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
 	}
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
 	public static class Screen
 	{
@@ -186,8 +169,6 @@ namespace UnityEngine
 		public static bool fullScreen { get; set; }
 		public static int width { get; set; } = 1920;
 		public static int height { get; set; } = 1080;
-		public static int sleepTimeout { get; set; }
-		public static float dpi => 320f;
 	}
 }
 
@@ -199,13 +180,7 @@ namespace UnityEngine.SceneManagement
 		internal readonly int handle;
 		public string name { get; }
 		public int buildIndex { get; }
-		public bool isLoaded => Engine.SceneFor(handle).handle == handle && handle != 0;
 		public bool IsValid() { return handle != 0; }
-		public GameObject[] GetRootGameObjects() { int h = handle; return Engine.AllGameObjects.Where(g => g.transform.parent == null && g.sceneHandle == h).ToArray(); }
-		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
-		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
-		public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
-		public override int GetHashCode() { return handle; }
 	}
 
 	public enum LoadSceneMode { Single, Additive }
@@ -213,7 +188,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static int sceneCountInBuildSettings => Engine.SceneCount;
-		public static int sceneCount => Engine.LoadedScenes.Count();
 		public static Scene GetActiveScene() { return Engine.ActiveScene; }
 		public static Scene GetSceneByName(string name) { return Engine.LoadedScenes.FirstOrDefault(s => s.name == name); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { LoadScene(Index(sceneName), mode); }
@@ -221,8 +195,6 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(Index(sceneName), mode); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return Engine.QueueLoad(sceneBuildIndex, mode == LoadSceneMode.Additive, true); }
 		public static bool UnloadScene(string sceneName) { var s = GetSceneByName(sceneName); if (!s.IsValid()) return false; Engine.Unload(s); return true; }
-		public static bool UnloadScene(int sceneBuildIndex) { var s = Engine.LoadedScenes.FirstOrDefault(x => x.buildIndex == sceneBuildIndex); if (!s.IsValid()) return false; Engine.Unload(s); return true; }
-		public static bool UnloadScene(Scene scene) { if (!scene.IsValid()) return false; Engine.Unload(scene); return true; }
 		static int Index(string name)
 		{
 			int i = Engine.SceneIndex(name);
