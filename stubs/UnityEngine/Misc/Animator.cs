@@ -28,11 +28,6 @@ namespace UnityEngine
         public int shortNameHash { get { return _short; } }
         public float normalizedTime { get { return _normalizedTime; } }
         public float length { get { return _length; } }
-        public bool IsName(string name)
-        {
-            int h = Animator.StringToHash(name);
-            return h == _full || h == _short;
-        }
     }
 
     public class Animator : Behaviour
@@ -89,8 +84,6 @@ namespace UnityEngine
         public int GetInteger(int id) { int v; _ints.TryGetValue(id, out v); return v; }
         public void SetFloat(string name, float value) { _floats[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { _floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { float v; _floats.TryGetValue(id, out v); return v; }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {

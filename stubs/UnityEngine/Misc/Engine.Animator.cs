@@ -53,12 +53,6 @@ namespace UnityEngine
                 return this;
             }
 
-            public AnimatorController SetDefault(string state)
-            {
-                Default = Find(state);
-                return this;
-            }
-
             // from == null: from any state. Taken when the trigger (if any) is set -- it is then
             // consumed --, the state has run exitTime seconds (if >= 0) and `when` (if any) holds.
             public AnimatorController AddTransition(string from, string to, string trigger = null, float exitTime = -1f, Func<Animator, bool> when = null)

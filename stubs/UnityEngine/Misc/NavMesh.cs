@@ -1,11 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): written from the game's calls (Unity 5.5 navigation API).
 namespace UnityEngine
 {
-    public struct NavMeshHit
-    {
-        public Vector3 position { get; internal set; }
-        public bool hit { get; internal set; }
-    }
+    public struct NavMeshHit { }
 
     public struct OffMeshLinkData
     {
@@ -19,7 +15,7 @@ namespace UnityEngine
         // There is no baked mesh here: every position lies on it.
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, hit = true };
+            hit = new NavMeshHit();
             return true;
         }
     }
@@ -42,7 +38,6 @@ namespace UnityEngine
         public OffMeshLinkData currentOffMeshLinkData { get { return default(OffMeshLinkData); } }
         public Vector3 pathEndPosition { get { return destination; } }
         public float remainingDistance { get { return _hasPath ? Vector3.Distance(transform.position, _destination) : 0f; } }
-        public bool isStopped { get { return _stopped; } set { if (value) Stop(); else Resume(); } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -56,13 +51,6 @@ namespace UnityEngine
         public void Stop() { _stopped = true; velocity = Vector3.zero; }
         public void Resume() { _stopped = false; }
         public void ResetPath() { _hasPath = false; velocity = Vector3.zero; }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
-        }
 
         internal override void EngineUpdate(float deltaTime)
         {

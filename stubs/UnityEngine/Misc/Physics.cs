@@ -14,18 +14,6 @@ namespace UnityEngine
         {
             return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(Layers, layerName);
         }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < Layers.Length ? Layers[layer] : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public struct RaycastHit
@@ -222,11 +210,6 @@ namespace UnityEngine
                     foreach (var c in go.GetComponents<Collider>())
                         if (c.enabled) list.Add(c);
             return list;
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

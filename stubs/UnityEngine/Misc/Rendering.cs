@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public Shader shader;
         private Dictionary<string, Color> _colors = new Dictionary<string, Color>();
-        private Dictionary<string, float> _floats = new Dictionary<string, float>();
 
         private Material() { }
         public Material(Shader shader) { this.shader = shader; }
@@ -23,21 +22,17 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             _colors = new Dictionary<string, Color>(source._colors);
-            _floats = new Dictionary<string, float>(source._floats);
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string name, Color value) { _colors[name] = value; }
         public Color GetColor(string name) { Color c; _colors.TryGetValue(name, out c); return c; }
-        public void SetFloat(string name, float value) { _floats[name] = value; }
-        public float GetFloat(string name) { float f; _floats.TryGetValue(name, out f); return f; }
+        public void SetFloat(string name, float value) { }
     }
 
     public sealed class MaterialPropertyBlock
     {
-        internal Dictionary<string, float> Floats = new Dictionary<string, float>();
-        public void SetFloat(string name, float value) { Floats[name] = value; }
-        public float GetFloat(string name) { float f; Floats.TryGetValue(name, out f); return f; }
+        public void SetFloat(string name, float value) { }
     }
 
     public class Mesh : Object
@@ -90,7 +85,6 @@ namespace UnityEngine
         public bool castShadows = true, receiveShadows = true;
         [SerializeField] private Material[] _materials = new Material[0];
         [NonSerialized] private bool _instanced;
-        [NonSerialized] private MaterialPropertyBlock _block;
 
         public Material[] sharedMaterials
         {
@@ -131,15 +125,8 @@ namespace UnityEngine
             }
         }
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties)
-        {
-            _block = new MaterialPropertyBlock { Floats = new Dictionary<string, float>(properties.Floats) };
-        }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            dest.Floats = _block == null ? new Dictionary<string, float>() : new Dictionary<string, float>(_block.Floats);
-        }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
+        public void GetPropertyBlock(MaterialPropertyBlock dest) { }
     }
 
     public class MeshRenderer : Renderer { }
@@ -166,12 +153,6 @@ namespace UnityEngine
             _pixels = new Color[width * height];
         }
 
-        public void SetPixel(int x, int y, Color color) { _pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return _pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)]; }
-        public void SetPixels(Color[] colors) { _pixels = (Color[])colors.Clone(); }
-        public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
-        public void Apply() { }
-
         // Rows are stored bottom-up, as in the engine; a JPEG is written top-down.
         public byte[] EncodeToJPG(int quality = 75)
         {
@@ -193,17 +174,7 @@ namespace UnityEngine
         internal static byte ToByte(float v) { return (byte)Math.Max(0.0, Math.Min(255.0, Math.Round(v * 255.0))); }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
-        }
-    }
+    public class Sprite : Object { }
 
     public class Font : Object { }
 

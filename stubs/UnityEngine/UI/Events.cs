@@ -31,13 +31,6 @@ namespace UnityEngine.Events
             if (call != null) (_calls ??= new List<Delegate>()).Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            _calls?.RemoveAll(d => d.Equals(call));
-        }
-
-        public void RemoveAllListeners() { _calls?.Clear(); }
-
         // A snapshot, so listeners added or removed while invoking take effect on the next Invoke.
         protected Delegate[] Calls() { return _calls == null ? Array.Empty<Delegate>() : _calls.ToArray(); }
     }
@@ -46,7 +39,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke()
         {
             InvokePersistent(null, false);
@@ -58,7 +50,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0)
         {
             InvokePersistent(arg0, true);
