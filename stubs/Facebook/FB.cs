@@ -7,8 +7,6 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        public static readonly List<string> Queries = new List<string>();
-
         public static bool IsLoggedIn
         {
             get { return false; }
@@ -16,7 +14,6 @@ namespace Facebook.Unity
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
         {
-            Queries.Add(method + " " + query);
             if (callback != null)
                 callback(new ErrorResult());
         }

@@ -21,7 +21,7 @@ public static class AudioController
     {
         string category;
         ItemCategories.TryGetValue(audioID, out category);
-        var audio = new AudioObject(audioID, category, worldPosition);
+        var audio = new AudioObject(audioID, category);
         Playing.Add(audio);
         return audio;
     }

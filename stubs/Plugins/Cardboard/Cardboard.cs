@@ -6,7 +6,6 @@ public class Cardboard : MonoBehaviour
     private static Cardboard _sdk;
 
     public bool VRModeEnabled = true;
-    public int RecenterCount;
 
     public static Cardboard SDK
     {
@@ -22,6 +21,5 @@ public class Cardboard : MonoBehaviour
 
     public void Recenter()
     {
-        RecenterCount++;
     }
 }

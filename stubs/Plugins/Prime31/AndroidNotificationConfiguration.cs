@@ -4,9 +4,7 @@ namespace Prime31
     public class AndroidNotificationConfiguration
     {
         public long secondsFromNow;
-        public string title;
         public string subtitle;
-        public string tickerText;
         public string smallIcon;
         public string largeIcon;
         public bool useExactTiming;
@@ -14,9 +12,7 @@ namespace Prime31
         public AndroidNotificationConfiguration(long secondsFromNow, string title, string subtitle, string tickerText)
         {
             this.secondsFromNow = secondsFromNow;
-            this.title = title;
             this.subtitle = subtitle;
-            this.tickerText = tickerText;
         }
     }
 }

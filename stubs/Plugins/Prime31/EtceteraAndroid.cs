@@ -1,5 +1,5 @@
 // Stand-in for Prime31's Etcetera plugin (not its code): written from the game's calls.
-// The device keeps what it is asked for: scheduled notifications, saved images, review-page openings.
+// The device keeps what it is asked for: scheduled notifications, saved images.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -8,16 +8,12 @@ namespace Prime31
 {
     public static class EtceteraAndroid
     {
-        public static bool immersiveMode;
         public static readonly Dictionary<int, AndroidNotificationConfiguration> scheduledNotifications = new Dictionary<int, AndroidNotificationConfiguration>();
         public static int lastNotificationId;
-        public static string galleryFolder;
         public static readonly List<string> savedImages = new List<string>();
-        public static int reviewPageOpenings;
 
         public static void enableImmersiveMode(bool shouldEnable)
         {
-            immersiveMode = shouldEnable;
         }
 
         public static int scheduleNotification(AndroidNotificationConfiguration config)
@@ -33,7 +29,7 @@ namespace Prime31
 
         public static bool saveImageToGallery(string pathToPhoto, string title)
         {
-            string folder = galleryFolder ?? Path.Combine(Application.persistentDataPath, "Gallery");
+            string folder = Path.Combine(Application.persistentDataPath, "Gallery");
             Directory.CreateDirectory(folder);
             string target = Path.Combine(folder, title + Path.GetExtension(pathToPhoto));
             File.Copy(pathToPhoto, target, true);
@@ -43,7 +39,6 @@ namespace Prime31
 
         public static void openReviewPageInPlayStore(bool useAmazonAppStore)
         {
-            reviewPageOpenings++;
         }
     }
 }

@@ -10,19 +10,15 @@ namespace Prime31
         {
             public string name;
             public Dictionary<string, string> parameters;
-            public bool timed;
-            public bool ended;
         }
 
         public static string apiKey;
-        public static bool sendCrashReports;
         public static bool logEnabled;
         public static readonly List<LoggedEvent> events = new List<LoggedEvent>();
 
         public static void startSession(string apiKey, bool sendCrashReports)
         {
             FlurryAnalytics.apiKey = apiKey;
-            FlurryAnalytics.sendCrashReports = sendCrashReports;
         }
 
         public static void setLogEnabled(bool shouldEnable)
@@ -42,14 +38,11 @@ namespace Prime31
 
         public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed = false)
         {
-            events.Add(new LoggedEvent { name = eventName, parameters = parameters, timed = isTimed });
+            events.Add(new LoggedEvent { name = eventName, parameters = parameters });
         }
 
         public static void endTimedEvent(string eventName)
         {
-            LoggedEvent timed = events.FindLast(e => e.name == eventName && e.timed && !e.ended);
-            if (timed != null)
-                timed.ended = true;
         }
     }
 }
