@@ -76,7 +76,6 @@ namespace UnityEngine
 		internal static string SceneName(int index) => index >= 0 && index < _scenes.Count ? _scenes[index].name : null;
 		internal static Scene ActiveScene => _loaded.FirstOrDefault(s => s.handle == ActiveSceneHandle);
 		internal static IEnumerable<Scene> LoadedScenes => _loaded;
-		internal static Scene SceneFor(int handle) => _loaded.FirstOrDefault(s => s.handle == handle);
 		internal static bool IsLoading => _pendingLoads.Count > 0;
 		static Scene NewScene(string name, int index) => new Scene(++_nextSceneHandle, name, index);
 
