@@ -249,13 +249,14 @@ namespace UnityEngine
 			try { return m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
-		// Calls the method by name on every enabled script of the object, as the engine sends its messages.
+		// Calls the method by name on every script of the object, enabled or not, as the engine sends its messages;
+		// an inactive object gets none.
 		internal static bool SendMessageTo(GameObject go, string method, object arg)
 		{
 			bool any = false;
 			foreach (var c in go.components.OfType<MonoBehaviour>().ToList())
 			{
-				if (c.destroyed || !c.enabled || FindMethod(c.GetType(), method, 1) == null) continue;
+				if (c.destroyed || !go.activeInHierarchy || FindMethod(c.GetType(), method, 1) == null) continue;
 				any = true;
 				var r = Send(c, method, arg, true);
 				if (r is IEnumerator e && c.gameObject.activeInHierarchy) StartRoutine(c, e, null);
