@@ -1,5 +1,5 @@
 // Stand-in for Prime31's Etcetera plugin (not its code): written from the game's calls.
-// The device keeps what it is asked for: scheduled notifications, saved images.
+// The device keeps what it is asked for: scheduled notifications, saved images, review-page openings.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -11,6 +11,7 @@ namespace Prime31
         public static readonly Dictionary<int, AndroidNotificationConfiguration> scheduledNotifications = new Dictionary<int, AndroidNotificationConfiguration>();
         public static int lastNotificationId;
         public static readonly List<string> savedImages = new List<string>();
+        public static int reviewPageOpenings;
 
         public static void enableImmersiveMode(bool shouldEnable)
         {
@@ -39,6 +40,7 @@ namespace Prime31
 
         public static void openReviewPageInPlayStore(bool useAmazonAppStore)
         {
+            reviewPageOpenings++;
         }
     }
 }
