@@ -51,18 +51,5 @@ namespace VELVOTO.Tests
             Assert.False(LockedContentManager.OnScannedBrand("J27Brand", out TimeSpan wait));
             Assert.True(wait > TimeSpan.FromHours(23));
         }
-
-        [Fact]
-        public void BrokenSavedDataGivesTheDefaults()
-        {
-            TestHost.Fresh();
-            PlayerPrefs.SetString("PLAYER_PROGRESS", "{\"BoosterCount\":");
-            PlayerPrefs.SetString("LOCKED_INFO", "not json");
-            Launch();
-
-            Assert.Equal(1, PlayerProgress.GetBoosterCount());
-            Assert.Equal(0, LockedContentManager.IsUnlocked("CharacterBP"));
-            Assert.True(LockedContentManager.OnScannedBrand("J27Brand", out _));
-        }
     }
 }

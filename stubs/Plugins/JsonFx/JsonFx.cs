@@ -1,5 +1,6 @@
 // Stand-in for JsonFx (not its code): written from the game's calls; hands on to Newtonsoft.Json.
-// Public fields are (de)serialized; empty or unreadable text gives null, which the callers take as "no data".
+// Public fields are (de)serialized; empty text gives null, which the callers take as "no data"; text that is not
+// JSON throws, as JsonFx does.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -36,14 +37,7 @@ namespace JsonFx.Json
         {
             if (string.IsNullOrEmpty(value))
                 return default(T);
-            try
-            {
-                return JsonConvert.DeserializeObject<T>(value, JsonWriter.Settings);
-            }
-            catch (JsonException)
-            {
-                return default(T);
-            }
+            return JsonConvert.DeserializeObject<T>(value, JsonWriter.Settings);
         }
     }
 }
