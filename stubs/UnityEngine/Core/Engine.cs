@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static int ActiveSceneHandle;
 		static bool _inFrame;
 
-		class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
+		class InvokeEntry { public MonoBehaviour target; public string method; public float at; }
 
 		public static void Reset()
 		{
@@ -42,7 +42,6 @@ namespace UnityEngine
 			PlayerPrefs.Clear();
 			Input.ResetInput();
 			Random.Reseed(12345);
-			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.systemLanguage = SystemLanguage.English;
 			ResetHosts?.Invoke();
 		}
@@ -77,7 +76,6 @@ namespace UnityEngine
 		internal static string SceneName(int index) => index >= 0 && index < _scenes.Count ? _scenes[index].name : null;
 		internal static Scene ActiveScene => _loaded.FirstOrDefault(s => s.handle == ActiveSceneHandle);
 		internal static IEnumerable<Scene> LoadedScenes => _loaded;
-		internal static Scene SceneFor(int handle) => _loaded.FirstOrDefault(s => s.handle == handle);
 		internal static bool IsLoading => _pendingLoads.Count > 0;
 		static Scene NewScene(string name, int index) => new Scene(++_nextSceneHandle, name, index);
 
@@ -96,7 +94,7 @@ namespace UnityEngine
 			while (_pendingLoads.Count > 0)
 			{
 				var (scene, additive, op) = _pendingLoads[0];
-				if (!op.allowSceneActivation) { op._progress = 0.9f; return; }
+				if (!op.allowSceneActivation) return;
 				_pendingLoads.RemoveAt(0);
 				if (!additive)
 				{
@@ -107,7 +105,7 @@ namespace UnityEngine
 				_loaded.Add(scene);
 				if (!additive) { ActiveSceneHandle = scene.handle; Time.LevelLoaded(); }
 				BuildInto(scene.handle, () => _scenes[scene.buildIndex].build?.Invoke(scene));
-				op._progress = 1f; op._done = true;
+				op._done = true;
 				foreach (var go in _objects.ToList())
 					if (!go.destroyed && go.activeInHierarchy) SendMessageTo(go, "OnLevelWasLoaded", scene.buildIndex);
 			}
@@ -251,13 +249,14 @@ namespace UnityEngine
 			try { return m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
-		// Calls the method by name on every enabled script of the object, as the engine sends its messages.
+		// Calls the method by name on every script of the object, enabled or not, as the engine sends its messages;
+		// an inactive object gets none.
 		internal static bool SendMessageTo(GameObject go, string method, object arg)
 		{
 			bool any = false;
 			foreach (var c in go.components.OfType<MonoBehaviour>().ToList())
 			{
-				if (c.destroyed || !c.enabled || FindMethod(c.GetType(), method, 1) == null) continue;
+				if (c.destroyed || !go.activeInHierarchy || FindMethod(c.GetType(), method, 1) == null) continue;
 				any = true;
 				var r = Send(c, method, arg, true);
 				if (r is IEnumerator e && c.gameObject.activeInHierarchy) StartRoutine(c, e, null);
@@ -379,13 +378,11 @@ namespace UnityEngine
 		}
 
 		// ---- Invoke ----
-		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat) { _invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + delay, repeat = repeat }); }
-		internal static void CancelInvokes(MonoBehaviour target, string method) { _invokes.RemoveAll(i => i.target == target && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour target, string method) { return _invokes.Any(i => i.target == target && (method == null || i.method == method)); }
+		internal static void AddInvoke(MonoBehaviour target, string method, float delay) { _invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + delay }); }
 		static void RunInvoke(InvokeEntry i)
 		{
-			if (i.repeat > 0f) i.at += i.repeat; else _invokes.Remove(i);
-			if (i.target == null) { _invokes.Remove(i); return; }
+			_invokes.Remove(i);
+			if (i.target == null) return;
 			Send(i.target, i.method);
 		}
 	}
