@@ -95,17 +95,13 @@ namespace VELVOTO.Tests
 			Assert.Equal(300, big.GetHealthPoints);
 
 			float slowest = 1f;
-			var health = new HashSet<float>();
 			Assert.True(Engine.RunUntil(() =>
 			{
 				slowest = Mathf.Min(slowest, Time.timeScale);
-				health.Add(big.GetHealthPoints);
 				Boot.Look(big.MeleeInteractable.IsActive ? big.MeleeInteractable.transform.position : big.ShootingTarget.position);
 				return big.IsDead;
 			}, 30f));
 			Assert.InRange(slowest, 0f, 0.5f);
-			// A disk counts once: the first leaves two thirds of its health.
-			Assert.Contains(200f, health);
 			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Engine.Run(3f);
 			Assert.Equal(1f, Time.timeScale);

@@ -47,7 +47,12 @@ namespace VELVOTO.Tests
                 throw new InvalidOperationException("The level intro did not show the first destination");
         }
 
-        public static void Play(string level) { Play(Boot.LevelFor(level)); }
+        // A level with the Player's layout for its kind (read from the scene data of a fresh world).
+        public static void Play(string level)
+        {
+            TestHost.Fresh();
+            Play(Boot.LevelFor(level));
+        }
 
         // Keeps looking at the target (while it exists) until done holds.
         public static bool GazeUntil(Component target, Func<bool> done, float maxSeconds = 10f)
