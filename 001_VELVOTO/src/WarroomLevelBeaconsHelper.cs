@@ -176,14 +176,15 @@ public class WarroomLevelBeaconsHelper : MonoBehaviour
                 foreach(var item in vr)
                 {
                     item.gameObject.SetActive(true);
-                    // Unlike the non-VR branch, every non-tutorial beacon here becomes Inactive
-                    // whether or not it is unlocked.
                     if(item._levelType == ELevelType.TUTORIAL)
                     {
                         item.gameObject.SetActive(false);
                         continue;
                     }
-                    item.BeaconState = state;
+                    if(item.IsUnlocked)
+                    {
+                        item.BeaconState = state;
+                    }
                 }
             }
         }

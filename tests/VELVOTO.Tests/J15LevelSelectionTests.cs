@@ -49,9 +49,10 @@ namespace VELVOTO.Tests
         public void LockedLevelStaysClosedAndWithoutBoosterPlayGoesStraightOn()
         {
             Enter(setup: () => PlayerProgress.SetBoosterCount(0));
+            Assert.True(Select(Character.SpaceMan));
             Assert.True(Select(Character.HeroGuy));
 
-            // The second level was never unlocked: its beacon stays dark and a gaze opens nothing.
+            // The second level was never unlocked: its beacon stays dark and a gaze opens nothing, after another hero too.
             var locked = Beacons[Character.HeroGuy][1];
             Assert.NotEqual(ELevelBeaconState.Active, locked.BeaconState);
             Assert.False(Gaze(locked, () => Panel(locked).Get<bool>("_Showing") || Engine.AnimatorStateName(ScreenAnimator) != "WarRoom"));
