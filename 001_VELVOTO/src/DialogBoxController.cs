@@ -26,7 +26,7 @@ public class DialogBoxController : MonoBehaviour
 
     public void Init(DialogContainerSO.DialogInfo info)
     {        
-        // A null info leaves _dialogInfo unset, and NextMessage then reads Replics from it.
+        // A null info leaves _dialogInfo unset, and NextMessage then ends the dialog at once.
         if (info != null)
         {
             _dialogInfo = info;
@@ -60,7 +60,7 @@ public class DialogBoxController : MonoBehaviour
 
         _currenLine++;
 
-        if (_currenLine < _dialogInfo.Replics.Count)
+        if (_dialogInfo != null && _currenLine < _dialogInfo.Replics.Count)
         {
             DialogContainerSO.DialogLine line = _dialogInfo.Replics[_currenLine];
 

@@ -17,7 +17,7 @@ public class DialogManager : PersistentSingleton<DialogManager>
         newController = dialogBoxGameObject.GetComponent<DialogBoxController>();
         newController.transform.SetParent(dialogBoxParent, false);
 
-        // A missing key still passes null into Init.
+        // A missing key passes null into Init, which ends the box at once.
         DialogContainerSO.DialogInfo info = DialogContainerSO.GetInstance().GetDialog(dialogKey);
         newController.Init(info);
 

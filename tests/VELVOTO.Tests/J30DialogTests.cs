@@ -28,7 +28,9 @@ namespace VELVOTO.Tests
             var prefab = Engine.Prefab("DialogBox", go =>
             {
                 go.AddComponent<Canvas>();
-                go.AddComponent<Animator>();
+                // Its outro plays once the box is no longer enabled, and removes it.
+                go.AddComponent<Animator>().runtimeAnimatorController = new Engine.AnimatorController("DialogBox").AddState("Shown").AddState("Outro")
+                    .AddTransition("Shown", "Outro", when: a => !a.GetBool("isEnabled")).AddEvent("Outro", 0.5f, "AnimatorOutroPlayed");
                 var box = go.AddComponent<DialogBoxController>();
                 box.Set("_avatarImage", new GameObject("Avatar").AddComponent<Image>());
                 box.Set("_dialogText", new GameObject("Text").AddComponent<Text>());
@@ -69,13 +71,15 @@ namespace VELVOTO.Tests
             Assert.True(ended);
             Assert.False(animator.GetBool("isEnabled"));
 
-            // An unknown key is logged and finds no dialog.
+            // An unknown key is logged and ends its box at once, which plays its outro and goes.
             var log = new StringWriter();
             var console = Console.Out;
             Console.SetOut(log);
-            try { Assert.Null(dialogs.GetDialog("J30_Missing")); }
+            DialogBoxController missing;
+            try { missing = manager.PlayDialog("J30_Missing", parent); }
             finally { Console.SetOut(console); }
             Assert.Contains("Error: Requested an dialog for unexistent key <J30_Missing> !!", log.ToString());
+            Assert.True(Engine.RunUntil(() => missing == null && controller == null, 1f));
         }
     }
 }
