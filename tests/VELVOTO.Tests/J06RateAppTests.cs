@@ -47,8 +47,10 @@ namespace VELVOTO.Tests
             PlayerProgress.AppRatingData.CurrentLaunchesUntilRatingReminder = 1;
             Launch();
             Assert.True(popup.gameObject.activeSelf);
+            int reviews = Prime31.EtceteraAndroid.reviewPageOpenings;
             MenuScene.Click(popup, "_rateButton");
             Assert.False(popup.gameObject.activeSelf);
+            Assert.Equal(reviews + 1, Prime31.EtceteraAndroid.reviewPageOpenings);
             Assert.True(PlayerProgress.AppRatingData.HasUserRatedApp);
             Assert.Contains("\"UserHasRatedApp\":true", PlayerPrefs.GetString("PLAYER_PROGRESS"));
             Launch();
