@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// A shot of the player's weapon. Launch sends it at movementSpeed (scaled time) to the target's
+/// A shot of the player's weapon. Launch sends it at movementSpeed (unscaled time) to the target's
 /// shooting point, following the target while it moves; what it touches reads damage and
 /// GetForceDirection.
 /// </summary>
@@ -63,7 +63,7 @@ public class WeaponProjectile : MonoBehaviour
 				destination = target.ShootingTargetPosition;
 			}
 			transform.LookAt(destination);
-			transform.position = Vector3.MoveTowards(transform.position, destination, movementSpeed * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, destination, movementSpeed * Time.unscaledDeltaTime);
 			yield return null;
 		}
 

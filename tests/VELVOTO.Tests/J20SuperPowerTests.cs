@@ -44,6 +44,27 @@ namespace VELVOTO.Tests
 		}
 
 		[Fact]
+		public void CougarsVolleyInSlowMotionReachesAMarkedEnemyFarOff()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Name = "J20Far", Character = Character.Cougar, Hero = FightPrefabs.WithPowerButton(FightPrefabs.Cougar),
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = FightPrefabs.WithMarker(LevelScene.Henchman) } },
+				Content = content => content.transform.Find("Area1/Spawn").localPosition = new Vector3(0f, 0f, 60f)
+			});
+			var hero = PlayerController.Instance;
+			LevelScene.Travel(LevelScene.Points[1]);
+			GameplayManager.Instance.FillSuperMeter();
+			Assert.True(LevelScene.GazeUntil(hero.Get<GameObject>("_superPowerButton").transform.Find("Icon"), () => hero.IsInSuperTargeting, 3f));
+			// Marked 60 m off, the henchman is reached by the slash, which flies on real time through the slow motion.
+			var enemy = Object.FindObjectOfType<EnemyBase>();
+			Assert.True(LevelScene.GazeUntil(enemy, () => !enemy.UILookAt.gameObject.activeSelf, 3f));
+			LevelScene.Look(new Vector3(10f, 1.6f, 20f));
+			Assert.True(Engine.RunUntil(() => hero.IsPerformingSuperPower, 8f));
+			Assert.True(Engine.RunUntil(() => enemy.IsDead, 2.5f));
+		}
+
+		[Fact]
 		public void AfterFiveSecondsWithoutKillsTheMeterDrainsToItsLastFullSegment()
 		{
 			LevelScene.Play(new LevelSpec { Name = "J20Drain", Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f }, new[] { 30f } } } } });
