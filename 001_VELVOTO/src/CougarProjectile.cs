@@ -80,7 +80,7 @@ public class CougarProjectile : WeaponProjectile
 		_impact.SetActive(true);
 	}
 
-	public Vector3 GetForceDirection()
+	public override Vector3 GetForceDirection()
 	{
 		// Push direction is the flight direction at a magnitude of 20.
 		return transform.forward * 20;
