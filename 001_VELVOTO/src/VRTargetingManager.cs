@@ -50,7 +50,8 @@ public class VRTargetingManager : Singleton<VRTargetingManager>
 
     /// <summary>
     /// Casts the gaze ray once, whether or not the search is on, and returns the interactable it
-    /// hits or null. Only the Interactables layer counts, so an object moved to Default is ignored.
+    /// hits or null. Default is in the mask so scenery blocks the ray; a hit not on the Interactables
+    /// layer (scenery, or an object moved to Default) targets nothing.
     /// </summary>
     public BaseInteractableObject ShootControlRay()
     {
@@ -58,7 +59,9 @@ public class VRTargetingManager : Singleton<VRTargetingManager>
         Ray ray = new Ray(head.position, head.forward);
         RaycastHit hitInfo;
 
-        if (Physics.Raycast(ray, out hitInfo, Mathf.Infinity, 1 << LayerMask.NameToLayer("Interactables")))
+        int interactables = LayerMask.NameToLayer("Interactables");
+        if (Physics.Raycast(ray, out hitInfo, Mathf.Infinity, 1 << interactables | 1 << LayerMask.NameToLayer("Default"))
+            && hitInfo.collider.gameObject.layer == interactables)
         {
             _lastHitPosition = hitInfo.point;
             return hitInfo.transform.gameObject.GetComponent<BaseInteractableObject>();

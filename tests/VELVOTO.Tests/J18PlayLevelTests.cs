@@ -11,7 +11,12 @@ namespace VELVOTO.Tests
         public void HeroSpawnsTravelsOnGazeAndClearsCappedWavesAgainstTheTimer()
         {
             var fight = new AreaSpec { ClearingTime = 60f, Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f } } };
-            LevelScene.Play(new LevelSpec { Name = "J18Level", Areas = new[] { new AreaSpec { Waves = null }, fight } });
+            GameObject wall = null;
+            LevelScene.Play(new LevelSpec
+            {
+                Name = "J18Level", Areas = new[] { new AreaSpec { Waves = null }, fight },
+                Content = content => (wall = LevelScene.Child(content, "Wall", new Vector3(0f, 1f, 10f))).AddComponent<BoxCollider>()
+            });
             var points = LevelScene.Points;
             Assert.Equal("J18Level", SceneManager.GetActiveScene().name);
 
@@ -22,7 +27,9 @@ namespace VELVOTO.Tests
             Assert.False(points[0].gameObject.activeSelf);
             Assert.False(points[2].gameObject.activeSelf);
 
-            // A plain travel point shows only its own destinations.
+            // A wall hides the first travel point from the gaze. A plain travel point shows only its own destinations.
+            Assert.False(LevelScene.GazeUntil(points[1], () => !points[1].gameObject.activeSelf, 2f));
+            wall.SetActive(false);
             LevelScene.Travel(points[1]);
             Assert.Equal(points[1].transform.position, hero.transform.position);
             Assert.Equal("Area1", Engine.AnimatorStateName(LevelScene.LevelAnimator));
