@@ -34,8 +34,8 @@ public class TelmevioMainPanel : DefaultPanel
     }
 
     /// <summary>
-    /// The counter out of 4 is three secret unlocks plus one for owning any booster; the secret
-    /// checks treat any non-zero result as unlocked.
+    /// The counter out of 4 is the two secret levels and the character pack plus one for owning any
+    /// booster; the unlock checks treat any non-zero result as unlocked.
     /// </summary>
     private void Initialize()
     {
@@ -46,7 +46,7 @@ public class TelmevioMainPanel : DefaultPanel
             numCounter++;
         }
 
-        if (LockedContentManager.IsUnlocked("Cougar.SECRET") != 0)
+        if (LockedContentManager.IsUnlocked("CharacterBP") != 0)
         {
             numCounter++;
         }

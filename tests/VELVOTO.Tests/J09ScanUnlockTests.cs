@@ -39,9 +39,10 @@ namespace VELVOTO.Tests
             Assert.Equal(new[] { "OnUnlock:CharacterBP", "OnScanSuccess:Walmart" },
                 FlurryAnalytics.events.Select(e => e.name + ":" + e.parameters.Values.Single()));
 
-            // Back returns to the scan menu and drops the AR scene.
+            // Back returns to the scan menu, which counts the pack and the starting booster, and drops the AR scene.
             Boot.Click("Back");
             Assert.Contains("Scan", Boot.Buttons());
+            Assert.Equal("UNLOCKED CONTENT 2/4", Object.FindObjectOfType<TelmevioMainPanel>().Get<Text>("_unlockedCounterText").text);
             Assert.Null(Object.FindObjectOfType<VuforiaBehaviour>());
         }
 
