@@ -50,8 +50,6 @@ public class VuforiaController : Singleton<VuforiaController>
         }
         else
         {
-            // This analytics call runs for every non-character scan, and the booster branch calls
-            // it again, so booster scans are reported twice.
             FlurryUnifiedManager.OnScanSuccess(product);
             //either unlock secret campaign levels, or unlock a booster
             bool isSecretCaUnlocked, isSecretImUnlocked;
@@ -69,7 +67,6 @@ public class VuforiaController : Singleton<VuforiaController>
                 if (OnBoosterUnlocked != null)
                     OnBoosterUnlocked();
                 PlayerProgress.IncrementBooster();
-                FlurryUnifiedManager.OnScanSuccess(product);
             }
         }
     }

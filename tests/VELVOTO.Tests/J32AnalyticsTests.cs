@@ -40,6 +40,8 @@ namespace VELVOTO.Tests
             Singleton<VuforiaController>.Instance.OnScanSuccess("Oreo", false);
             LockedContentManager.UnlockItem("HeroGuy.SECRET");
             LockedContentManager.UnlockItem("HeroGuy.SECRET"); // already unlocked: not logged again
+            LockedContentManager.UnlockItem("SpaceMan.SECRET");
+            Singleton<VuforiaController>.Instance.OnScanSuccess("Oreo", false); // both owned: a booster, logged once
             FlurryUnifiedManager.OnLevelStart("HeroGuy.Level_01", Character.HeroGuy);
             FlurryUnifiedManager.OnGameOver("HeroGuy.Level_01", Character.HeroGuy, FailureReason.OUT_OF_TIME.ToString());
             FlurryUnifiedManager.OnVictory("Level_01", Character.HeroGuy);
@@ -50,6 +52,7 @@ namespace VELVOTO.Tests
             Assert.Equal(new[]
             {
                 "OnTrailerStart()", "OnEnterScene(Scene=WarRoom)", "OnScanSuccess(Product=Oreo)", "OnUnlock(Unlockable=HeroGuy.SECRET)",
+                "OnUnlock(Unlockable=SpaceMan.SECRET)", "OnScanSuccess(Product=Oreo)",
                 "OnLevelStart(Scene=HeroGuy.Level_01,Character=HeroGuy)",
                 "OnGameOver(Scene=HeroGuy.Level_01,Character=HeroGuy,Reason=OUT_OF_TIME)",
                 "OnVictory(Scene=Level_01,Character=HeroGuy)", "OnAppPause(Scene=WarRoom)", "OnAppQuit(Scene=WarRoom)"
