@@ -6,10 +6,6 @@ using SimpleBehaviourTrees;
 public class BossanovaRangedCombatBehaviours : CombatBehaviours
 {
     public Transform throwingHand;
-    /// <summary>
-    /// Seconds from the start of the throw animation to the barrel leaving the hand.
-    /// </summary>
-    public float launchDelay = 0.5f;
 
     private BossanovaMovementBehaviours _movementBehaviours;
     private ObjectData _selectedBarrel;
@@ -55,14 +51,21 @@ public class BossanovaRangedCombatBehaviours : CombatBehaviours
     }
 
     /// <summary>
-    /// One throw every BossanovaThrowingFrequency seconds. A barrel shot before it left the hand
-    /// is not thrown.
+    /// One throw every BossanovaThrowingFrequency seconds; the barrel leaves the hand on the throw
+    /// animation's event (LaunchProjectile).
     /// </summary>
     IEnumerator ThrowingRoutine(BehaviourTreeInstance instance)
     {
         _animationController.Throw();
-        yield return new WaitForSeconds(launchDelay);
+        yield return new WaitForSeconds(Constants.Gameplay.BossanovaThrowingFrequency);
+        instance.CompletedAsync();
+    }
 
+    /// <summary>
+    /// A barrel shot before it left the hand is not thrown.
+    /// </summary>
+    public void LaunchProjectile()
+    {
         GameObject barrel = _selectedBarrel.objectInstance;
         if (barrel != null)
         {
@@ -72,8 +75,5 @@ public class BossanovaRangedCombatBehaviours : CombatBehaviours
             barrel.transform.position = throwingHand.position;
             barrel.GetComponent<ThrowableBase>().BallisticLaunch(PersistentCameraManager.Instance.transform, Random.Range(35, 45));
         }
-
-        yield return new WaitForSeconds(Constants.Gameplay.BossanovaThrowingFrequency - launchDelay);
-        instance.CompletedAsync();
     }
 }

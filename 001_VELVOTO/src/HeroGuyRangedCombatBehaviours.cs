@@ -12,13 +12,10 @@ public class HeroGuyRangedCombatBehaviours : CombatBehaviours
     /// </summary>
     [SerializeField]
     private Transform _shieldDefaultTransform;
-    /// <summary>
-    /// Seconds from the start of the throw animation to the shield leaving the hand.
-    /// </summary>
-    public float launchDelay = 0.5f;
 
     private HeroGuyBossAnimationController _heroGuyAnimationController;
     private BossEnemy _boss;
+    private float _throwAngle;
 
     public HeroGuyBossShield Shield { get { return _shield; } }
 
@@ -32,6 +29,16 @@ public class HeroGuyRangedCombatBehaviours : CombatBehaviours
     public void ParentShieldToDefaultTransform()
     {
         _shield.SetShieldParent(_shieldDefaultTransform);
+    }
+
+    /// <summary>
+    /// The throw animation's event: the shield leaves the hand.
+    /// </summary>
+    public void LaunchProjectile()
+    {
+        _shield.transform.SetParent(null, true);
+        _shield.CurvedLaunchWithFixedDuration(PersistentCameraManager.Instance.transform,
+            Constants.Gameplay.HeroGuyShieldFlightDuration[(int)_boss.bossPhase], _throwAngle);
     }
 
     #region Behaviours
@@ -69,11 +76,7 @@ public class HeroGuyRangedCombatBehaviours : CombatBehaviours
         for (int i = 0; i < Constants.Gameplay.HeroGuyAttackCyclesCount[phase]; i++)
         {
             int throwType = _heroGuyAnimationController.ThrowShiled();
-            yield return new WaitForSeconds(launchDelay);
-
-            _shield.transform.SetParent(null, true);
-            _shield.CurvedLaunchWithFixedDuration(PersistentCameraManager.Instance.transform,
-                Constants.Gameplay.HeroGuyShieldFlightDuration[phase], angles[throwType % angles.Length]);
+            _throwAngle = angles[throwType % angles.Length];
             while (_shield.ShieldStatus != EHeroGuyShiledStatus.ReturningBack)
             {
                 yield return null;

@@ -101,7 +101,7 @@ namespace VELVOTO.Tests
 			});
 		}
 
-		// An enemy body as LevelScene's henchman has it, with an animator whose Throw clip calls `throwEvent`.
+		// An enemy body as LevelScene's henchman has it, with an animator whose Throw clip calls `throwEvent` late in it.
 		static GameObject Body(string name, GameObject go, string throwEvent)
 		{
 			go.layer = LevelScene.Interactables;
@@ -112,7 +112,7 @@ namespace VELVOTO.Tests
 			go.AddComponent<NavMeshAgent>();
 			var anim = go.AddComponent<Animator>();
 			anim.runtimeAnimatorController = new Engine.AnimatorController(name).AddState("Idle").AddState("Throw", 1f)
-				.AddTransition(null, "Throw", "Throw").AddTransition("Throw", "Idle", null, 1f).AddEvent("Throw", 0.5f, throwEvent);
+				.AddTransition(null, "Throw", "Throw").AddTransition("Throw", "Idle", null, 1f).AddEvent("Throw", 0.8f, throwEvent);
 			return go;
 		}
 
@@ -177,6 +177,7 @@ namespace VELVOTO.Tests
 				else if (typeof(T) == typeof(HeroGuyEnemy))
 				{
 					go.AddComponent<HeroGuyBossAnimationController>();
+					((Engine.AnimatorController)anim.runtimeAnimatorController).AddTransition(null, "Throw", "ThrowShield");
 					go.AddComponent<SpacemanMovementBehaviours>();
 					var shield = Child(hand.gameObject, "BossShield", Vector3.zero);
 					var box = shield.AddComponent<BoxCollider>();

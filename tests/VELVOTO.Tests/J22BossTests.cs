@@ -41,11 +41,21 @@ namespace VELVOTO.Tests
 		}
 
 		// Fights the boss by gaze: its melee target while that shows, its body otherwise. To finish it in melee, the
-		// hero holds fire at its last 300 points while it can be shot (ranged stage) and looks aside.
+		// hero holds fire at its last 300 points while it can be shot (ranged stage) and looks aside. What the boss throws
+		// leaves its hand on its throw clip's event.
 		static bool Beat(BossEnemy boss, bool finishInMelee)
 		{
+			var animator = boss.GetComponent<Animator>();
+			Func<int> thrown = () => UnityEngine.Object.FindObjectsOfType<ThrowableBase>().Count(t => t.transform.parent == null);
+			int before = thrown();
 			return Engine.RunUntil(() =>
 			{
+				if (before >= 0 && thrown() > before)
+				{
+					var clip = animator.GetCurrentAnimatorStateInfo(0);
+					Assert.True(clip.IsName("Throw") && clip.normalizedTime >= 0.8f);
+					before = -1;
+				}
 				bool hold = finishInMelee && boss.GetHealthPoints <= 300 && boss.Collider.enabled;
 				LevelScene.Look(hold ? boss.transform.position + new Vector3(8f, 1.6f, 0f) : boss.MeleeInteractable.IsActive ? boss.MeleeInteractable.transform.position : boss.ShootingTarget.position);
 				return boss.IsDead;
