@@ -260,6 +260,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         FlurryUnifiedManager.OnVictory(shortLevelName, GetCurrentCharacter());
        
         float bestTime = PlayerProgress.GetLevelTiming(levelName);
+        PreviousBestTime = bestTime;
         // A saved time of zero or less counts as no record, so the first win always gets saved.
         if(bestTime <= 0 || TotalLevelGameplayTime < bestTime)
         {
@@ -371,6 +372,10 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
     
     [HideInInspector]
     public float TotalLevelGameplayTime           = 0.0f;
+    
+    // The level's best time as saved before ReportLevelStats saved this run.
+    [HideInInspector]
+    public float PreviousBestTime                 = 0.0f;
     
     [HideInInspector]
     public int SuperMeterPoints                   = 0;

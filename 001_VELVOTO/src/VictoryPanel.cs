@@ -45,15 +45,15 @@ public class VictoryPanel : MonoBehaviour
         _thisLevelBestTime = GameplayManager.Instance.TotalLevelGameplayTime;
         _currentBestTime = GameplayManager.Instance.GetLevelTiming();
         bool bTimeIsBetter = false;
-        // A stored best time of zero or less means no record yet, so any finish counts as a new
-        // record.
-        if (_currentBestTime <= 0)
+        // The run is compared with the best time saved before it; zero or less means no record
+        // yet, so any finish counts as a new record.
+        if (GameplayManager.Instance.PreviousBestTime <= 0)
         {
             bTimeIsBetter = true;
         }
         else
         {
-            bTimeIsBetter = _thisLevelBestTime < _currentBestTime;
+            bTimeIsBetter = _thisLevelBestTime < GameplayManager.Instance.PreviousBestTime;
         }
         _timeIsBetter = bTimeIsBetter;
         TimingData timingData = ScreenManager.Instance.GetTimingData();

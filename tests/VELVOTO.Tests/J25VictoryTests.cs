@@ -24,6 +24,7 @@ namespace VELVOTO.Tests
             var animator = panel.Get<Animator>("_animator");
             Assert.Equal(3, animator.GetInteger("StarCount"));
             Assert.True(Engine.IsTriggerSet(animator, "Intro"));
+            Assert.Contains("NewRecord", panel.Get<System.Collections.Generic.Queue<string>>("_animationQueue")); // a first clear
             Assert.Equal("Next Level", InGameUIManager.Instance.VictoryPanelNextLevelPrettyName);
             Assert.StartsWith("00:0", panel.Get<Text>("_levelTimeText").text);
 
