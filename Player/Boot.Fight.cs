@@ -140,8 +140,8 @@ namespace Player
         // An enemy as its prefab holds it: the moving root (controlledBody) with the gazed collider on the
         // Interactables layer, the EnemyInteractable, the nav agent and the animation controller; the animated body
         // (the animator, whose clips' events reach the behaviours; the enemy and its behaviour components) beneath it,
-        // so that a shot's trigger reaches the interactable alone. A Throw clip calls LaunchProjectile; the super power
-        // target marker hangs over it.
+        // so that a shot's trigger reaches the interactable alone. A Throw clip calls LaunchProjectile late in it; the
+        // super power target marker hangs over it.
         public static T Enemy<T>(GameObject go, Action<GameObject> behaviours = null) where T : EnemyBase
         {
             go.layer = Interactables;
@@ -154,7 +154,7 @@ namespace Player
             var body = boss ? go : Child(go, "Body", Vector3.zero);
             var anim = body.AddComponent<Animator>();
             anim.runtimeAnimatorController = new Engine.AnimatorController(typeof(T).Name).AddState("Idle").AddState("Throw", 1f)
-                .AddTransition(null, "Throw", "Throw").AddTransition("Throw", "Idle", null, 1f).AddEvent("Throw", 0.5f, "LaunchProjectile");
+                .AddTransition(null, "Throw", "Throw").AddTransition("Throw", "Idle", null, 1f).AddEvent("Throw", 0.8f, "LaunchProjectile");
             var animation = typeof(T) == typeof(BossanovaEnemy) || typeof(T) == typeof(LargeHenchmenEnemy) ? go.AddComponent<LargeHenchmenAnimationController>()
                 : typeof(T) == typeof(SpaceManEnemy) ? go.AddComponent<SpaceManBossAnimationController>()
                 : typeof(T) == typeof(HeroGuyEnemy) ? go.AddComponent<HeroGuyBossAnimationController>() : go.AddComponent<HenchmenAnimationController>();
@@ -255,6 +255,7 @@ namespace Player
                     .AddEvent("Jump", 1.4f, "ContinueMovement").AddEvent("DestroyDoor", 0.5f, "OnDestroyDoor");
                 if (thrown != null)
                 {
+                    ((Engine.AnimatorController)anim.runtimeAnimatorController).AddTransition(null, "Throw", "ThrowShield");
                     thrown.Set("_heroGuyOwner", boss);
                     boss.Set("_shieldReturnTransform", hand);
                 }

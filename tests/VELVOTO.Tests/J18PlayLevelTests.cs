@@ -12,7 +12,12 @@ namespace VELVOTO.Tests
         public void HeroSpawnsTravelsOnGazeAndClearsCappedWavesAgainstTheTimer()
         {
             var fight = new AreaSpec { ClearingTime = 60f, Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f } } };
-            LevelScene.Play(new LevelSpec { Areas = new[] { new AreaSpec { Waves = null }, fight } });
+            GameObject wall = null;
+            LevelScene.Play(new LevelSpec
+            {
+                Areas = new[] { new AreaSpec { Waves = null }, fight },
+                Content = content => (wall = Boot.Child(content, "Wall", new Vector3(0f, 1f, 10f))).AddComponent<BoxCollider>()
+            });
             var points = Boot.Points;
             Assert.Equal("SpaceMan_Level_01", SceneManager.GetActiveScene().name);
 
@@ -23,7 +28,9 @@ namespace VELVOTO.Tests
             Assert.False(points[0].gameObject.activeSelf);
             Assert.False(points[2].gameObject.activeSelf);
 
-            // A plain travel point shows only its own destinations.
+            // A wall hides the first travel point from the gaze. A plain travel point shows only its own destinations.
+            Assert.False(LevelScene.GazeUntil(points[1], () => !points[1].gameObject.activeSelf, 2f));
+            wall.SetActive(false);
             LevelScene.Travel(points[1]);
             Assert.Equal(points[1].transform.position, hero.transform.position);
             Assert.Equal("Area1", Engine.AnimatorStateName(Boot.LevelAnimator));
