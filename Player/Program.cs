@@ -1,23 +1,25 @@
 // The host's part (stand-in for the Unity player: it loads the first scene, steps frames, delivers clicks), not the
-// game. Type `click NAME` (an active button), `look NAME` (turn the head to an object), `wait SECONDS`, `quit`; after
-// each, the game runs on and the screen shown, its buttons and the gaze targets are printed.
+// game. Start it with `VELVOTO` for the second menu. Type `click NAME` (an active button), `look NAME` (turn the head to
+// an object), `scan KEY` (point the AR camera at a product), `wait SECONDS`, `quit`; after each, the game runs on and
+// the screen shown, its buttons and the gaze targets are printed.
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace Player
 {
     static class Program
     {
-        const string Help = "[Player] type: click NAME | look NAME | wait SECONDS | quit";
+        const string Help = "[Player] type: click NAME | look NAME | scan KEY | wait SECONDS | quit";
 
-        static int Main()
+        static int Main(string[] args)
         {
             Engine.Reset();
             Engine.PersistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "velvoto")).FullName;
             Engine.ResourcesPath = Boot.ResourcesFolder;
-            Boot.Register();
+            Boot.Register(secondMenu: args.Contains("VELVOTO"));
             Engine.LoadScene(Boot.FirstSceneName);
             RunOn(Boot.IntroTime + 2f);
             Console.WriteLine(Help);
@@ -34,6 +36,10 @@ namespace Player
                 else if (words[0] == "look" && words.Length == 2)
                 {
                     if (!Boot.Look(words[1])) Console.WriteLine("[Player] nothing active named " + words[1]);
+                }
+                else if (words[0] == "scan" && words.Length == 2)
+                {
+                    if (!Boot.Scan(words[1])) Console.WriteLine("[Player] no AR camera is up");
                 }
                 else if (!(words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)))
                 {

@@ -1,4 +1,5 @@
 using System.Reflection;
+using Player;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,7 +18,8 @@ namespace VELVOTO.Tests
             typeof(PlayerProgress).GetField("_data", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, new PlayerProgress.PlayerProgressEntry());
             PlayerProgress.AppRatingData.CurrentLaunchesUntilRatingReminder = 1;
-            var scene = new MenuScene();
+            Engine.Build(Boot.SecondMenuScene);
+            var scene = Boot.Menu;
             var title = scene.MainMenu.GetPanel<TitlePanel>();
             var popup = scene.MainMenu.GetPanel<RateAppPopup>();
 
@@ -38,7 +40,7 @@ namespace VELVOTO.Tests
             PlayerProgress.SetLevelTiming("SpaceMan.SpaceMan_Level_01", false, 42f);
             Launch();
             Assert.True(popup.gameObject.activeSelf);
-            MenuScene.Click(popup, "_laterButton");
+            popup.Click("_laterButton");
             Assert.False(popup.gameObject.activeSelf);
             Assert.Equal(4, PlayerProgress.AppRatingData.CurrentLaunchesUntilRatingReminder);
 
@@ -47,7 +49,7 @@ namespace VELVOTO.Tests
             PlayerProgress.AppRatingData.CurrentLaunchesUntilRatingReminder = 1;
             Launch();
             Assert.True(popup.gameObject.activeSelf);
-            MenuScene.Click(popup, "_rateButton");
+            popup.Click("_rateButton");
             Assert.False(popup.gameObject.activeSelf);
             Assert.True(PlayerProgress.AppRatingData.HasUserRatedApp);
             Assert.Contains("\"UserHasRatedApp\":true", PlayerPrefs.GetString("PLAYER_PROGRESS"));

@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using Player;
 using Prime31;
-using TorbeDor.UISystem;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -64,52 +62,23 @@ namespace VELVOTO.Tests
             EtceteraAndroid.savedImages.Clear();
             LockedContentManager.LockItem("WallpaperIM");
             LockedContentManager.UnlockItem("WallpaperCA");
-            VELVOTO.UI.GalleryMainPanel main = null;
-            BasePanel locked = null, save = null, saved = null;
-            Engine.Build(() =>
-            {
-                var manager = new GameObject("Screens").AddComponent<ScreensManager>();
-                var gallery = Child<GalleryScreen>(manager.gameObject, "Gallery");
-                main = Child<VELVOTO.UI.GalleryMainPanel>(gallery.gameObject, "Main");
-                locked = Popup<VELVOTO.UI.WallpaperLockedPanel>(gallery, "_oKButton");
-                save = Popup<VELVOTO.UI.SaveWallpaperPanel>(gallery, "_yesButton", "_noButton");
-                saved = Popup<VELVOTO.UI.SavedPromptPanel>(gallery, "_oKButton");
-                manager.Set("_screens", new TorbeDor.UISystem.BaseScreen[] { gallery }).Set("_routes", new ScreensManager.ScreenRoute[0]);
-            });
-            Engine.Step();
-            Assert.True(main.gameObject.activeSelf);
+            Engine.Build(Boot.SecondMenuScene);
+            Engine.Run(1.1f + Boot.ClipLength);
+            Boot.Click("Gallery");
+            var gallery = Boot.Menu.Gallery;
+            Assert.True(gallery.GetPanel<VELVOTO.UI.GalleryMainPanel>().gameObject.activeSelf);
 
-            main.SelectedWallpaper("WallpaperIM");
+            Boot.Click("WallpaperIM");
+            var locked = gallery.GetPanel<VELVOTO.UI.WallpaperLockedPanel>();
             Assert.True(locked.gameObject.activeSelf);
-            Click(locked, "_oKButton");
+            Boot.Click("OK");
             Assert.False(locked.gameObject.activeSelf);
 
-            main.SelectedWallpaper("WallpaperCA");
-            Assert.True(save.gameObject.activeSelf);
-            Click(save, "_yesButton");
-            Assert.False(save.gameObject.activeSelf);
-            Assert.True(saved.gameObject.activeSelf);
+            Boot.Click("WallpaperCA");
+            Boot.Click("Yes");
+            Assert.False(gallery.GetPanel<VELVOTO.UI.SaveWallpaperPanel>().gameObject.activeSelf);
+            Assert.True(gallery.GetPanel<VELVOTO.UI.SavedPromptPanel>().gameObject.activeSelf);
             AssertSaved("WallpaperCA");
-        }
-
-        static void Click(BasePanel panel, string button)
-        {
-            Engine.Click(panel.Get<Button>(button).gameObject);
-        }
-
-        // A popup of the screen (opened by the screen's code) with its buttons.
-        static T Popup<T>(Component screen, params string[] buttons) where T : BasePanel
-        {
-            var panel = Child<T>(screen.gameObject, typeof(T).Name).Set("_type", "popup");
-            foreach (var b in buttons) panel.Set(b, Child<Button>(panel.gameObject, b));
-            return panel;
-        }
-
-        static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
         }
     }
 }
