@@ -44,7 +44,9 @@ namespace VELVOTO.Tests
 			Assert.Contains(ranged, states);
 			Assert.DoesNotContain("Punch", states);
 			Assert.Equal(5, GameplayManager.Instance.SuperMeterPoints);
+			// The kill's bonus time (1.5 s with no meter segment filled) holds the clearing timer.
 			Assert.True(GameplayManager.Instance.BonustTimer.IsRunning);
+			Assert.Equal(1.5f, GameplayManager.Instance.BonustTimer.TotalDuration);
 			Assert.False(GameplayManager.Instance.GameTimer.IsRunning);
 
 			states.Clear();
@@ -94,14 +96,17 @@ namespace VELVOTO.Tests
 			Assert.True(Engine.RunUntil(() => (big = Object.FindObjectOfType<LargeHenchmenEnemy>()) != null, 3f));
 			Assert.Equal(300, big.GetHealthPoints);
 
-			float slowest = 1f;
+			// Each wind-up of its punch slows time down gradually (a gazed melee target starts it back up from the slowest).
+			float previous = 1f;
+			bool slowingDown = false;
 			Assert.True(Engine.RunUntil(() =>
 			{
-				slowest = Mathf.Min(slowest, Time.timeScale);
+				slowingDown |= Time.timeScale < previous - 0.01f && Time.timeScale > 0.3f;
+				previous = Time.timeScale;
 				Boot.Look(big.MeleeInteractable.IsActive ? big.MeleeInteractable.transform.position : big.ShootingTarget.position);
 				return big.IsDead;
 			}, 30f));
-			Assert.InRange(slowest, 0f, 0.5f);
+			Assert.True(slowingDown);
 			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Engine.Run(3f);
 			Assert.Equal(1f, Time.timeScale);

@@ -24,7 +24,6 @@ namespace VELVOTO.Tests
 
 			// Five kills with the booster fill the meter (9 points each); the power is offered once it is full.
 			Assert.True(LevelScene.Fight(1, () => manager.SuperMeterPoints == 45 && LevelScene.AliveEnemies() == 0, 20f));
-			Assert.Equal(45, manager.SuperMeterPoints);
 			var button = hero.Get<GameObject>("_superPowerButton");
 			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Assert.True(Engine.RunUntil(() => button.activeSelf, 6f));
@@ -63,6 +62,17 @@ namespace VELVOTO.Tests
 			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Assert.True(Engine.RunUntil(() => hero.IsPerformingSuperPower, 8f));
 			Assert.True(Engine.RunUntil(() => enemy.IsDead, 2.5f));
+		}
+
+		[Fact]
+		public void ASecretLevelsKillsGiveNoMeter()
+		{
+			LevelScene.Play(new LevelSpec { Name = "SpaceMan_SecretLevel_01" });
+			LevelScene.Travel(Boot.Points[1]);
+			var manager = GameplayManager.Instance;
+			// A kill gives bonus time, but no meter points.
+			Assert.True(LevelScene.Fight(1, () => manager.BonustTimer != null && manager.BonustTimer.IsRunning, 20f));
+			Assert.Equal(0, manager.SuperMeterPoints);
 		}
 
 		[Fact]

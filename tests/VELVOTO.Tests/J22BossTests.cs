@@ -49,6 +49,8 @@ namespace VELVOTO.Tests
 				Assert.Equal(health[(int)boss.bossPhase], boss.GetHealthPoints);
 				Assert.Equal(phase == 1, boss.IsInFinalPhase);
 				Assert.True(Beat(boss, phase == 0));
+				// A boss level gives no meter for its kill.
+				Assert.Equal(0, manager.SuperMeterPoints);
 				Boot.Look(Boot.Points[phase + 1].transform.position + new Vector3(10f, 1.6f, 0f));
 				if (phase == 0)
 				{
@@ -64,10 +66,9 @@ namespace VELVOTO.Tests
 					Assert.InRange(Vector3.Distance(last, Boot.Points[1].transform.position + new Vector3(0f, 0f, 14f)), 0f, 0.5f);
 				}
 			}
-			// The last kill may land in slow motion: time comes back to normal for the outro; a boss level gives no meter.
+			// The last kill may land in slow motion: time comes back to normal for the outro.
 			Assert.True(Engine.RunUntil(() => Engine.AnimatorStateName(Boot.LevelAnimator) == "Outro", 5f));
 			Assert.Equal(1f, Time.timeScale);
-			Assert.Equal(0, manager.SuperMeterPoints);
 			Assert.Equal(1, LockedContentManager.IsUnlocked("BOSS." + character));
 			Assert.Equal(wallpaper != null, manager.ShowBossDefeatedCongratsWindow);
 			if (wallpaper != null) Assert.Equal(1, LockedContentManager.IsUnlocked(wallpaper));
