@@ -1,3 +1,4 @@
+using System;
 using Player;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,20 +8,29 @@ namespace VELVOTO.Tests
 {
     public class J25VictoryTests
     {
+        const string Level = "SpaceMan.SpaceMan_Level_01";
+
+        // Plays the level (setup runs once its world is fresh) through its first area to the victory panel.
+        static VictoryPanel Win(LevelSpec spec, Action setup = null, float maxSeconds = 30f)
+        {
+            LevelScene.Prepare(spec);
+            if (setup != null) setup();
+            LevelScene.Enter(spec);
+            LevelScene.Travel(Boot.Points[1]);
+            Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(Boot.LevelAnimator) == "Outro", maxSeconds));
+            Engine.Step();
+            return InGameUIManager.Instance.Get<VictoryPanel>("_victoryPanel");
+        }
+
         [Fact]
         public void ClearedLevelSavesBestTimeShowsStarsUnlocksNextLevelAndReturnsToWarRoom()
         {
-            LevelScene.Play(new LevelSpec());
-            LevelScene.Travel(Boot.Points[1]);
-            Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(Boot.LevelAnimator) == "Outro", 30f));
-            Engine.Step();
-
+            var panel = Win(new LevelSpec());
             float time = GameplayManager.Instance.TotalLevelGameplayTime;
             Assert.InRange(time, 1f, 60f);
             Assert.Equal(time, PlayerProgress.GetLevelTiming("SpaceMan.SpaceMan_Level_01"));
             Assert.True(PlayerProgress.IsLevelUnlocked("SpaceMan.SpaceMan_Level_02"));
 
-            var panel = InGameUIManager.Instance.Get<VictoryPanel>("_victoryPanel");
             Assert.True(panel.gameObject.activeSelf);
             var animator = panel.Get<Animator>("_animator");
             Assert.Equal(3, animator.GetInteger("StarCount"));
@@ -34,15 +44,20 @@ namespace VELVOTO.Tests
         }
 
         [Fact]
-        public void StarThresholdsAreExclusiveAndALevelMissingFromTheSceneDataGetsNone()
+        public void ASavedBestTimeIsReplacedOnlyWhenBeatenAndJudgesTheStarsAndNonVRUnlocksNoLevel()
         {
-            LevelScene.Prepare(new LevelSpec());
-            var screens = ScreenManager.Instance;
-            Assert.Equal(3, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 179.9f));
-            Assert.Equal(2, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 180f));
-            Assert.Equal(1, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 240f));
-            Assert.Equal(0, screens.GetStarCountForTiming("SpaceMan_Level_01", Character.SpaceMan, 300f));
-            Assert.Equal(0, screens.GetStarCountForTiming("Missing", Character.SpaceMan, 1f));
+            // Without VR, a best time of the level's three-star time exactly, and a slower run (its enemies come after
+            // 185 s): the best time stays and earns two stars, no new record; no level is unlocked.
+            var panel = Win(new LevelSpec { Areas = new[] { new AreaSpec { ClearingTime = 300f, Waves = new[] { new[] { 185f, 185.5f } } } } },
+                () => { PlayerProgress.SetLevelTiming(Level, false, 180f); ScreenManager.Instance.PlayInNonVR = true; }, 210f);
+            Assert.Equal(180f, PlayerProgress.GetLevelTiming(Level));
+            Assert.Equal(2, panel.Get<Animator>("_animator").GetInteger("StarCount"));
+            Assert.DoesNotContain("NewRecord", panel.Get<System.Collections.Generic.Queue<string>>("_animationQueue"));
+            Assert.False(PlayerProgress.IsLevelUnlocked("SpaceMan.SpaceMan_Level_02"));
+
+            // A slower best time is replaced by the run's.
+            Win(new LevelSpec(), () => PlayerProgress.SetLevelTiming(Level, false, 250f));
+            Assert.Equal(GameplayManager.Instance.TotalLevelGameplayTime, PlayerProgress.GetLevelTiming(Level));
         }
     }
 }
