@@ -146,19 +146,16 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
-		static int _downFrame = -1;
 		public static Vector3 acceleration { get; internal set; }
-		public static bool GetKeyDown(KeyCode key) { return _downFrame == Time.frameCount && _down.Contains(key); }
-		internal static void PressKey(KeyCode key) { if (_downFrame != Time.frameCount + 1) _down.Clear(); _down.Add(key); _downFrame = Time.frameCount + 1; }
-		internal static void ResetInput() { _down.Clear(); _downFrame = -1; acceleration = new Vector3(0f, 0f, -1f); }
+		// No keyboard on the device.
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		internal static void ResetInput() { acceleration = new Vector3(0f, 0f, -1f); }
 	}
 
 	public static partial class Engine
 	{
-		// Device input: the acceleration that Input.acceleration reports, and a key pressed during the next frame.
+		// Device input: the acceleration that Input.acceleration reports.
 		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
-		public static void PressKey(KeyCode key) { Input.PressKey(key); }
 	}
 
 	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }

@@ -43,7 +43,6 @@ namespace UnityEngine
         [System.NonSerialized] private Dictionary<int, bool> _bools = new Dictionary<int, bool>();
         [System.NonSerialized] internal HashSet<int> Triggers = new HashSet<int>();
         [System.NonSerialized] internal Engine.AnimatorController.State State;
-        [System.NonSerialized] private Engine.AnimatorController.State _pending;
         [System.NonSerialized] private float _time;
 
         public static int StringToHash(string name)
@@ -58,7 +57,7 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return _controller; }
-            set { _controller = value; State = null; _pending = null; }
+            set { _controller = value; State = null; }
         }
 
         internal override void EngineAwake()
@@ -67,7 +66,7 @@ namespace UnityEngine
             _ints = new Dictionary<int, int>();
             _bools = new Dictionary<int, bool>();
             Triggers = new HashSet<int>();
-            State = _pending = null;
+            State = null;
         }
 
         public void SetTrigger(string name) { Triggers.Add(StringToHash(name)); }
@@ -85,20 +84,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { _floats[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { _floats[id] = value; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Play(StringToHash(stateName), layer, normalizedTime);
-        }
-
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            var c = _controller as Engine.AnimatorController;
-            if (c == null) return;
-            foreach (var s in c.States)
-                if (s.FullHash == stateNameHash || s.ShortHash == stateNameHash) { _pending = s; return; }
-            Debug.LogWarning("Animator.Play: no state " + stateNameHash + " in " + c.name);
-        }
-
         public void Stop() { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -115,11 +100,9 @@ namespace UnityEngine
         {
             var c = _controller as Engine.AnimatorController;
             if (c == null || c.Default == null) return;
-            if (State == null || _pending != null)
+            if (State == null)
             {
-                var next = _pending ?? c.Default;
-                _pending = null;
-                Switch(next);
+                Switch(c.Default);
                 return;
             }
             float before = _time;
@@ -128,7 +111,7 @@ namespace UnityEngine
             foreach (var e in current.Events.ToArray())
                 if (e.time > before && e.time <= _time && State == current) Engine.SendMessageTo(gameObject, e.function, e.arg);
             foreach (var b in current.Behaviours) Engine.Guard(() => b.OnStateUpdate(this, Info(current), 0));
-            if (State != current || _pending != null) return;
+            if (State != current) return;
             var t = Pick(c.Any) ?? Pick(current.Out);
             if (t == null) return;
             if (t.Trigger != null) Triggers.Remove(t.TriggerHash);
