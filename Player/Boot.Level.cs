@@ -72,11 +72,11 @@ namespace Player
         }
 
         // Registers every level of the scene data with its plain layout.
-        static void RegisterLevels()
+        static void RegisterLevels(SceneScriptableObject data)
         {
-            foreach (var level in SceneData.LevelData.SelectMany(l => l.Levels))
+            foreach (var level in data.LevelData.SelectMany(l => l.Levels))
             {
-                var spec = LevelFor(level);
+                var spec = LevelFor(level, data);
                 Engine.RegisterScene(level, () => Level(spec));
             }
             Engine.RegisterScene("GameOver", GameOverScene);
@@ -84,9 +84,9 @@ namespace Player
 
         // The plain layout of a level's kind: a travel point, then areas with waves of henchmen; a boss level, the boss
         // of its hero in two encounters, then the door; the training level, its goals at one travel point.
-        public static LevelSpec LevelFor(string name)
+        public static LevelSpec LevelFor(string name, SceneScriptableObject data = null)
         {
-            var data = SceneData;
+            data = data ?? SceneData;
             var spec = new LevelSpec { Name = name, Character = data.CharacterTypes[data.LevelData.FindIndex(l => l.Levels.Contains(name))] };
             switch (KindOf(name))
             {

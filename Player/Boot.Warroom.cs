@@ -15,12 +15,12 @@ namespace Player
     {
         public const float WarroomIntroTime = 1f;
 
-        static void RegisterWarroom()
+        static void RegisterWarroom(SceneScriptableObject data)
         {
             Engine.RegisterScene("WarRoom", WarRoomScene);
             Engine.RegisterScene("PersistentCamera", PersistentCameraScene);
             Engine.RegisterScene("Cardboard_CameraRig", CameraRigScene);
-            RegisterLevels();
+            RegisterLevels(data);
         }
 
         public static Animator WarroomAnimator;
@@ -52,7 +52,8 @@ namespace Player
             Add<VRPlayerController>(content);
 
             // The hero buttons, left of the beacons.
-            var heroes = SceneData.CharacterTypes;
+            var data = SceneData;
+            var heroes = data.CharacterTypes;
             HeroButtons = new Dictionary<Character, CharSelectionController>();
             var buttons = new CharSelectionController[heroes.Count];
             var helpers = new PlayerCharacterSelectionButtonHelper[heroes.Count];
@@ -82,7 +83,7 @@ namespace Player
             var groups = new List<InteractableGroup>();
             for (int h = 0; h < heroes.Count; h++)
             {
-                var levels = SceneData.LevelData[h];
+                var levels = data.LevelData[h];
                 var group = Child(content, heroes[h] + "Levels", Vector3.zero);
                 Beacons[heroes[h]] = new LevelTypeHelper[levels.Levels.Count];
                 for (int i = 0; i < levels.Levels.Count; i++)
