@@ -9,9 +9,7 @@ namespace VELVOTO.Tests
         static void ToModeChoice()
         {
             TestHost.Fresh();
-            Boot.Register();
-            Engine.LoadScene(Boot.FirstSceneName);
-            Engine.Run(Boot.IntroTime + 1f);
+            TestHost.TitleMenu();
             Boot.Click("Play");
         }
 

@@ -17,9 +17,7 @@ namespace VELVOTO.Tests
         public void SoundTogglesAreSavedAndAppliedCreditsAndLegalOpenInTurnAndCancelGoesBack()
         {
             TestHost.Fresh();
-            Boot.Register();
-            Engine.LoadScene(Boot.FirstSceneName);
-            Engine.Run(Boot.IntroTime + 1f);
+            TestHost.TitleMenu();
             Boot.Click("Settings");
             Engine.Run(1f);
             Assert.Equal("Settings", Boot.Screen);

@@ -16,7 +16,6 @@ namespace VELVOTO.Tests
         public void CharacterPackScannedFromTheTitleMenusScanUnlocksCharacterBP()
         {
             TestHost.Fresh();
-            J27ProgressTests.Launch();
             Boot.Register();
             Engine.LoadScene(Boot.FirstSceneName);
             Assert.True(Engine.RunUntil(() => Boot.Screen == "MainMenu", Boot.IntroTime + 2f));
@@ -49,7 +48,6 @@ namespace VELVOTO.Tests
         internal static ScanningScreen ScanningMenu()
         {
             TestHost.Fresh();
-            J27ProgressTests.Launch();
             FlurryAnalytics.events.Clear();
             Boot.Register(secondMenu: true);
             Engine.LoadScene(Boot.FirstSceneName);

@@ -31,9 +31,7 @@ namespace VELVOTO.Tests
             EtceteraAndroid.savedImages.Clear();
             LockedContentManager.LockItem("WallpaperIM");
             LockedContentManager.UnlockItem("WallpaperCA");
-            Boot.Register();
-            Engine.LoadScene(Boot.FirstSceneName);
-            Engine.Run(Boot.IntroTime + 1f);
+            TestHost.TitleMenu();
             Boot.Click("Gallery");
             Engine.Run(1f);
             Assert.Equal("Gallery", Boot.Screen);

@@ -15,7 +15,7 @@ namespace VELVOTO.Tests
         {
             LevelScene.Prepare(spec);
             if (setup != null) setup();
-            LevelScene.Enter(spec);
+            LevelScene.Enter(spec.Name);
             LevelScene.Travel(Boot.Points[1]);
             Assert.True(LevelScene.Fight(1, () => Engine.AnimatorStateName(Boot.LevelAnimator) == "Outro", maxSeconds));
             Engine.Step();

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -7,22 +6,10 @@ namespace VELVOTO.Tests
 {
     public class J27ProgressTests
     {
-        // The game reads its saved state in the static constructors, once a run: a new run runs them again.
-        internal static void Launch()
-        {
-            var load = new DynamicMethod("Launch", null, Type.EmptyTypes, typeof(PlayerProgress).Module, true);
-            var il = load.GetILGenerator();
-            il.Emit(OpCodes.Call, typeof(PlayerProgress).TypeInitializer);
-            il.Emit(OpCodes.Call, typeof(LockedContentManager).TypeInitializer);
-            il.Emit(OpCodes.Ret);
-            ((Action)load.CreateDelegate(typeof(Action)))();
-        }
-
         [Fact]
         public void ProgressAndUnlocksSurviveAQuitAndRelaunch()
         {
             TestHost.Fresh();
-            Launch();
             Assert.Equal(1, PlayerProgress.GetBoosterCount());
             Assert.False(PlayerProgress.HasCameraPersmission());
 
@@ -39,7 +26,7 @@ namespace VELVOTO.Tests
             Engine.Quit();
             Engine.Reset();
             Engine.PersistentDataPath = folder;
-            Launch();
+            TestHost.Launch();
 
             Assert.Equal(2, PlayerProgress.GetBoosterCount());
             Assert.True(PlayerProgress.HasCameraPersmission());

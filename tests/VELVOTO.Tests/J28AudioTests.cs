@@ -25,7 +25,7 @@ namespace VELVOTO.Tests
             ATManager.IsMusicEnabled = false; // a saved setting
 
             // The level's audio manager: peace music (muted by its category) and the ambient loop, then action music in the area.
-            LevelScene.Enter(spec);
+            LevelScene.Enter(spec.Name);
             var audio = Object.FindObjectOfType<GameplayAudioManager>();
             Assert.Equal("Music_Peace", AudioController.Music.AudioID);
             Assert.True(Plays("Amb_Level"));

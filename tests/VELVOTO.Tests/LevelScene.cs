@@ -17,8 +17,9 @@ namespace VELVOTO.Tests
         // A hero's "Level 1" in the scene data.
         public static string FirstLevel(Character who) { return who + "_Level_01"; }
 
-        // A fresh world with the managers and the persistent camera up, the level not yet entered.
-        public static void Prepare(LevelSpec spec)
+        // A fresh world with the managers and the persistent camera up (and the given layout for its level), the level
+        // not yet entered.
+        public static void Prepare(LevelSpec spec = null)
         {
             TestHost.Fresh();
             Boot.Points = null;
@@ -27,7 +28,7 @@ namespace VELVOTO.Tests
             GoalCollectionListener.ActiveListeners = 0;
             ((System.Collections.IDictionary)typeof(DalvarenMessage).GetField("_handlers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             TestHost.Managers();
-            Engine.RegisterScene(spec.Name, () => Boot.Level(spec));
+            if (spec != null) Engine.RegisterScene(spec.Name, () => Boot.Level(spec));
             SceneManager.LoadScene("PersistentCamera", LoadSceneMode.Additive);
             Engine.Step();
         }
@@ -36,22 +37,22 @@ namespace VELVOTO.Tests
         public static void Play(LevelSpec spec)
         {
             Prepare(spec);
-            Enter(spec);
+            Enter(spec.Name);
         }
 
         // Enters the prepared level through its screen transition.
-        public static void Enter(LevelSpec spec)
+        public static void Enter(string level)
         {
-            ScreenManager.Instance.TriggerTransitionWithName(Boot.SceneData.GetTransitionByLevelName(spec.Name));
+            ScreenManager.Instance.TriggerTransitionWithName(Boot.SceneData.GetTransitionByLevelName(level));
             if (!Engine.RunUntil(() => Boot.Points != null && !Boot.Points[0].gameObject.activeSelf && Boot.Points[1].gameObject.activeSelf, 5f))
                 throw new InvalidOperationException("The level intro did not show the first destination");
         }
 
-        // A level with the Player's layout for its kind (read from the scene data of a fresh world).
+        // A level with the Player's layout for its kind.
         public static void Play(string level)
         {
-            TestHost.Fresh();
-            Play(Boot.LevelFor(level));
+            Prepare();
+            Enter(level);
         }
 
         // Keeps looking at the target (while it exists) until done holds.

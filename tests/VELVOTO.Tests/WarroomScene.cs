@@ -39,9 +39,7 @@ namespace VELVOTO.Tests
                 TestHost.Managers();
                 return;
             }
-            Boot.Register();
-            Engine.LoadScene(Boot.FirstSceneName);
-            Engine.Run(Boot.IntroTime + 1f);
+            TestHost.TitleMenu();
         }
 
         // To the war room through the screen transition (from the boot or a level); returns in its idle state.
@@ -56,7 +54,7 @@ namespace VELVOTO.Tests
 
         public static bool Gaze(Component target, Func<bool> done, float maxSeconds = 3f)
         {
-            return Engine.RunUntil(() => { Boot.Look(target); return done(); }, maxSeconds);
+            return LevelScene.GazeUntil(target, done, maxSeconds);
         }
 
         // Gazes at a hero's button until the war room has that hero.
