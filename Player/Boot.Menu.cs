@@ -22,6 +22,7 @@ namespace Player
         public HelpScreen Help;
         public ScanningScreen Scanning;
         public GalleryScreen Gallery;
+        public FacebookScreen Facebook;
     }
 
     public static partial class Boot
@@ -105,8 +106,12 @@ namespace Player
             ScreenPanel<SaveWallpaperPanel>(m.Gallery, true, "_yesButton", "_noButton");
             ScreenPanel<SavedPromptPanel>(m.Gallery, true, "_oKButton");
 
-            manager.Set("_screens", new BaseScreen[] { m.Intro, m.MainMenu, m.Settings, m.Help, m.Scanning, m.Gallery })
-                .Set("_routes", new[] { Route("intro", m.MainMenu), Route("settings", m.Settings), Route("help", m.Help), Route("scanning", m.Scanning), Route("gallery", m.Gallery) });
+            m.Facebook = Child<FacebookScreen>(manager.gameObject, "Facebook");
+            ScreenPanel<FBConnectivityPromptPanel>(m.Facebook, false, "_yesButton", "_noButton");
+
+            manager.Set("_screens", new BaseScreen[] { m.Intro, m.MainMenu, m.Settings, m.Help, m.Scanning, m.Gallery, m.Facebook })
+                .Set("_routes", new[] { Route("intro", m.MainMenu), Route("settings", m.Settings), Route("help", m.Help), Route("scanning", m.Scanning),
+                    Route("gallery", m.Gallery), Route("facebook", m.Facebook) });
         }
 
         static ScreensManager.ScreenRoute Route(string trigger, BaseScreen screen)

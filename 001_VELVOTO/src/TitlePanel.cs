@@ -43,11 +43,9 @@ public class TitlePanel : DefaultPanel
 		OnPanelButtonClicked ((int)ButtonType.SETTINGS);
 	}
 
-	/// <summary>
-	/// Reports no choice.
-	/// </summary>
 	public void OnFacebookButton()
 	{
+		OnPanelButtonClicked ((int)ButtonType.FACEBOOK);
 	}
 
     public void OnGalleryButton()

@@ -29,7 +29,7 @@ namespace VELVOTO.Tests
             Assert.DoesNotContain("Nope", Boot.Buttons());
 
             // Each button sets its trigger; the panel then stays locked, so a second click is dropped.
-            foreach (var (button, back) in new[] { ("Settings", "Cancel"), ("Gallery", "Back"), ("Scan", null) })
+            foreach (var (button, back) in new[] { ("Settings", "Cancel"), ("Gallery", "Back"), ("Facebook", "Cancel"), ("Scan", null) })
             {
                 Boot.Click(button);
                 Boot.Click("Play");

@@ -13,7 +13,7 @@ namespace VELVOTO.Tests
         [Fact]
         public void ReportedTimesComeBackOnTheBeaconTopFiveAscendingWithRankAndBooster()
         {
-            WarroomScene.Begin();
+            WarroomScene.Begin(fromTitle: true);
             // Other players, each signed in with its own kept id.
             foreach (var (id, time, booster) in new[] { ("p1", 9.75f, true), ("p2", 11.5f, false), ("p3", 14.125f, true), ("p4", 20.375f, false), ("p5", 25f, false), ("p6", 10.25f, false) })
             {
@@ -24,9 +24,19 @@ namespace VELVOTO.Tests
                 Assert.True(Engine.RunUntil(() => reported != null, 1f) && reported.Value);
             }
 
-            // This player: the first sign-in keeps a new local id; a better time than the first is reported with the booster.
+            // This player, from the title's Facebook prompt: Cancel signs nobody in; Enable keeps a new local id. A better
+            // time than the first is reported with the booster.
             PlayerPrefs.DeleteKey("user_id");
-            CALeaderboard.Instance.Authenticate();
+            Boot.Click("Facebook");
+            Engine.Run(1f);
+            Boot.Click("Cancel");
+            Engine.Run(1f);
+            Assert.False(PlayerPrefs.HasKey("user_id"));
+            Boot.Click("Facebook");
+            Engine.Run(1f);
+            Boot.Click("Enable");
+            Engine.Run(1f);
+            Assert.Equal("MainMenu", Boot.Screen);
             string localId = PlayerPrefs.GetString("user_id");
             Assert.False(string.IsNullOrEmpty(localId));
             Assert.Equal(localId, Social.localUser.id);

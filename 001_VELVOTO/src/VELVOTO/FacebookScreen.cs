@@ -57,12 +57,13 @@ namespace VELVOTO
 
         void OnFBConnectivetyPromptConfirmClicked_handler()
         {
-
+            TorbeDor.Singleton<CALeaderboard>.Instance.Authenticate();
+            RaiseTrigger("back");
         }
 
         void OnFBConnectivetyPromptRejectClicked_handler()
         {
-		
+            RaiseTrigger("back");
         }		
         #endregion METHODS
 

@@ -93,6 +93,7 @@ namespace VELVOTO
 
         private void OnFacebookClicked_handler()
         {
+            RaiseTrigger("facebook");
         }
 
         static bool hasRanOnAppStart = false;
