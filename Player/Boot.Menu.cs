@@ -151,15 +151,14 @@ namespace Player
             return animator;
         }
 
-        // The second menu's screen shown, then each popup shown over it (with its texts); null when that menu is not up.
+        // The second menu's screen shown, then each popup shown over it; null when that menu is not up.
         static string MenuScreen
         {
             get
             {
                 var screen = UnityEngine.Object.FindObjectsOfType<BaseScreen>().Where(x => x.State != ScreenState.Inactive).OrderBy(x => x.State).FirstOrDefault();
                 if (screen == null) return null;
-                var popups = screen.GetComponentsInChildren<BasePanel>().Where(p => p.PanelType == "popup")
-                    .Select(p => string.Join(" ", new[] { p.name }.Concat(p.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""))));
+                var popups = screen.GetComponentsInChildren<BasePanel>().Where(p => p.PanelType == "popup").Select(p => p.name);
                 return string.Join(" > ", new[] { screen.name }.Concat(popups));
             }
         }

@@ -1,7 +1,7 @@
 // The host's part (stand-in for the Unity player: it loads the first scene, steps frames, delivers clicks), not the
 // game. Start it with `VELVOTO` for the second menu. Type `click NAME` (an active button), `look NAME` (turn the head to
 // an object), `scan KEY` (point the AR camera at a product), `wait SECONDS`, `quit`; after each, the game runs on and
-// the screen shown, its buttons and the gaze targets are printed.
+// the screen shown, its buttons, the gaze targets and the texts shown are printed.
 using System;
 using System.Globalization;
 using System.IO;
@@ -55,7 +55,8 @@ namespace Player
         static void RunOn(float seconds)
         {
             Boot.Run(seconds);
-            Console.WriteLine("[Player] screen: " + Boot.Screen + "; buttons: " + string.Join(", ", Boot.Buttons()) + "; targets: " + string.Join(", ", Boot.Targets()));
+            Console.WriteLine("[Player] screen: " + Boot.Screen + "; buttons: " + string.Join(", ", Boot.Buttons()) + "; targets: " + string.Join(", ", Boot.Targets())
+                + "; texts: " + string.Join(", ", Boot.Texts()));
         }
     }
 }
