@@ -93,7 +93,7 @@ namespace Player
                 case ELevelType.BOSS: return BossLevel(spec);
                 case ELevelType.TUTORIAL: return TrainingLevel(spec);
             }
-            spec.Areas = new[] { new AreaSpec { Waves = null }, new AreaSpec(), new AreaSpec { Waves = new[] { new[] { 0.5f, 1f, 1.5f }, new[] { 0.5f, 1f } } } };
+            spec.Areas = new[] { new AreaSpec { Waves = null }, new AreaSpec(), new AreaSpec { Waves = new[] { new[] { 0.5f, 1f, 1.5f }, new[] { 0.5f, 1f }, new[] { 0.5f, 1f } } } };
             return spec;
         }
 
@@ -154,7 +154,8 @@ namespace Player
         }
 
         // The training level: at its travel point a dummy and a switch (showing a marker), and the tutorial with one
-        // step per goal (nav point, kill, interaction, object enabled); the last opens the way on.
+        // step per goal (nav point, kill, the super power lesson, interaction, object enabled); the last opens the way
+        // on. The lesson keeps the power meter full until the hero's super power button is used.
         static LevelSpec TrainingLevel(LevelSpec spec)
         {
             spec.Areas = new[] { new AreaSpec { Waves = null, State = ScriptableObject.CreateInstance<TutorialNavPointStateBehaviour>() } };
@@ -181,16 +182,23 @@ namespace Player
                 interact.Targets = new List<BaseInteractableObject> { button };
                 var enabled = ScriptableObject.CreateInstance<TutorialGoalGameObjectEnabled>();
                 enabled.Targets = new[] { marker };
-                var goals = new GoalItem[] { nav, ScriptableObject.CreateInstance<TutorialGoalKillCount>(), interact, enabled };
-                tutorial.TutorialSteps = new GameObject[goals.Length];
+                var power = ScriptableObject.CreateInstance<TutorialGoalInteractWith>();
+                var goals = new GoalItem[] { nav, ScriptableObject.CreateInstance<TutorialGoalKillCount>(), power, interact, enabled };
+                var steps = new GoalCollectionListener[goals.Length];
                 for (int i = 0; i < goals.Length; i++)
                 {
-                    var listener = Child(go, "Step" + i, Vector3.zero).AddComponent<GoalCollectionListener>();
-                    listener.Goals.Add(goals[i]);
-                    listener.OnCompletedEvent.AddListener(tutorial.NextStep);
-                    tutorial.TutorialSteps[i] = listener.gameObject;
+                    steps[i] = Child(go, "Step" + i, Vector3.zero).AddComponent<GoalCollectionListener>();
+                    steps[i].Goals.Add(goals[i]);
+                    steps[i].OnCompletedEvent.AddListener(tutorial.NextStep);
                 }
-                tutorial.TutorialSteps[3].GetComponent<GoalCollectionListener>().OnCompletedEvent.AddListener(tutorial.ProceedToNextActionArea);
+                tutorial.TutorialSteps = Array.ConvertAll(steps, s => s.gameObject);
+                steps[1].OnCompletedEvent.AddListener(() =>
+                {
+                    power.Targets = new List<BaseInteractableObject> { PlayerController.Instance.GetComponentInChildren<CallbackInteractable>(true) };
+                    tutorial.PowerMeterStart();
+                });
+                steps[2].OnCompletedEvent.AddListener(tutorial.StopSuperPowerOnPlayer);
+                steps[4].OnCompletedEvent.AddListener(tutorial.ProceedToNextActionArea);
             };
             return spec;
         }

@@ -109,7 +109,8 @@ namespace Player
         }
 
         // A beacon prefab: LevelTypeHelper; its info (shown by the beacon state) with the gaze target (named after the
-        // level), the main panel (texts, stars, play and leaderboard toggles, booster choice) and the leaderboard panel.
+        // level), the main panel (texts, stars, play and leaderboard toggles, booster choice) and the leaderboard panel
+        // (hidden until its toggle is on).
         static LevelTypeHelper Beacon(GameObject parent, Character who, int id, ELevelType type, SceneLevelInfo levels, float bearing)
         {
             var beacon = Add<LevelTypeHelper>(Child(parent, who + "Beacon" + id, At(bearing)));
@@ -159,6 +160,7 @@ namespace Player
             }
             var boardPanel = Add<Warroom.LevelInfoLeaderboardPanel>(board).Set("_leaderboard", Add<CanvasGroup>(board)).Set("_currentRank", Add<Text>(Child(board, "YourRank", Vector3.zero)))
                 .Set("_rankHelper", Add<Warroom.LevelInfoRankHelper>(board).Set("_ranks", ranks).Set("_times", times).Set("_icons", icons));
+            board.SetActive(false); // shown by its toggle
             controller.Set("_beaconAnimator", info.AddComponent<Animator>()).Set("_mainPanel", panel).Set("_leaderboardPanel", boardPanel)
                 .Set("_powerupConfirmPanel", Add<Warroom.PowerUpConfirmationPanel>(Child(info, "PowerUp", Vector3.zero)));
             return beacon;
