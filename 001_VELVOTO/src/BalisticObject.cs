@@ -19,7 +19,7 @@ public class BalisticObject : MonoBehaviour {
 	
 	IEnumerator JumpRoutine()
 	{
-		Vector3 deltaPos = targetPosition.position - this.transform.localPosition;
+		Vector3 deltaPos = targetPosition.position - this.transform.position;
 		Vector3 deltaPosNoHeight = deltaPos;
 		deltaPosNoHeight.y = 0;
 
@@ -27,7 +27,7 @@ public class BalisticObject : MonoBehaviour {
 		float xz = deltaPosNoHeight.magnitude;
 		
 		// Flight time is distance over 10, so 20 units gives 2 seconds.
-		float t = (Vector3.Distance(targetPosition.position,transform.localPosition)/10);
+		float t = (Vector3.Distance(targetPosition.position,transform.position)/10);
 		Debug.Log("resulted t "+t);
 		// 4.905 is g/2, so the object reaches height y after t seconds: y = v t - g t^2 / 2.
 		float vZy = y/t + 4.905f*t;
@@ -42,26 +42,27 @@ public class BalisticObject : MonoBehaviour {
 		while (true)
 		{
 			Vector3 transformed = (_ballisticVel * Time.fixedDeltaTime);
-			this.transform.localPosition = this.transform.localPosition + (transformed);
+			this.transform.position = this.transform.position + (transformed);
 			
 			//gravity force
 			_ballisticVel.y = (_ballisticVel.y - 9.81f * Time.fixedDeltaTime);
 			
 			yield return new WaitForFixedUpdate();	
-			if(_prepForLandingDistance < Vector3.Distance(this.transform.position,targetPosition.position))
+			if(_prepForLandingDistance > Vector3.Distance(this.transform.position,targetPosition.position))
 			{
 				_jumpRoutine = null;
 			}
 			// The loop ends only while descending and once below the target height.
 			if (transformed.y<0)
 			{
-				if (this.transform.localPosition.y < targetPosition.position.y)
+				if (this.transform.position.y < targetPosition.position.y)
 				{
 					break;	
 				}
 			}
 		}
 		
+		_jumpRoutine = null;
 		yield break;
 	}
 

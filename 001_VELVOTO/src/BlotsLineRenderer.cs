@@ -269,9 +269,9 @@ public class BlotsLineRenderer : MonoBehaviour
         }
         else // standart awake
         {
-            // In the editor every normal awake builds a fresh mesh; in a player the serialized
-            // mesh is reused.
-            if (Application.isEditor)
+            // In the editor, or without a serialized mesh, a normal awake builds a fresh mesh; in a
+            // player the serialized mesh is reused.
+            if (Application.isEditor || !mesh)
             {
                 CreateNewMesh();
                 state = State.DirtyAll;
@@ -492,7 +492,7 @@ public class BlotsLineRenderer : MonoBehaviour
         }
 
         CalcUVsAt(n - 1, path_length);
-        CalcColorsAt(n - 1, path_so_far);
+        CalcColorsAt(n - 1, path_length);
 
         if (closed)
         {
@@ -532,7 +532,7 @@ public class BlotsLineRenderer : MonoBehaviour
 
         CalculateVertexAt(n - 1, offsets[0][n - 1], offsets[1][n - 1]);
         CalcUVsAt(n - 1, path_length);
-        CalcColorsAt(n - 1, path_so_far);
+        CalcColorsAt(n - 1, path_length);
 
         if (closed)
         {

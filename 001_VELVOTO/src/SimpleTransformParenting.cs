@@ -38,7 +38,7 @@ public class SimpleTransformParenting : MonoBehaviour
 		// The offset is stored in the parent's frame so it turns with the parent. For example,
 		// with the parent yawed 90°, world offset (0,0,-1) becomes local (1,0,0).
 		_offset = Quaternion.Inverse(Parent.rotation) * _offset;
-		_rotation = transform.rotation * (Quaternion.Inverse(Parent.rotation));
+		_rotation = Quaternion.Inverse(Parent.rotation) * transform.rotation;
 	}
 
 	void UpdatePosition()

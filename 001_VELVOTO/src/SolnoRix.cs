@@ -14,12 +14,15 @@ public class SolnoRix : BaseMeshEffect
         
     [SerializeField]
     Color32 bottomColor = Color.black;      
+
+    Mesh mesh;
     
     public override void ModifyMesh(VertexHelper vh)
     {
-        Mesh mesh = new Mesh();
-        // The mesh copy is only used to read positions; the new colours are written back through
-        // vh below.
+        if (mesh == null)
+            mesh = new Mesh();
+        // The mesh copy, made once and refilled on every rebuild, is only used to read positions;
+        // the new colours are written back through vh below.
         vh.FillMesh( mesh );
 
         int count = mesh.vertexCount;
