@@ -61,8 +61,8 @@ public class CaptainController : PlayerController {
 		// slows the world.
 		_animator.updateMode = AnimatorUpdateMode.UnscaledTime;
 		BaseBehaviourSingleton<TimeController>.Instance.StartTimeWarp(_superPowerSlomoCurve);
-		// Every disk of the super throw uses the higher damage until CatchShield sets it back to
-		// 100.
+		// Every disk of the super throw uses the higher damage until CatchShield (or a window with
+		// no target picked) sets it back to 100.
 		_shieldController.shieldProjectile.damage = Gameplay.SuperPowerDiskDamage;
 		_interactableTracker.PreparePower();
 
@@ -153,9 +153,11 @@ public class CaptainController : PlayerController {
 		_isPerformingSuperPower = true;
 		_interactableTracker.Clear();
 
-		// With no targets picked, nothing is thrown and slow motion is undone right away.
+		// With no targets picked, nothing is thrown, the disk damage is put back and slow motion is
+		// undone right away.
 		if (_targetStack.Count <= 0)
 		{
+			_shieldController.shieldProjectile.damage = 100;
 			ResetSuperPower_internal();
 		}
 		else

@@ -202,6 +202,8 @@ public class ShieldController : WeaponController
 
     IEnumerator ReleaseProjectileInChainedManner(BaseInteractableObject[] targets, int count)
     {
+        this._shieldStatus = EHeroGuyShiledStatus.FlyingToTarget;
+
         ThrowForcesDirections.Clear();
 		
         var initialPos = transform.position;

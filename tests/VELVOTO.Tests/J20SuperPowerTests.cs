@@ -1,4 +1,5 @@
 using Player;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,38 @@ namespace VELVOTO.Tests
 			Boot.Look(new Vector3(10f, 1.6f, 20f));
 			Assert.True(Engine.RunUntil(() => hero.IsPerformingSuperPower, 8f));
 			Assert.True(Engine.RunUntil(() => enemy.IsDead, 2.5f));
+		}
+
+		[Fact]
+		public void HeroGuysPowerWindowWithoutAPickLeavesTheNormalThrowAndAMarkedTargetGetsTheShieldFlying()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Name = LevelScene.FirstLevel(Character.HeroGuy), Character = Character.HeroGuy,
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = Boot.Boss<LargeHenchmenEnemy>() } },
+				Content = content => content.transform.Find("Area1/Spawn").localPosition = new Vector3(0f, 0f, 30f)
+			});
+			var hero = PlayerController.Instance;
+			var shield = (ShieldController)WeaponController.Instance;
+			LevelScene.Travel(Boot.Points[1]);
+			LargeHenchmenEnemy big = null;
+			Assert.True(Engine.RunUntil(() => (big = Object.FindObjectOfType<LargeHenchmenEnemy>()) != null, 3f));
+			GameplayManager.Instance.FillSuperMeter();
+			var icon = hero.Get<GameObject>("_superPowerButton").transform.Find("SuperPower");
+
+			// The targeting window runs out with no enemy picked: the next plain throw deals its normal 100.
+			Assert.True(LevelScene.GazeUntil(icon, () => hero.IsInSuperTargeting, 3f));
+			Boot.Look(new Vector3(10f, 1.6f, 20f));
+			Assert.True(Engine.RunUntil(() => !hero.IsInSuperTargeting && !hero.IsPerformingSuperPower, 10f));
+			Assert.True(LevelScene.GazeUntil(big.Collider, () => big.GetHealthPoints < 300, 3f));
+			Assert.Equal(200, big.GetHealthPoints);
+
+			// Marked in a second window, the enemy gets the shield, which flies to it before it comes back.
+			Assert.True(Engine.RunUntil(() => shield.ShieldStatus == EHeroGuyShiledStatus.Ready, 3f));
+			Assert.True(LevelScene.GazeUntil(icon, () => hero.IsInSuperTargeting, 3f));
+			var statuses = new List<EHeroGuyShiledStatus>();
+			Assert.True(LevelScene.GazeUntil(big.Collider, () => { statuses.Add(shield.ShieldStatus); return big.IsDead; }, 5f));
+			Assert.Contains(EHeroGuyShiledStatus.FlyingToTarget, statuses);
 		}
 
 		[Fact]
