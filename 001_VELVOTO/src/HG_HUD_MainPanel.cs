@@ -178,13 +178,14 @@ public class HG_HUD_MainPanel : PanelBase {
 			_bIsFillInProgress = true;
 			_reticleAnimator.SetTrigger ("Fill");
 			
-			if (_reticleFillAnimationLength < 0f)
+			float clipLength = _reticleFillAnimationLength;
+			if (clipLength < 0f)
 			{
-				_reticleFillAnimationLength = 1f;
+				clipLength = 1f;
 			}
 			// Scales playback so the clip ends in totalTime, e.g. a 0.5 s clip with a 2 s target
 			// gives speed 0.25. A totalTime of 0 divides by zero.
-			float desiredSpeed = _reticleFillAnimationLength/totalTime;
+			float desiredSpeed = clipLength/totalTime;
 			_reticleAnimator.SetFloat("FillSpeed", desiredSpeed);
 			
 		}

@@ -79,9 +79,8 @@ public class HUDEnemyIndicatorManager : BaseBehaviour
     
     void OnTriggerExit(Collider other)
     {
-        // Looks for EnemyBase only on the collider's own object, unlike OnTriggerEnter, which
-        // searches children.
-        EnemyBase enemy = other.gameObject.GetComponent<EnemyBase>();
+        // Looks for EnemyBase in the collider's children too, as OnTriggerEnter does.
+        EnemyBase enemy = other.gameObject.GetComponentInChildren<EnemyBase>();
         if(enemy != null)
         {
             int index = _trackedEnemies.IndexOf(new HUDIndicator(null, enemy));

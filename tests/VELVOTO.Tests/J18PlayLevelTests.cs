@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -54,6 +56,43 @@ namespace VELVOTO.Tests
             Assert.False(timer.IsRunning);
             float spent = GameplayManager.Instance.TotalLevelGameplayTime;
             Assert.InRange(spent, 5f, 30f);
+        }
+
+        [Fact]
+        public void TheReticleFillsInTheClipLengthTheFirstFillStored()
+        {
+            LevelScene.Play(new LevelSpec { Areas = new[] { new AreaSpec { Waves = null } } });
+            // The HUD's reticle clip: its fill stores its length (0.25 s) on entering, then ends the fill.
+            var reticle = InGameUIManager.Instance.Get<HG_HUD_MainPanel>("_mainHUDPanel").Get<Animator>("_reticleAnimator");
+            reticle.runtimeAnimatorController = new Engine.AnimatorController("Reticle").AddState("Idle").AddState("Fill", 0.25f)
+                .AddTransition(null, "Fill", "Fill").AddTransition("Fill", "Idle", null, 0.25f)
+                .AddEvent("Fill", 0.01f, "StoreClipLength").AddEvent("Fill", 0.24f, "OnFillCompleted");
+            Func<float> fillSpeed = () => reticle.Get<Dictionary<int, float>>("_floats")[Animator.StringToHash("FillSpeed")];
+
+            // The first fill assumes one second; once it ends, the next plays the stored clip in the travel point's half second.
+            LevelScene.Travel(Boot.Points[1]);
+            Assert.Equal(0.5f, fillSpeed());
+        }
+
+        [Fact]
+        public void AnEnemysHUDArrowComesWhenItIsNearAndGoesWhenItIsLeftBehind()
+        {
+            LevelScene.Play(new LevelSpec { Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } } } } });
+            var canvas = Boot.Child(PersistentCameraManager.Instance.gameObject, "HUDCanvas", Vector3.zero).AddComponent<Canvas>();
+            InGameUIManager.Instance.HUDCanvas = canvas;
+            Func<int> arrows = () => { int n = 0; foreach (Transform arrow in canvas.transform) n++; return n; };
+            var indicators = Boot.Child(PlayerController.Instance.gameObject, "EnemyIndicators", Vector3.zero);
+            indicators.AddComponent<Rigidbody>().isKinematic = true;
+            indicators.AddComponent<HUDEnemyIndicatorManager>().arrowPrefab = Engine.Prefab("Arrow", arrow => { });
+            LevelScene.Travel(Boot.Points[1]);
+            Boot.Look(new Vector3(10f, 1.6f, 20f));
+
+            // The henchman (its enemy on the body beneath its collider) comes near: an arrow; left behind alive: none.
+            Assert.True(Engine.RunUntil(() => arrows() == 1, 5f));
+            indicators.transform.localPosition = new Vector3(0f, 0f, -50f);
+            Engine.Run(0.5f);
+            Assert.Equal(1, LevelScene.AliveEnemies());
+            Assert.Equal(0, arrows());
         }
     }
 }
