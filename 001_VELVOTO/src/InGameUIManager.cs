@@ -46,7 +46,7 @@ public class InGameUIManager : BaseBehaviourSingleton<InGameUIManager> {
 	private HG_HUD_MainPanel _mainHUDPanel;
 	
 	/// <summary>
-	/// Replaces any existing HUD; a Cougar value destroys the old panel without creating a new one.
+	/// Replaces any existing HUD with the given character's one.
 	/// </summary>
 	public Character CharacterHUDType
 	{
@@ -64,6 +64,12 @@ public class InGameUIManager : BaseBehaviourSingleton<InGameUIManager> {
 			else if (value == Character.SpaceMan)
 			{
                 GameObject HGHUDInstance = Instantiate(_spaceManHUDPrefab);
+                HGHUDInstance.transform.SetParent(_mainHUDPanelParent, false);
+                _mainHUDPanel = HGHUDInstance.GetComponent<HG_HUD_MainPanel>();
+            }
+			else if (value == Character.Cougar)
+			{
+                GameObject HGHUDInstance = Instantiate(_cougarHUDPrefab);
                 HGHUDInstance.transform.SetParent(_mainHUDPanelParent, false);
                 _mainHUDPanel = HGHUDInstance.GetComponent<HG_HUD_MainPanel>();
             }
