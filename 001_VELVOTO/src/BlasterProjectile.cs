@@ -27,6 +27,8 @@ public class BlasterProjectile : WeaponProjectile
 
 			// Stops coroutine-driven movement before the impact effect shows.
 			StopAllCoroutines();
+			// The collider goes off so the spent shot hits nothing more before it is destroyed.
+			GetComponent<Collider>().enabled = false;
 			projectileEffect.SetActive (false);
 			impactEffect.SetActive (true);
 			// Left alive briefly so the impact effect can play before DestroyProjectile runs.

@@ -84,6 +84,9 @@ public class IronManController : PlayerController
 
     public override void StopSuperPower()
     {
+        // The beam's timer is stopped too, so a later activation starts its own 7 seconds.
+        if (_superPowerTimer != null)
+            _superPowerTimer.StopTimer();
         HandleSuperPowerOver();
     }
 

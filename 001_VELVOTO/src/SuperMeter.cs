@@ -25,8 +25,11 @@ public class SuperMeter : MonoBehaviour {
     public void Reset()
     {
         TotalMeterValue = 0f;
-        // Unlike SetMeterValue, this does not check for a null image.
-        _superMeterFillImage.fillAmount = 0f;
+        // Like SetMeterValue, this checks for a null image (the editor calls Reset before one is set).
+        if (_superMeterFillImage != null)
+        {
+            _superMeterFillImage.fillAmount = 0f;
+        }
     }
 
     public int filledSegments
