@@ -113,6 +113,13 @@ namespace VELVOTO.Tests
             Engine.Run(1f);
             Assert.Null(Object.FindObjectOfType<VuforiaBehaviour>());
             Assert.False(menu.GetPanel<VuforiaScanningMainPanel>().gameObject.activeSelf);
+
+            // Back at once, before the AR scene has loaded: it does not load after all.
+            Boot.Click("Scan");
+            menu.GetPanel<VuforiaScanningMainPanel>().Click("_backButton");
+            Engine.Run(2f);
+            Assert.Null(Object.FindObjectOfType<VuforiaBehaviour>());
+            Assert.False(menu.GetPanel<VuforiaScanningMainPanel>().gameObject.activeSelf);
         }
     }
 }

@@ -59,6 +59,8 @@ namespace VELVOTO.UI
 
             _canvasTween.StartTween(1.0f);         
 
+            // A load not yet started is dropped; one under way is awaited before the unload.
+            StopAllCoroutines();
             StartCoroutine(LevelUnloadingRoutine());
         }
 
@@ -85,6 +87,11 @@ namespace VELVOTO.UI
         private IEnumerator LevelUnloadingRoutine()
         {
             yield return new WaitForSeconds(0.4f);
+
+            while (_levelLoading != null && !_levelLoading.isDone)
+            {
+                yield return null;
+            }
 
             SceneManager.UnloadScene("VuforiaScene");
 
