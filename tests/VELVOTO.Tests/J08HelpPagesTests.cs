@@ -87,5 +87,38 @@ namespace VELVOTO.Tests
             Engine.Run(Boot.ClipLength + 0.1f);
             Assert.Equal(ScreenState.Active, scene.MainMenu.State);
         }
+
+        // A screen whose animated panel comes before a plain one is active once both have opened, and inactive once both
+        // have closed; each reported once.
+        [Fact]
+        public void ScreenWithAnAnimatedPanelBeforeAPlainOneWaitsForItsClip()
+        {
+            TestHost.Fresh();
+            BaseScreen screen = null;
+            Engine.Build(() =>
+            {
+                screen = new GameObject("Screen").AddComponent<BaseScreen>();
+                var animated = new GameObject("Animated").AddComponent<BasePanel>();
+                animated.transform.SetParent(screen.transform, false);
+                animated.gameObject.AddComponent<Animator>().runtimeAnimatorController = new Engine.AnimatorController("Panel").AddState("Hidden").AddState("Shown")
+                    .AddState("Activate", 0.5f).AddEvent("Activate", 0.5f, "ConfirmOpening").AddState("Deactivate", 0.5f).AddEvent("Deactivate", 0.5f, "ConfirmClosing")
+                    .AddTransition("Hidden", "Activate", "Activate").AddTransition("Activate", "Shown", exitTime: 0.5f)
+                    .AddTransition("Shown", "Deactivate", "Deactivate").AddTransition("Deactivate", "Hidden", exitTime: 0.5f);
+                new GameObject("Plain").AddComponent<BasePanel>().transform.SetParent(screen.transform, false);
+            });
+            int opened = 0, closed = 0;
+            screen.GetComponent<PanelsGroup>().OnPanelsOpened += () => opened++;
+            screen.GetComponent<PanelsGroup>().OnPanelsClosed += () => closed++;
+            screen.Init();
+            screen.Open();
+            Assert.Equal(ScreenState.Intro, screen.State);
+            Engine.Run(1f);
+            Assert.Equal(ScreenState.Active, screen.State);
+            screen.Close();
+            Assert.Equal(ScreenState.Outro, screen.State);
+            Engine.Run(1f);
+            Assert.False(screen.gameObject.activeSelf);
+            Assert.Equal((1, 1), (opened, closed));
+        }
     }
 }

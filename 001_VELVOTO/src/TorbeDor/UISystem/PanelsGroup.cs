@@ -20,7 +20,9 @@ namespace TorbeDor.UISystem {
 			}
 			
 			// START LISTENING TO PANELS EVENTS
-			_panelsCounter = 0;
+			// Starts at 1 until every panel is asked, so one that confirms at once does not
+			// bring the count to 0 while others are still opening.
+			_panelsCounter = 1;
 			// Only panels whose type is "default" take part in a group open.
 			for (int i = 0; i < _panels.Length; i++) {
 				if (_panels [i].PanelType == "default") {
@@ -33,7 +35,7 @@ namespace TorbeDor.UISystem {
 				}
 			}
 			
-			if (_panelsCounter == 0) {
+			if (--_panelsCounter == 0) {
 				if (OnPanelsOpened != null) {
 					OnPanelsOpened ();
 				}
@@ -54,7 +56,7 @@ namespace TorbeDor.UISystem {
 			}
 			
 			// START LISTENING TO PANELS EVENTS
-			_panelsCounter = 0;
+			_panelsCounter = 1;
 			for (int i = 0; i < _panels.Length; i++) {
 				// Only active panels are closed and counted.
 				if (_panels [i].State == ScreenState.Active) {
@@ -64,7 +66,7 @@ namespace TorbeDor.UISystem {
 				}
 			}
 			
-			if (_panelsCounter == 0) {
+			if (--_panelsCounter == 0) {
 				if (OnPanelsClosed != null) {
 					OnPanelsClosed ();
 				}
