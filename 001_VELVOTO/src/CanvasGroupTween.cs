@@ -37,6 +37,8 @@ public class CanvasGroupTween : MonoBehaviour
         // Restarting cancels any running tween. The new one starts from its start value, not from
         // the current alpha.
         StopAllCoroutines();
+        // A hide cut short by this tween does not complete.
+        _complete = null;
         // The multiplier scales the duration: Duration 1 with multiplier 2 takes two seconds. A
         // value near 0 jumps straight to the end value.
         SpeedMultiplier = speedMultiplier;
@@ -66,7 +68,7 @@ public class CanvasGroupTween : MonoBehaviour
 
     public void Hide(Action complete = null)
     {
-        // _complete is not cleared, so it runs at the end of every later tween as well.
+        // _complete runs once, at the end of this hide.
         _complete = complete;
         ReverseTween(1f);
     }
@@ -92,7 +94,9 @@ public class CanvasGroupTween : MonoBehaviour
 
         if (_complete != null)
         {
-            _complete();
+            Action complete = _complete;
+            _complete = null;
+            complete();
         }
     }
 }
