@@ -1,3 +1,4 @@
+using System.Collections;
 using TorbeDor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -65,8 +66,11 @@ public class PersistentCameraManager : Singleton<PersistentCameraManager> {
         _startLevelID = SceneManager.GetActiveScene().buildIndex;
 	}
 
-    void Start()
+    IEnumerator Start()
     {
+        // Waits a frame so the rig scene loaded in Awake has woken and set VRCameraHelper.
+        yield return null;
+
         var managers = GameObject.FindGameObjectWithTag("GameManagers");
         if (managers != null)
         {
