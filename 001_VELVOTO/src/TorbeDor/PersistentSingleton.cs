@@ -31,11 +31,12 @@ public abstract class PersistentSingleton<T> : MonoBehaviour where T: MonoBehavi
 					_instance = FindObjectOfType(typeof(T)) as T; 
 					if ( FindObjectsOfType(typeof(T)).Length > 1 ) 
 					{ 
-						Debug.LogError("[Singleton] More than one persistent singleton instance of " + typeof(T) + " in the scene. Something's not right, there should be just one instance. Destroying them all for safety."); 
+						Debug.LogError("[Singleton] More than one persistent singleton instance of " + typeof(T) + " in the scene. Something's not right, there should be just one instance. Keeping the first, destroying the others."); 
 						foreach (T element in FindObjectsOfType(typeof(T))) 
 						{ 
 							Debug.Log (element);
-							Destroy(element); 
+							if (element != _instance) 
+								Destroy(element); 
 						} 
 						return _instance; 
 					} 
