@@ -163,7 +163,9 @@ namespace TorbeDor.UISystem {
 		
 		void Awake ()
 		{
-			_animator = gameObject.GetComponent<Animator> ();
+			if (_animator == null) {
+				_animator = gameObject.GetComponent<Animator> ();
+			}
 		}
 	}
 }
