@@ -53,8 +53,7 @@ public class VuforiaSceneController : Singleton<VuforiaSceneController>
         }
         else
         {
-						// Reported for every non-character scan; the booster branch below reports
-						// the same scan again.
+						// Reported once for every non-character scan.
 						FlurryUnifiedManager.OnScanSuccess(product);
 						//either unlock secret campaign levels, or unlock a booster
             bool isSecretCaUnlocked, isSecretImUnlocked;
@@ -71,7 +70,6 @@ public class VuforiaSceneController : Singleton<VuforiaSceneController>
             {
                 _boosterPanel.SetActive(true);
                 PlayerProgress.IncrementBooster();
-                FlurryUnifiedManager.OnScanSuccess(product);
             }
         }
     }
