@@ -204,6 +204,17 @@ public class WarroomLevelBeaconsHelper : MonoBehaviour
             item.BeaconState = Warroom.ELevelBeaconState.Inactive;
             item.gameObject.SetActive(false);
         }
+        // The non-VR sets go too, as HandleInteractablesSetup showed them when playing without VR.
+        foreach(var item in _heroGuyNonVRLevels)
+        {
+            item.BeaconState = Warroom.ELevelBeaconState.Inactive;
+            item.gameObject.SetActive(false);
+        }
+        foreach(var item in _spaceManNonVRLevels)
+        {
+            item.BeaconState = Warroom.ELevelBeaconState.Inactive;
+            item.gameObject.SetActive(false);
+        }
     }
 
     private void HideAllExcept_internal(LevelTypeHelper[] levels, LevelTypeHelper inter)

@@ -35,6 +35,26 @@ namespace VELVOTO.Tests
         }
 
         [Fact]
+        public void WithoutVRCougarHidesTheOtherHeroesNonVRBeacons()
+        {
+            Begin(setup: () => LockedContentManager.UnlockItem("CharacterBP"));
+            ScreenManager.Instance.PlayInNonVR = true;
+            Return();
+            // The non-VR beacons apart from the VR ones, as a war room may hold them.
+            var heroGuy = System.Array.ConvertAll(Beacons[Character.HeroGuy], b => Object.Instantiate(b));
+            var spaceMan = System.Array.ConvertAll(Beacons[Character.SpaceMan], b => Object.Instantiate(b));
+            Constants.Scene.GetHelperInContent<WarroomLevelBeaconsHelper>().Set("_heroGuyNonVRLevels", heroGuy).Set("_spaceManNonVRLevels", spaceMan);
+            Assert.True(Select(Character.HeroGuy));
+            Assert.Equal(ELevelBeaconState.Active, heroGuy[0].BeaconState);
+            Assert.True(spaceMan[0].gameObject.activeSelf);
+
+            Assert.True(Select(Character.Cougar));
+            Assert.Equal(ELevelBeaconState.Active, Beacons[Character.Cougar][0].BeaconState);
+            Assert.DoesNotContain(heroGuy, b => b.gameObject.activeSelf);
+            Assert.DoesNotContain(spaceMan, b => b.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void LockedCougarCannotBePicked()
         {
             Enter();
