@@ -52,6 +52,12 @@ public class DialogBoxController : MonoBehaviour
     
     private void NextMessage()
     {
+        // Once the dialog has ended, a press while its outro plays changes nothing.
+        if (_currenLine >= (_dialogInfo != null ? _dialogInfo.Replics.Count : 0))
+        {
+            return;
+        }
+
         // Reports the line just shown before moving on; on the first call there is none yet.
         if (_currenLine >= 0 && OnLineEnded != null)
         {

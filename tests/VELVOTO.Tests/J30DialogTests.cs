@@ -53,9 +53,9 @@ namespace VELVOTO.Tests
             var animator = controller.GetComponent<Animator>();
             animator.SetBool("isEnabled", true); // the box's animator starts shown
             var lines = new List<int>();
-            bool ended = false;
+            int ended = 0;
             controller.OnLineEnded = lines.Add;
-            controller.OnDialogEnded = () => ended = true;
+            controller.OnDialogEnded = () => ended++;
 
             // The first line is localized and shows the player's avatar; the second has no key and
             // shows its own text.
@@ -65,11 +65,15 @@ namespace VELVOTO.Tests
             controller.OnButtonNext();
             Assert.Equal("Off we go.", text.text);
             Assert.Equal(new[] { 0 }, lines);
-            Assert.False(ended);
+            Assert.Equal(0, ended);
             controller.OnButtonNext();
             Assert.Equal(new[] { 0, 1 }, lines);
-            Assert.True(ended);
+            Assert.Equal(1, ended);
             Assert.False(animator.GetBool("isEnabled"));
+            // A press during the outro ends nothing again.
+            controller.OnButtonNext();
+            Assert.Equal(new[] { 0, 1 }, lines);
+            Assert.Equal(1, ended);
 
             // An unknown key is logged and ends its box at once, which plays its outro and goes.
             var log = new StringWriter();
