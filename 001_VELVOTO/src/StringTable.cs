@@ -44,9 +44,12 @@ public class StringTable : ScriptableObject
 
     public string GetString(string key, StringsPage page)
     {
+        // No page, as when neither the system language nor English has one, gives empty text
+        // as a missing key does.
         if (page == null)
         {
             Debug.LogError("The page is null");
+            return string.Empty;
         }
         var index = GetIndex(key);
         if (index == -1)
