@@ -54,5 +54,20 @@ namespace VELVOTO.Tests
             Assert.Equal(new[] { "00:09:750", "00:10:250", "00:11:500", "00:12:500", "00:14:125" }, rows.Get<Text[]>("_times").Select(t => t.text));
             Assert.Equal(new[] { true, false, false, true, true }, rows.Get<Image[]>("_icons").Select(i => i.gameObject.activeSelf));
         }
+
+        [Fact]
+        public void TwoNewPlayersSigningInWithinASecondKeepTheirOwnRows()
+        {
+            WarroomScene.Begin();
+            foreach (var time in new[] { 12f, 15f })
+            {
+                PlayerPrefs.DeleteKey("user_id");
+                CALeaderboard.Instance.Authenticate();
+                bool? reported = null;
+                CALeaderboard.Instance.ReportScore(time, false, Board, ok => reported = ok);
+                Assert.True(Engine.RunUntil(() => reported != null, 1f) && reported.Value);
+            }
+            Assert.Equal(2, Parse.ParseObject.Tables[Board].Count);
+        }
     }
 }

@@ -168,10 +168,9 @@ namespace Services.Leaderboard.Facebook
 
 		private string GetUniqueUserId()
 		{
-			// Animator.StringToHash returns an int, so the id is its decimal text and may start
-			// with a minus sign.
-			var hash = Animator.StringToHash(System.DateTime.Now.ToString());
-			return hash.ToString();
+			// A new GUID's 32 hex digits, so two players starting within the same second still get
+			// their own ids.
+			return System.Guid.NewGuid().ToString("N");
 		}
 
 		FacebookUserProfile[] _friends;
