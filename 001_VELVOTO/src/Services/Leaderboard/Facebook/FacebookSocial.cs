@@ -85,7 +85,7 @@ namespace Services.Leaderboard.Facebook
 			var loadTask = query.FindAsync();
 
 			TaskExt.HandleWithUnity(loadTask, t=>{
-				// A faulted query never invokes the callback.
+				// A faulted query, as when offline, hands the callback null.
 				if(!t.IsFaulted)
 				{
 					int j = 0;
@@ -111,6 +111,8 @@ namespace Services.Leaderboard.Facebook
 
 					callback(scores);
 				}
+				else
+					callback(null);
 			});
 		}
 
@@ -119,8 +121,15 @@ namespace Services.Leaderboard.Facebook
 			if(board != null)
 			{
 				// The board's own scores load first, then the local user's score. The callback
-				// fires only after both have finished.
+				// fires only after both have finished, with false when either failed.
 				LoadScores(board.id, scores=>{
+					if(scores == null)
+					{
+						if(callback != null)
+							callback(false);
+						return;
+					}
+
 					var lboard = board as UnityEngine.SocialPlatforms.Impl.Leaderboard;
 					lboard.SetScores(scores);
 
@@ -128,7 +137,7 @@ namespace Services.Leaderboard.Facebook
 						lboard.SetLocalUserScore(score);
 
 						if(callback != null)
-							callback(true);
+							callback(score != null);
 					});
 				});
 			}
@@ -205,12 +214,18 @@ namespace Services.Leaderboard.Facebook
 			var query = ParseObject.GetQuery(board)
 				.WhereEqualTo("userId", _localUser.id);
 
-			var load_task = query.FirstAsync();
+			var load_task = query.FindAsync();
 			TaskExt.HandleWithUnity(load_task, t=>{
-				ParseObject user_score = null;
-				// FirstAsync faults when no row matches, and any fault here leads to a new row for
-				// this user. Otherwise the existing row is overwritten.
+				// A failed lookup saves nothing, so a user who has a row never gets a second one.
 				if(t.IsFaulted)
+				{
+					if(callback != null)
+						callback(false);
+					return;
+				}
+				ParseObject user_score = t.Result.FirstOrDefault();
+				// Without a row for this user a new one is made; otherwise it is overwritten.
+				if(user_score == null)
 				{
 					user_score = new ParseObject(board);
 					user_score.Add("score", score);
@@ -219,7 +234,6 @@ namespace Services.Leaderboard.Facebook
 				}
 				else
 				{
-					user_score = t.Result;
 					user_score["score"] = score;
 					user_score["booster"] = _booster;
 				}

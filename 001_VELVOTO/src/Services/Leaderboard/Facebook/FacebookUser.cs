@@ -143,13 +143,15 @@ namespace Services.Leaderboard.Facebook
 
 		void RegisterUser()
 		{
-			// Creates a Parse "User" row only when FirstAsync faults, which it does when no row
-			// has this id.
+			// Creates a Parse "User" row only when no row has this id. A failed lookup registers
+			// nothing, so no second row is made; the next sign-in looks again.
 			ParseObject.GetQuery("User")
 				.WhereEqualTo("userId", id)
-				.FirstAsync().ContinueWith(t=>{
+				.FindAsync().ContinueWith(t=>{
 				Debug.Log("Get Result for query");
 				if(t.IsFaulted)
+					return;
+				if(!t.Result.Any())
 				{
 					//! Nb: Sorry for that. All silly guys registered previously. Deal.
 					var obj = new ParseObject("User");
