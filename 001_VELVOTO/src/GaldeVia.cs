@@ -7,14 +7,16 @@ public class GaldeVia {
 	public static List<string> DirSearch(string sDir, string searchPattern) 
 	{
 		List<string> list = new List<string>();
+		// The directory's own files first; the overload below adds those of its subdirectories.
+		list.AddRange(Directory.GetFiles(sDir, searchPattern));
 		DirSearch (sDir, searchPattern, list);
 		return list;
 
 	}
 
 	/// <summary>
-	/// Adds to and returns currentList. Each subdirectory's files are listed before descending into
-	/// it, giving depth-first order.
+	/// Adds to and returns currentList the files below sDir, not sDir's own. Each subdirectory's
+	/// files are listed before descending into it, giving depth-first order.
 	/// </summary>
 	public static List<string> DirSearch(string sDir, string searchPattern, List<string> currentList) 
 	{

@@ -47,5 +47,17 @@ namespace VELVOTO.Tests
                 Engine.StreamingAssetsPath = streamingPath;
             }
         }
+
+        [Fact]
+        public void FileSearchFindsTheFolderOwnFilesAndThoseBelow()
+        {
+            TestHost.Fresh();
+            string root = Path.Combine(Application.persistentDataPath, "search");
+            Directory.CreateDirectory(Path.Combine(root, "Videos"));
+            File.WriteAllText(Path.Combine(root, "intro.mp4"), "");
+            File.WriteAllText(Path.Combine(root, "Videos", "trailer.mp4"), "");
+            File.WriteAllText(Path.Combine(root, "notes.txt"), "");
+            Assert.Equal(new[] { Path.Combine(root, "intro.mp4"), Path.Combine(root, "Videos", "trailer.mp4") }, GaldeVia.DirSearch(root, "*.mp4"));
+        }
     }
 }
