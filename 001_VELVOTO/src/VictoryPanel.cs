@@ -91,9 +91,9 @@ public class VictoryPanel : MonoBehaviour
 
 			//Time and Records
 			TimeSpan t = TimeSpan.FromSeconds(_thisLevelBestTime);
-			// The third field is milliseconds, 0 to 999, so D2 gives two or three digits; 75.25 s
-			// shows as "01:15:250". Hours are dropped.
-			_levelTimeText.text = string.Format ("{0:D2}:{1:D2}:{2:D2}", t.Minutes, t.Seconds, t.Milliseconds); 
+			// The third field is milliseconds, 0 to 999, in three digits; 75.25 s shows as
+			// "01:15:250" and 1.05 s as "00:01:050". Hours are dropped.
+			_levelTimeText.text = string.Format ("{0:D2}:{1:D2}:{2:D3}", t.Minutes, t.Seconds, t.Milliseconds); 
 			if (_timeIsBetter)
 			{
 				_animationQueue.Enqueue("NewRecord");

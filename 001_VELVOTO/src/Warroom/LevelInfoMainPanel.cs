@@ -129,16 +129,16 @@ namespace Warroom
             string timingString = null;
 
             // A negative timing means no recorded time and is shown as zeros. The third field
-            // holds milliseconds with two-digit padding, so 1.234 s prints 00:01:234.
+            // holds milliseconds in three digits, so 1.05 s prints 00:01:050.
             if (levelTime < 0)
             {
                 System.TimeSpan time = System.TimeSpan.FromSeconds(0);
-                timingString = string.Format("{0:D2}:{1:D2}:{2:D2}", time.Minutes, time.Seconds, time.Milliseconds);
+                timingString = string.Format("{0:D2}:{1:D2}:{2:D3}", time.Minutes, time.Seconds, time.Milliseconds);
             }
             else
             {
                 System.TimeSpan time = System.TimeSpan.FromSeconds(levelTime);
-                timingString = string.Format("{0:D2}:{1:D2}:{2:D2}", time.Minutes, time.Seconds, time.Milliseconds);
+                timingString = string.Format("{0:D2}:{1:D2}:{2:D3}", time.Minutes, time.Seconds, time.Milliseconds);
             }
 
             // Stars are set only for a positive time; otherwise whatever stars are already shown

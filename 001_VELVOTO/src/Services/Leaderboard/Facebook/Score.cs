@@ -52,7 +52,7 @@ namespace Services.Leaderboard.Facebook
 			get
 			{
 				TimeSpan time = TimeSpan.FromMilliseconds(value);
-				return String.Format("{0:D2}:{1:D2}:{2:D2}", time.Minutes, time.Seconds, time.Milliseconds);
+				return String.Format("{0:D2}:{1:D2}:{2:D3}", time.Minutes, time.Seconds, time.Milliseconds);
 			}
 		}
 
