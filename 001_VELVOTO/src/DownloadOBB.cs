@@ -45,7 +45,9 @@ public class DownloadOBB : MonoBehaviour
     private void BeginDownload()
     {
         GooglePlayDownloader.FetchOBB();
-        // The same polling coroutine waits for the download to finish before it loads the scene.
+        // The same polling coroutine waits for the download to finish before it loads the scene;
+        // it counts as the loading, so OnGUI starts no second one once the file is there.
+        _loadingInProgress = true;
         StartCoroutine(LoadLevel());
     }
 
