@@ -58,6 +58,9 @@ public class AndroidOBBLoading : MonoBehaviour
 			} else {
 				Debug.Log ("OBBLoading: Could not unpack <" + path + ">");
 			}
+
+			// The request's native handle and buffer are released, whether the file was written or not.
+			www.Dispose ();
 		}
 	}
 }

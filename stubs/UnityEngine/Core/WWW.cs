@@ -17,5 +17,6 @@ namespace UnityEngine
 		public byte[] bytes { get; }
 		public string error { get; }
 		public override bool keepWaiting => false;
+		public void Dispose() { }
 	}
 }
