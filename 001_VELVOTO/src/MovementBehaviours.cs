@@ -80,9 +80,10 @@ public class MovementBehaviours : BehavioursBase
             }
             else
             {
+                // With no path to follow, a fighting slot is reserved at once and run to.
                 instance.WaitUntil(() =>
                 {
-                    StartCoroutine(RunningRoutine(instance, destination));
+                    StartCoroutine(RunningRoutine(instance, GetFreeFightingPosition()));
                 });
             }
         }

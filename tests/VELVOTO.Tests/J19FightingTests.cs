@@ -7,7 +7,7 @@ namespace VELVOTO.Tests
 {
 	public class J19FightingTests
 	{
-		// One wave of two henchmen: the first spawns far ahead to the right, the second two metres ahead.
+		// One wave of two henchmen: the first spawns far ahead to the left, the second two metres ahead.
 		static LevelSpec TwoHenchmen(Character character)
 		{
 			return new LevelSpec
@@ -18,7 +18,7 @@ namespace VELVOTO.Tests
 				{
 					var area = content.transform.Find("Area1");
 					var wave = area.GetComponent<ActionArea>().Waves[0];
-					wave._spawnTransforms = new[] { Boot.Child(area.gameObject, "Far", new Vector3(6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
+					wave._spawnTransforms = new[] { Boot.Child(area.gameObject, "Far", new Vector3(-6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
 					wave._spawnTransforms[0].rotation = wave._spawnTransforms[1].rotation;
 					wave._lut[1].transformID = 1;
 				}
