@@ -1,4 +1,5 @@
 using Player;
+using Navigation.Pathfinding;
 using Navigation.Waypoints;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,38 @@ namespace VELVOTO.Tests
 			Assert.True(LevelScene.GazeUntil(enemy.Collider, () => enemy.IsDead, 5f));
 			Assert.Null(hero.OccupiedFightingPositions[1]);
 			Assert.False(hero.IsEnemyReachedFightingPosition[1]);
+		}
+
+		[Fact]
+		public void HenchmanWithNoPathTakesAFreeSlotAndIsReportedThere()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } } } },
+				Content = content => content.transform.Find("Area1/Spawn").localPosition = new Vector3(0f, 0f, 8f)
+			});
+			var hero = PlayerController.Instance;
+			LevelScene.Travel(Boot.Points[1]);
+			Boot.Look(Boot.Points[0]);
+
+			EnemyBase enemy = null;
+			Assert.True(Engine.RunUntil(() => (enemy = enemy ?? Object.FindObjectOfType<EnemyBase>()) != null && hero.IsEnemyReachedFightingPosition[0], 10f));
+			Assert.Same(enemy.gameObject, hero.OccupiedFightingPositions[0]);
+			Assert.InRange(Vector3.Distance(enemy.controlledBody.transform.position, hero.transform.position), 1.2f, 1.8f);
+		}
+
+		[Fact]
+		public void APathFollowsWaypointsAndConnectionsChangedAfterTheSetIsUp()
+		{
+			Engine.Reset();
+			var set = new GameObject("Waypoints").AddComponent<WaypointSet>();
+			foreach (var x in new[] { 0f, 2f, 4f }) set.AddWaypoint(new Waypoint { localPosition = new Vector3(x, 0f, 0f) });
+			Path path;
+			Assert.True(set.ComputePath(Vector3.zero, new Vector3(4f, 0f, 0f), out path));
+			Assert.Equal(3, path.WaypointCount);
+
+			set.RemoveConnection(1, 2);
+			Assert.False(set.ComputePath(Vector3.zero, new Vector3(4f, 0f, 0f), out path));
 		}
 	}
 }

@@ -83,6 +83,7 @@ namespace Navigation.Waypoints
 				}
 			}
 			
+			_graph = null;
 			waypoints[waypointIndex].waypointSet = null;
 			waypoints.RemoveAt(waypointIndex);
 		}
@@ -94,6 +95,7 @@ namespace Navigation.Waypoints
 			if(waypointConnections.Contains(waypointConnection))
 			{
 				waypointConnections.RemoveAt(waypointConnections.IndexOf(new WaypointConnection(waypointIndexOne, waypointIndexTwo)));
+				_graph = null;
 			}
 		}
 		
@@ -105,10 +107,14 @@ namespace Navigation.Waypoints
 		}
 		
 		/// <summary>
-		/// Relies on Awake having built the graph and the path finder.
+		/// Relies on Awake having built the path finder; a graph dropped by a change is built again.
 		/// </summary>
 		public bool ComputePath(Vector3 startPosition, Vector3 endPosition, out Path path)
 		{
+			if(_graph == null)
+			{
+				GenerateWaypointSetGraph();
+			}
 			pathFinder.StartPath(_graph, startPosition, endPosition);
 			
 			return pathFinder.ComputePath(out path);
