@@ -65,10 +65,15 @@ public class HeroGuyBossShield : BossProjectiles
         _target = target;
         // Tilts the visible model 10 degrees; RetunToHeroGuy restores the saved rotation.
         _visibleGO.transform.Rotate(new Vector3(1f, 0f, 0f), 10f, Space.Self);
-        StartCoroutine(SimulateCurvedProjectileWithFixedTime(target, curveAngle, flightDuration));
+        // The shield also comes back when its flight ends away from a player who moved meanwhile.
+        StartCoroutine(SimulateCurvedProjectileWithFixedTime(target, curveAngle, flightDuration, () =>
+        {
+            StopAllCoroutines();
+            RetunToHeroGuy();
+        }));
         StartCoroutine(PloximityCheckRoutine());
         StartCoroutine(SpinAroundLocalAxis(new Vector3(0f,0f,1f), 300f));
-        // Collision turns on 0.25 s after launch, so shots in that window pass through.
+        // Collision turns on 0.25 s after launch, if still flying out, so shots in that window pass through.
         Invoke("SwitchCollisionOn", 0.25f);
         _trailRenderer.enabled = true;
     }
@@ -118,7 +123,8 @@ public class HeroGuyBossShield : BossProjectiles
 
     private void SwitchCollisionOn()
     {
-        _collider.enabled = true;
+        if (_shieldStatus == EHeroGuyShiledStatus.FlyingToTarget)
+            _collider.enabled = true;
     }
     private void SwitchCollisionOff()
     {
