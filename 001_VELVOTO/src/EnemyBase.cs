@@ -273,9 +273,9 @@ public class EnemyBase : BaseBehaviour, Actor
         // disable main character rigidbody
         if (_characterRigitBody != null)
         {
-            // The main body is made kinematic and stops colliding so it does not fight the ragdoll
-            // bodies.
-            _characterRigitBody.isKinematic = !enabled;
+            // The main body stays kinematic and stops colliding while the ragdoll is on, so it does
+            // not fight the ragdoll bodies.
+            _characterRigitBody.isKinematic = true;
             _characterRigitBody.detectCollisions = !enabled;
         }
 

@@ -57,6 +57,27 @@ namespace VELVOTO.Tests
 		}
 
 		[Fact]
+		public void AKilledHenchmanWithAKinematicBodyStaysWhereItFell()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = () => Engine.Prefab("Henchman", go =>
+				{
+					var body = go.AddComponent<Rigidbody>();
+					body.isKinematic = true;
+					Boot.Enemy<MobileMeleeEnemy>(go)._characterRigitBody = body;
+				}) } }
+			});
+			LevelScene.Travel(Boot.Points[1]);
+			EnemyBase enemy = null;
+			Assert.True(Engine.RunUntil(() => (enemy = Object.FindObjectOfType<EnemyBase>()) != null, 3f));
+			Assert.True(LevelScene.GazeUntil(enemy.Collider, () => enemy.IsDead, 5f));
+			Vector3 fell = enemy.controlledBody.transform.position;
+			Engine.Run(2f);
+			Assert.Equal(fell, enemy.controlledBody.transform.position);
+		}
+
+		[Fact]
 		public void AGrenadeStunsTheHeroWhoCannotAttackUntilTheStunWearsOff()
 		{
 			LevelScene.Play(new LevelSpec
