@@ -76,11 +76,11 @@ public class ThrowableBase : InteractableObject
 
             _rigidBody.MovePosition(newPos);
 
-            // The step is scaled by fixedDeltaTime but time advances by deltaTime each frame, so
-            // the path only matches the maths when the two agree.
-            elapseTime += Time.deltaTime;
+            // One step per physics step, so the clock advances by the same fixedDeltaTime as the
+            // step, whatever the frame time and time scale.
+            elapseTime += Time.fixedDeltaTime;
 
-            yield return null;
+            yield return new WaitForFixedUpdate();
         }
     }
 
@@ -110,9 +110,9 @@ public class ThrowableBase : InteractableObject
 
             _rigidBody.MovePosition(newPos);
 
-            elapseTime += Time.deltaTime;
+            elapseTime += Time.fixedDeltaTime;
 
-            yield return null;
+            yield return new WaitForFixedUpdate();
         }
     }
 
