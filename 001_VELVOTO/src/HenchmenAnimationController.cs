@@ -145,10 +145,11 @@ public class HenchmenAnimationController : MonoBehaviour
                 // value then snaps to exactly 1 or 0.
                 if (_currentSpeed < 0.99f)
                 {
-                    while (_currentSpeed < 0.99f)
+                    while (_currentSpeed < 0.99f && !_navAgent.isOnOffMeshLink)
                     {
                         // If the agent never reaches 99 % of its speed, this inner loop keeps
-                        // running until it does. A speed of zero gives a division by zero.
+                        // running until it does or reaches an off-mesh link, which is checked
+                        // below. A speed of zero gives a division by zero.
                         _currentSpeed = _navAgent.velocity.magnitude / _navAgent.speed;
                         _animator.SetFloat(_speedID, _currentSpeed);
                         yield return null;

@@ -311,6 +311,10 @@ public class MovementBehaviours : BehavioursBase
             position = GetFreeClosestFightingPosition();
         }
         _navMeshAgent.SetDestination(position);
+        while (_navMeshAgent.pathPending)
+        {
+            yield return null;
+        }
         // Arrival here is the agent's velocity reaching zero, not a distance check.
         while (_navMeshAgent.velocity != Vector3.zero)
         {
