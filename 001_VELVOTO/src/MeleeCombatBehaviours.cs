@@ -145,9 +145,8 @@ public class MeleeCombatBehaviours : CombatBehaviours
     IEnumerator TrackWherePlayerLooks()
     {
         float dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
-        // Uses the absolute value of the dot product, so the loop also keeps running while the
-        // camera faces directly away from the target.
-        while (Mathf.Abs(dot) >= 0.8f)
+        // Runs while the target lies within about 37 degrees of the view centre.
+        while (dot >= 0.8f)
         {
             dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
             yield return new WaitForEndOfFrame();
@@ -180,13 +179,13 @@ public class MeleeCombatBehaviours : CombatBehaviours
         if (!(_enemyBase is LargeHenchmenEnemy))
         {
             Debug.LogError("Slomo Melee Combat Routine could be called only for objects of type LargeHenchmenEnemy");
-            yield return null;
+            yield break;
         }
 
         if (!(_animationController is LargeHenchmenAnimationController))
         {
             Debug.LogError("Slomo Melee Combat Routine could be called only for objects with animation controller of type LargeHenchmenAnimationController");
-            yield return null;
+            yield break;
         }
 
         LargeHenchmenAnimationController largeHechAnimationController = _animationController as LargeHenchmenAnimationController;
@@ -262,12 +261,12 @@ public class MeleeCombatBehaviours : CombatBehaviours
     {
         if (!(_enemyBase is BossEnemy))
         {
-            yield return null;
+            yield break;
         }
 
         if (!(_animationController is LargeHenchmenAnimationController))
         {
-            yield return null;
+            yield break;
         }
 
         LargeHenchmenAnimationController largeHechAnimationController = _animationController as LargeHenchmenAnimationController;

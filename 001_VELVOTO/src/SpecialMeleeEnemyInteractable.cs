@@ -56,6 +56,8 @@ public class SpecialMeleeEnemyInteractable : InteractableObject {
     public void RandomizeParent(Transform root)
     {
         // The search includes root itself, so the object can end up parented directly to root.
+        // The object leaves its parent first, so neither it nor its children are candidates.
+        transform.SetParent(null);
         _parentTransfromsSet = root.GetComponentsInChildren<Transform>();
 
         transform.SetParent(_parentTransfromsSet[Random.Range(0, _parentTransfromsSet.Length)]);
