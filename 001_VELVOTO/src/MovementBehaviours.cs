@@ -362,8 +362,9 @@ public class MovementBehaviours : BehavioursBase
                 transform.position,
                 gameObject);
 
-            _currentDestination = destination;
-            return destination;
+            // With every slot taken, the enemy heads for the player until a later call gets one.
+            _currentDestination = _currentPositionID < 0 ? BaseBehaviourSingleton<PlayerController>.Instance.transform.position : destination;
+            return _currentDestination;
         }
         return _currentDestination;
     }
@@ -376,8 +377,9 @@ public class MovementBehaviours : BehavioursBase
                 transform.position,
                 gameObject);
 
-            _currentDestination = destination;
-            return destination;
+            // With every slot taken, the enemy heads for the player until a later call gets one.
+            _currentDestination = _currentPositionID < 0 ? BaseBehaviourSingleton<PlayerController>.Instance.transform.position : destination;
+            return _currentDestination;
         }
         return _currentDestination;
     }

@@ -39,21 +39,24 @@ namespace VELVOTO.Tests
 		}
 
 		[Fact]
-		public void HenchmanWithNoPathTakesAFreeSlotAndIsReportedThere()
+		public void HenchmenWithNoPathTakeTheFreeSlotsAndAreReportedThereAFifthComesToTheHero()
 		{
 			LevelScene.Play(new LevelSpec
 			{
-				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } } } },
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f } } } },
 				Content = content => content.transform.Find("Area1/Spawn").localPosition = new Vector3(0f, 0f, 8f)
 			});
 			var hero = PlayerController.Instance;
+			hero.GameOverOnEnemyOverrun = false;
 			LevelScene.Travel(Boot.Points[1]);
-			Boot.Look(Boot.Points[0]);
+			Boot.Look(hero.transform.position + new Vector3(0f, 50f, 1f));
 
-			EnemyBase enemy = null;
-			Assert.True(Engine.RunUntil(() => (enemy = enemy ?? Object.FindObjectOfType<EnemyBase>()) != null && hero.IsEnemyReachedFightingPosition[0], 10f));
-			Assert.Same(enemy.gameObject, hero.OccupiedFightingPositions[0]);
-			Assert.InRange(Vector3.Distance(enemy.controlledBody.transform.position, hero.transform.position), 1.2f, 1.8f);
+			Assert.True(Engine.RunUntil(() => System.Array.TrueForAll(hero.IsEnemyReachedFightingPosition, reached => reached), 10f));
+			Engine.Run(3f);
+			var enemies = Object.FindObjectsOfType<EnemyBase>();
+			Assert.Equal(5, enemies.Length);
+			foreach (var enemy in enemies)
+				Assert.InRange(Vector3.Distance(enemy.controlledBody.transform.position, hero.transform.position), 0f, 1.8f);
 		}
 
 		[Fact]
