@@ -80,9 +80,10 @@ public class MovementBehaviours : BehavioursBase
             }
             else
             {
+                // With no path to follow, a fighting slot is reserved at once and run to.
                 instance.WaitUntil(() =>
                 {
-                    StartCoroutine(RunningRoutine(instance, destination));
+                    StartCoroutine(RunningRoutine(instance, GetFreeFightingPosition()));
                 });
             }
         }
@@ -310,6 +311,10 @@ public class MovementBehaviours : BehavioursBase
             position = GetFreeClosestFightingPosition();
         }
         _navMeshAgent.SetDestination(position);
+        while (_navMeshAgent.pathPending)
+        {
+            yield return null;
+        }
         // Arrival here is the agent's velocity reaching zero, not a distance check.
         while (_navMeshAgent.velocity != Vector3.zero)
         {
@@ -357,8 +362,9 @@ public class MovementBehaviours : BehavioursBase
                 transform.position,
                 gameObject);
 
-            _currentDestination = destination;
-            return destination;
+            // With every slot taken, the enemy heads for the player until a later call gets one.
+            _currentDestination = _currentPositionID < 0 ? BaseBehaviourSingleton<PlayerController>.Instance.transform.position : destination;
+            return _currentDestination;
         }
         return _currentDestination;
     }
@@ -371,8 +377,9 @@ public class MovementBehaviours : BehavioursBase
                 transform.position,
                 gameObject);
 
-            _currentDestination = destination;
-            return destination;
+            // With every slot taken, the enemy heads for the player until a later call gets one.
+            _currentDestination = _currentPositionID < 0 ? BaseBehaviourSingleton<PlayerController>.Instance.transform.position : destination;
+            return _currentDestination;
         }
         return _currentDestination;
     }

@@ -7,7 +7,7 @@ namespace VELVOTO.Tests
 {
 	public class J19FightingTests
 	{
-		// One wave of two henchmen: the first spawns far ahead to the right, the second two metres ahead.
+		// One wave of two henchmen: the first spawns far ahead to the left, the second two metres ahead.
 		static LevelSpec TwoHenchmen(Character character)
 		{
 			return new LevelSpec
@@ -18,7 +18,7 @@ namespace VELVOTO.Tests
 				{
 					var area = content.transform.Find("Area1");
 					var wave = area.GetComponent<ActionArea>().Waves[0];
-					wave._spawnTransforms = new[] { Boot.Child(area.gameObject, "Far", new Vector3(6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
+					wave._spawnTransforms = new[] { Boot.Child(area.gameObject, "Far", new Vector3(-6f, 0f, 6f)).transform, wave._spawnTransforms[0] };
 					wave._spawnTransforms[0].rotation = wave._spawnTransforms[1].rotation;
 					wave._lut[1].transformID = 1;
 				}
@@ -54,6 +54,27 @@ namespace VELVOTO.Tests
 			Assert.Contains("Punch", states);
 			Assert.Equal(10, GameplayManager.Instance.SuperMeterPoints);
 			Assert.True(Engine.RunUntil(() => Boot.Points[2].gameObject.activeSelf, 5f));
+		}
+
+		[Fact]
+		public void AKilledHenchmanWithAKinematicBodyStaysWhereItFell()
+		{
+			LevelScene.Play(new LevelSpec
+			{
+				Areas = new[] { new AreaSpec { Waves = new[] { new[] { 0.1f } }, Enemy = () => Engine.Prefab("Henchman", go =>
+				{
+					var body = go.AddComponent<Rigidbody>();
+					body.isKinematic = true;
+					Boot.Enemy<MobileMeleeEnemy>(go)._characterRigitBody = body;
+				}) } }
+			});
+			LevelScene.Travel(Boot.Points[1]);
+			EnemyBase enemy = null;
+			Assert.True(Engine.RunUntil(() => (enemy = Object.FindObjectOfType<EnemyBase>()) != null, 3f));
+			Assert.True(LevelScene.GazeUntil(enemy.Collider, () => enemy.IsDead, 5f));
+			Vector3 fell = enemy.controlledBody.transform.position;
+			Engine.Run(2f);
+			Assert.Equal(fell, enemy.controlledBody.transform.position);
 		}
 
 		[Fact]
