@@ -57,7 +57,7 @@ namespace VELVOTO.Tests
             File.WriteAllText(Path.Combine(root, "intro.mp4"), "");
             File.WriteAllText(Path.Combine(root, "Videos", "trailer.mp4"), "");
             File.WriteAllText(Path.Combine(root, "notes.txt"), "");
-            Assert.Equal(new[] { Path.Combine(root, "intro.mp4"), Path.Combine(root, "Videos", "trailer.mp4") }, GaldeVia.DirSearch(root, "*.mp4"));
+            Assert.Equal(new[] { Path.Combine(root, "intro.mp4"), Path.Combine(root, "Videos", "trailer.mp4") }, FileSearch.DirSearch(root, "*.mp4"));
         }
     }
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public static class LandeFen 
+public static class CommonUtils 
 {
-	// Usage: LandeFen.Swap(ref variable1, ref variable2);
+	// Usage: CommonUtils.Swap(ref variable1, ref variable2);
 
 	public static class RectEx
 	{

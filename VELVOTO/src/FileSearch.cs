@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 
-public class GaldeVia {
+public class FileSearch {
 
 	public static List<string> DirSearch(string sDir, string searchPattern) 
 	{

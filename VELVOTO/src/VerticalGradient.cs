@@ -6,8 +6,8 @@ using UnityEngine.Events;
 /// Tints vertices by height: the lowest vertex gets bottomColor and the highest gets topColor.
 /// Example: with bounds 0 to 100, a vertex at y 25 is coloured a quarter of the way to topColor.
 /// </summary>
-[AddComponentMenu("UI/Effects/SolnoRix")]
-public class SolnoRix : BaseMeshEffect
+[AddComponentMenu("UI/Effects/VerticalGradient")]
+public class VerticalGradient : BaseMeshEffect
 {
     [SerializeField]
     Color32 topColor = Color.white;
