@@ -198,8 +198,7 @@ public class ATManager : TorbeDor.Singleton<ATManager>
 		if (which == EStandartSounds.None)
 			return null;
 
-		string which2 = GetStringForEnum(which);
-		return PlayCustomSound(which2);
+		return PlayCustomSound(GetStringForEnum(which));
 	}
 
 	public void StopSound(EStandartSounds which)
@@ -207,8 +206,7 @@ public class ATManager : TorbeDor.Singleton<ATManager>
 		if (which == EStandartSounds.None)
 			return;
 
-		string which2 = GetStringForEnum(which);
-		AudioController.Stop(which2);
+		AudioController.Stop(GetStringForEnum(which));
 	}
 
 	public void PlayBeaconSound()

@@ -103,8 +103,7 @@ public class BossanovaEnemy : BossEnemy
             // Si no esta recibiendo un enforced cooldown y esta en modo ranged, no esta en frente de los barriles y le quedan barriles... 
         }
 
-        var dynamicInstance = new BehaviourTreeInstance(n, this);
-        return dynamicInstance;
+        return new BehaviourTreeInstance(n, this);
     }
 
     public override void Awake()

@@ -33,11 +33,9 @@ public class DecoSide : MonoBehaviour, IShapeChangeHandler {
         // cache components
 		BlotsLineRenderer blotsLineRenderer = gameObject.GetComponent<BlotsLineRenderer>();
 
-        Vector2[] points = shape.points;
-
         // Points and the closed flag must be set before ManualUpdate, which rebuilds the line from
         // them.
-        blotsLineRenderer.points = points;
+        blotsLineRenderer.points = shape.points;
         blotsLineRenderer.closed = shape.isClosed;
 
         blotsLineRenderer.ManualUpdate();
