@@ -99,12 +99,12 @@ public class CaptainController : PlayerController {
 		{
 			if (target is EnemyInteractable)
 			{
-				EnemyInteractable _target = target as EnemyInteractable;
+				EnemyInteractable enemy = target as EnemyInteractable;
 				// A duplicate pick is ignored, so each enemy appears at most once in the throw.
-				if (_targetStack.Contains(_target) == false)
+				if (_targetStack.Contains(enemy) == false)
 				{
-					_targetStack.Add(_target);
-					_interactableTracker.RemoveFromAvailiblePool(_target);
+					_targetStack.Add(enemy);
+					_interactableTracker.RemoveFromAvailiblePool(enemy);
 					// Aims the next raycast from the newest target, so selection chains from enemy
 					// to enemy.
 					_interactableTracker.UpdateRaycast(_targetStack[_targetStack.Count - 1].ShootingTargetPosition);
