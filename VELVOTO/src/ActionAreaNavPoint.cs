@@ -29,13 +29,13 @@ public class ActionAreaNavPoint : BaseInteractableObject
 
 	private IEnumerator WaitForConfirmation()
 	{
-		float targTime = Time.realtimeSinceStartup + 0.5f;
+		float targTime = Time.realtimeSinceStartup + Constants.Gameplay.PlayerTravelConfirmationTime;
 
 		while(Time.realtimeSinceStartup < targTime)
 		{
 			// Progress in 0 to 1, for example 0.25 seconds left gives 0.5.
-			float progress = Mathf.Clamp01(1-(targTime-Time.realtimeSinceStartup)/0.5f);
-			InGameUIManager.Instance.SetProgressValue(progress, 0.5f);
+			float progress = Mathf.Clamp01(1-(targTime-Time.realtimeSinceStartup)/Constants.Gameplay.PlayerTravelConfirmationTime);
+			InGameUIManager.Instance.SetProgressValue(progress, Constants.Gameplay.PlayerTravelConfirmationTime);
 			yield return null;
 		}
 

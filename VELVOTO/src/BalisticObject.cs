@@ -45,7 +45,7 @@ public class BalisticObject : MonoBehaviour {
 			this.transform.position = this.transform.position + (transformed);
 			
 			//gravity force
-			_ballisticVel.y = (_ballisticVel.y - 9.81f * Time.fixedDeltaTime);
+			_ballisticVel.y = (_ballisticVel.y - Constants.Gameplay.GravityY * Time.fixedDeltaTime);
 			
 			yield return new WaitForFixedUpdate();	
 			if(_prepForLandingDistance > Vector3.Distance(this.transform.position,targetPosition.position))

@@ -16,8 +16,8 @@ public class BlasterProjectile : WeaponProjectile
 	{
 		base.Awake();
 		// Set after base.Awake, so these values override whatever the base sets.
-		movementSpeed = 30;
-		this.damage = 100;
+		movementSpeed = Constants.Gameplay.BlasterBeamMovementSpeed;
+		this.damage = Constants.Gameplay.BlasterBeamDamage;
 	}
 
 	void OnTriggerEnter(Collider other) {

@@ -113,8 +113,8 @@ public class BossanovaEnemy : BossEnemy
 
         // These overrides must come before base.Awake so that base setup sees the boss's own
         // values.
-        _bMB.tauntWaitDuration = 2f;
-        _bossIntroWaitTime = 8f;
+        _bMB.tauntWaitDuration = Constants.Animations.BossanovaTauntAnimationDurtaion;
+        _bossIntroWaitTime = Constants.Animations.BossanovaIntroDuration;
         // The last health entry belongs to the final phase, so adding a phase means adding one
         // health value.
         _bossFinalPhase = Constants.Gameplay.BossanovaHealth.Length - 1;

@@ -157,7 +157,7 @@ public class CaptainController : PlayerController {
 		// undone right away.
 		if (_targetStack.Count <= 0)
 		{
-			_shieldController.shieldProjectile.damage = 100;
+			_shieldController.shieldProjectile.damage = Gameplay.DiskDamage;
 			ResetSuperPower_internal();
 		}
 		else
@@ -192,7 +192,7 @@ public class CaptainController : PlayerController {
 	{
 		_animator.SetFloat("CatchSpeed", 1.0f);
 		// Puts back the normal disk damage after a possible super throw.
-		_shieldController.shieldProjectile.damage = 100;
+		_shieldController.shieldProjectile.damage = Gameplay.DiskDamage;
 
 		GameObject shield = BaseBehaviourSingleton<WeaponController>.Instance.gameObject;
 		// Keeps world pose while the hand takes the shield, so it does not jump at the moment of

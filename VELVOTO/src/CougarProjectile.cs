@@ -30,8 +30,8 @@ public class CougarProjectile : WeaponProjectile
 	private void Awake()
 	{
 		base.Awake();
-		movementSpeed = 30f;
-		damage = 100;
+		movementSpeed = Constants.Gameplay.CougarProjectileMovementSpeed;
+		damage = Constants.Gameplay.CougarProjectileDamage;
 
 		_leftSlash.SetActive(false);
 		_rightSlash.SetActive(false);
