@@ -54,15 +54,15 @@ public class ShieldController : WeaponController
     public Queue<Vector3> ThrowForcesDirections = new Queue<Vector3>();
     private BaseInteractableObject[] _flyingDestinations = new BaseInteractableObject[3];
 
-    protected float movementSpeed = 30;
-    protected int damage = 100; // because a throw is one point, a hit is always enough to deal deadly damage, even to closest boss
+    protected float movementSpeed = Constants.Gameplay.DiskMovementSpeed;
+    protected int damage = Constants.Gameplay.DiskDamage; // because a throw is one point, a hit is always enough to deal deadly damage, even to closest boss
 
     BaseInteractableObject _mainTarget;
 
     /// <summary>
     /// Degrees per second. The negative sign sets the spin direction.
     /// </summary>
-    protected float SpinSpeed = -600f;
+    protected float SpinSpeed = Constants.Gameplay.DiskSpinSpeed;
 
     public EHeroGuyShiledStatus ShieldStatus
     {
@@ -151,7 +151,7 @@ public class ShieldController : WeaponController
 
             // The rotation blends over the first 0.2 s. Quaternion.Lerp clamps, so destRot holds
             // after that.
-            rotAlpha = DalvarenMath.MapRange(Time.realtimeSinceStartup, startTime, startTime + 0.2f, 0f, 1f);
+            rotAlpha = DalvarenMath.MapRange(Time.realtimeSinceStartup, startTime, startTime + Constants.Gameplay.DiskRotHorizontallyTime, 0f, 1f);
             Quaternion horizontalRot = Quaternion.Lerp(startRot, destRot, rotAlpha);
 			
             shieldProjectile.RigidBody.MoveRotation(horizontalRot);

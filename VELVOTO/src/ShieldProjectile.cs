@@ -10,14 +10,14 @@ public class ShieldProjectile : WeaponProjectile
 		}
 		// Each throw direction is consumed once and scaled by 20; with an empty queue no force is
 		// applied.
-		return shield.ThrowForcesDirections.Dequeue () * 20;
+		return shield.ThrowForcesDirections.Dequeue () * Constants.Gameplay.DiskForceMultiplier;
 	}
 
 	protected override void Awake ()
 	{
 		base.Awake ();
-		movementSpeed = 30;
-		damage = 100;
+		movementSpeed = Constants.Gameplay.DiskMovementSpeed;
+		damage = Constants.Gameplay.DiskDamage;
 	
 	}
 
