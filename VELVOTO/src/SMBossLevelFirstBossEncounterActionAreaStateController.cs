@@ -57,7 +57,6 @@ public class SMBossLevelFirstBossEncounterActionAreaStateController : GameplayAc
         int waypointSetID = wave._lut[0].waypoitSetID;
         int transformID = wave._lut[0].transformID;
         int shootingPositionID = wave._lut[0].shootingPositionID;
-        EnemyBase enemy = SpawnEnemy(wave._spawnTransforms[transformID], wave._waypointSets[waypointSetID], wave._enemyPrefabs[enemyType], wave._shootingPositions[shootingPositionID]);
-        return enemy;
+        return SpawnEnemy(wave._spawnTransforms[transformID], wave._waypointSets[waypointSetID], wave._enemyPrefabs[enemyType], wave._shootingPositions[shootingPositionID]);
     }
 }

@@ -119,8 +119,7 @@ public class SceneScriptableObject : ScriptableObject
         if (idx >= 0)
         {
             // levelID is not range-checked and must be a valid index.
-            var result= LevelData[idx].Transitions[levelID];
-            return result;
+            return LevelData[idx].Transitions[levelID];
         }
         else
         {
@@ -134,8 +133,7 @@ public class SceneScriptableObject : ScriptableObject
 
         if (idx >= 0)
         {
-            var result=LevelData[idx].Levels[levelID];
-            return result;
+            return LevelData[idx].Levels[levelID];
         }
         else
         {

@@ -94,9 +94,7 @@ namespace Services.Leaderboard.Facebook
 		public static FacebookUserProfile Empty {
 			get
 			{
-				var profile = new FacebookUserProfile();
-
-				return profile;
+				return new FacebookUserProfile();
 			}
 		}
 
