@@ -73,9 +73,9 @@ public class ObjectSpawner : MonoBehaviour {
 		Gizmos.color = Color.gray;
 	}
 
-	private GameObject Spawn(GameObject prefabObject, Transform transform) {
+	private GameObject Spawn(GameObject prefabObject, Transform parent) {
 		GameObject go = Instantiate(prefabObject) as GameObject;
-		go.transform.SetParent(transform);
+		go.transform.SetParent(parent);
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
 		return go;

@@ -44,11 +44,11 @@ public class ParseRoutiner : Singleton<ParseRoutiner> {
 
 	public static ParseRoutiner CreateRoutiner()
 	{
-		var obj = new GameObject("ParseRoutiner");
+		var go = new GameObject("ParseRoutiner");
 		// Survives scene loads so pending task coroutines are not stopped by a level change.
-		DontDestroyOnLoad(obj);
-		var routiner =  obj.AddComponent<ParseRoutiner>();
-		routiner.gameObject = obj;
+		DontDestroyOnLoad(go);
+		var routiner =  go.AddComponent<ParseRoutiner>();
+		routiner.gameObject = go;
 		return routiner;
 	}
 
