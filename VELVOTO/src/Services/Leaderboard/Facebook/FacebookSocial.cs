@@ -90,12 +90,12 @@ namespace Services.Leaderboard.Facebook
 				{
 					int j = 0;
 					int count = t.Result.Count();
-					// The result always has _scoreLimit entries. In scores[j++] = new Score(obj,
+					// The result always has _scoreLimit entries. In scores[j++] = new Score(row,
 					// j), j is incremented before the argument is read, so the first row gets 1.
 					var scores = new Score[_scoreLimit];
 
-					foreach(var obj in t.Result)
-						scores[j++] = new Score(obj, j);
+					foreach(var row in t.Result)
+						scores[j++] = new Score(row, j);
 
 					//! Parted fill
 					if(count < _scoreLimit)
@@ -152,10 +152,10 @@ namespace Services.Leaderboard.Facebook
 			score.value = (long)(PlayerProgress.GetLevelTiming(board_id) * 1000);
 
 			//! Load iindex
-			var q2 = ParseObject.GetQuery(board_id)
+			var query = ParseObject.GetQuery(board_id)
 			                    .WhereLessThan("score", score.value);
 			
-			var countTask = q2.CountAsync();
+			var countTask = query.CountAsync();
 			TaskExt.HandleWithUnity(countTask, t=>{
 				if(!t.IsFaulted)
 				{

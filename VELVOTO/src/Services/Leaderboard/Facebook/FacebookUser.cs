@@ -154,10 +154,10 @@ namespace Services.Leaderboard.Facebook
 				if(!t.Result.Any())
 				{
 					//! Nb: Sorry for that. All silly guys registered previously. Deal.
-					var obj = new ParseObject("User");
-					obj["userId"] = id;
-					obj["userName"] = userName;
-					obj.SaveAsync();
+					var userRow = new ParseObject("User");
+					userRow["userId"] = id;
+					userRow["userName"] = userName;
+					userRow.SaveAsync();
 
 					Debug.Log("Register user in parse with id: " + id);
 				}
