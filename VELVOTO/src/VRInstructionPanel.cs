@@ -46,7 +46,7 @@ public class VRInstructionPanel : DefaultPanel
     /// </summary>
     IEnumerator DetectLandscape()
     {
-        float startTime = 0f;
+        float holdTime = 0f;
 
         while (true)
         {
@@ -54,19 +54,19 @@ public class VRInstructionPanel : DefaultPanel
 
             Vector3 accel = Input.acceleration;
             // The bar is scaled before this frame's update, so it lags by one frame.
-            _progressBar.localScale = new Vector3(startTime / _landscapeHoldDelay, 1f, 1f);
+            _progressBar.localScale = new Vector3(holdTime / _landscapeHoldDelay, 1f, 1f);
             if (accel.x < -.8f)
             {
-                startTime += Time.deltaTime;
-                if (startTime > _landscapeHoldDelay)
+                holdTime += Time.deltaTime;
+                if (holdTime > _landscapeHoldDelay)
                 {
                     OnPanelButtonClicked(0);
                     yield break;
                 }
             }
-            else if (startTime > 0)
+            else if (holdTime > 0)
             {
-                startTime -= Time.deltaTime * 0.666f;
+                holdTime -= Time.deltaTime * 0.666f;
             }
         }
     }

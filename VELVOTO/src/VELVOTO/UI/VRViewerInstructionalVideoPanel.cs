@@ -53,7 +53,7 @@ namespace VELVOTO.UI
 
         private IEnumerator DetectLandscape()
         {
-            float startTime = 0;
+            float holdTime = 0;
             bool bRun = true;
             while(bRun)
             {
@@ -63,14 +63,14 @@ namespace VELVOTO.UI
 
                 // Fill is drawn before this frame's update, so it lags by one frame. With the
                 // default 3s hold, 1.5s of holding gives 0.5 fill.
-                _progressBarFill.fillAmount = startTime / _landscapeHoldDelay;
+                _progressBarFill.fillAmount = holdTime / _landscapeHoldDelay;
 
                 // The threshold is the raw accelerometer x axis, so it responds to tilting in one
                 // direction only.
                 if (acceleration.x < -0.8f)
                 {
-                    startTime += Time.deltaTime;
-                    if (startTime > _landscapeHoldDelay)
+                    holdTime += Time.deltaTime;
+                    if (holdTime > _landscapeHoldDelay)
                     {
                         if (OnInstructionFinished != null)
                         {
@@ -81,12 +81,12 @@ namespace VELVOTO.UI
                         yield break;
                     }
                 }
-                else if(startTime > 0f)
+                else if(holdTime > 0f)
                 {
                     // Progress drains at about two-thirds of real time when the phone is not held,
                     // so a 3s fill takes about 4.5s to empty. It can dip slightly below zero for
                     // one frame.
-                    startTime -= Time.deltaTime * 0.666f;
+                    holdTime -= Time.deltaTime * 0.666f;
                 }
             }
         }
