@@ -15,7 +15,7 @@ public class VRStopGazeCollapseable : MonoBehaviour
     private Coroutine _disappearRoutine = null;
     private int _gazedItemsCount;
     private WarroomEnvironmentHelper _envHelper;
-    private int _currentLayer;
+    private int _originalLayer;
 
     public void StartGazeCollapseTracking()
     {
@@ -40,7 +40,7 @@ public class VRStopGazeCollapseable : MonoBehaviour
         // While an item is gazed, other interactables are disabled and the parent's layer is reset
         // to its value from Awake.
         _envHelper.DisableAllInteractables();
-        _currentInteractableParent.layer = _currentLayer;
+        _currentInteractableParent.layer = _originalLayer;
     }
 
     public void DecrementGaze()
@@ -68,6 +68,6 @@ public class VRStopGazeCollapseable : MonoBehaviour
     {
         _gazedItemsCount = 0;
         _envHelper = Constants.Scene.GetHelperInContent<WarroomEnvironmentHelper>();
-        _currentLayer = _currentInteractableParent.layer;
+        _originalLayer = _currentInteractableParent.layer;
     }
 }

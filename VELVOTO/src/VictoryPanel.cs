@@ -22,7 +22,7 @@ public class VictoryPanel : MonoBehaviour
     [SerializeField] private Text _titleText;
     [SerializeField] private Text _accessText;
 
-    private float _thisLevelBestTime;
+    private float _thisRunTime;
     private float _currentBestTime;
     private bool _timeIsBetter;
     private int _starCount;
@@ -42,7 +42,7 @@ public class VictoryPanel : MonoBehaviour
 		_animationQueue.Clear();
 		
         //Retrieve level timing and criteria
-        _thisLevelBestTime = GameplayManager.Instance.TotalLevelGameplayTime;
+        _thisRunTime = GameplayManager.Instance.TotalLevelGameplayTime;
         _currentBestTime = GameplayManager.Instance.GetLevelTiming();
         bool bTimeIsBetter = false;
         // The run is compared with the best time saved before it; zero or less means no record
@@ -53,7 +53,7 @@ public class VictoryPanel : MonoBehaviour
         }
         else
         {
-            bTimeIsBetter = _thisLevelBestTime < GameplayManager.Instance.PreviousBestTime;
+            bTimeIsBetter = _thisRunTime < GameplayManager.Instance.PreviousBestTime;
         }
         _timeIsBetter = bTimeIsBetter;
         TimingData timingData = ScreenManager.Instance.GetTimingData();
@@ -90,7 +90,7 @@ public class VictoryPanel : MonoBehaviour
 			_starHelper.HideAll();
 
 			//Time and Records
-			TimeSpan t = TimeSpan.FromSeconds(_thisLevelBestTime);
+			TimeSpan t = TimeSpan.FromSeconds(_thisRunTime);
 			// The third field is milliseconds, 0 to 999, in three digits; 75.25 s shows as
 			// "01:15:250" and 1.05 s as "00:01:050". Hours are dropped.
 			_levelTimeText.text = string.Format ("{0:D2}:{1:D2}:{2:D3}", t.Minutes, t.Seconds, t.Milliseconds); 
