@@ -35,8 +35,7 @@ public class WarroomIntroState : BaseStateMachineBehaviour
         // the last character.
         WarroomManager.Initialize();
 
-        var tonemappingManager = Singleton<TonemappingManager>.Instance;
-        tonemappingManager.Initialize();
+        Singleton<TonemappingManager>.Instance.Initialize();
     }
 
     protected override void OnGamepalyStateExit()

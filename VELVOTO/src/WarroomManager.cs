@@ -49,8 +49,7 @@ public static class WarroomManager
 
         if (ScreenManager.Instance.PlayInNonVR)
         {
-            Cardboard cardboard = Singleton<PersistentCameraManager>.Instance.VRCameraHelper._cardboard;
-            cardboard.VRModeEnabled = false;            
+            Singleton<PersistentCameraManager>.Instance.VRCameraHelper._cardboard.VRModeEnabled = false;            
         }
 
 

@@ -46,8 +46,7 @@ namespace Warroom
 
         public void ProcessMovementButton() 
         {
-            bool bVisible = _movementButton.isOn;
-            SetVisibility(bVisible);
+            SetVisibility(_movementButton.isOn);
         }
 
         public void OnBlinkMovement()

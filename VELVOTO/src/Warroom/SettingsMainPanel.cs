@@ -71,9 +71,7 @@ namespace Warroom
 
         public void ProcessSettingsButton()
         {
-            var bIsOn = _settingButton.isOn;
-
-            if (bIsOn)
+            if (_settingButton.isOn)
             {
                 Show();
             }

@@ -31,9 +31,8 @@ namespace Warroom
 
         public void ProcessSoundButton()
         {
-            var bIsOn = _soundButton.isOn;
             // Visibility mirrors the toggle state at the moment of the call.
-            SetVisibility(bIsOn);
+            SetVisibility(_soundButton.isOn);
         }
 
         public void OnSFXButton()
