@@ -41,8 +41,8 @@ public class DisturbedLamp : MonoBehaviour, ProjectileImpactable
 		yield return new WaitForSeconds(Random.Range(0.1f, 2.6f));
 
 		// Random.Range with ints excludes the upper bound, so there are 1 to 9 extra toggles.
-		int num = Random.Range(1, 10);
-		for(int i = 0; i < num; i += 1)
+		int extraToggles = Random.Range(1, 10);
+		for(int i = 0; i < extraToggles; i += 1)
 		{
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 			halo = !halo;

@@ -71,9 +71,9 @@ public class ExplodableInteractable : BaseInteractableObject
 
                 Vector3 hitPoint = enemyObj.GetShootingTarget();
                 // Direction of the push away from the epicenter toward the enemy's target point.
-                Vector3 destiny = hitPoint - Epicenter.position;
-                destiny.Normalize();
-                enemyObj.ReceiveDamage(destiny, _damage);
+                Vector3 pushDirection = hitPoint - Epicenter.position;
+                pushDirection.Normalize();
+                enemyObj.ReceiveDamage(pushDirection, _damage);
             }
         }
     }

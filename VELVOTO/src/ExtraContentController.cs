@@ -49,11 +49,11 @@ public class ExtraContentController : MonoBehaviour
 
         DimmCanvasGroup(_controlButtonsCanvasGroup, 0.25f, 0.5f);
 
-        WarroomAudioManager warroomManager = Singleton<ATManager>.Instance as WarroomAudioManager;
+        WarroomAudioManager warroomAudio = Singleton<ATManager>.Instance as WarroomAudioManager;
 
-        if (warroomManager)
+        if (warroomAudio)
         {
-            warroomManager.PauseMusic();
+            warroomAudio.PauseMusic();
         }
 
         // The first press after opening the gallery starts playback through the fade and button
@@ -102,11 +102,11 @@ public class ExtraContentController : MonoBehaviour
 
         DimmCanvasGroup(_controlButtonsCanvasGroup, 1, 0.5f);
 
-        WarroomAudioManager warroomManager = Singleton<ATManager>.Instance as WarroomAudioManager;
+        WarroomAudioManager warroomAudio = Singleton<ATManager>.Instance as WarroomAudioManager;
 
-        if (warroomManager)
+        if (warroomAudio)
         {
-            warroomManager.ResumeMusic();
+            warroomAudio.ResumeMusic();
         }
 
         _screenController.Pause();
@@ -115,11 +115,11 @@ public class ExtraContentController : MonoBehaviour
 
     public void OnJumpToStart()
     {
-        WarroomAudioManager warroomManager = Singleton<ATManager>.Instance as WarroomAudioManager;
+        WarroomAudioManager warroomAudio = Singleton<ATManager>.Instance as WarroomAudioManager;
 
-        if (warroomManager)
+        if (warroomAudio)
         {
-            warroomManager.PauseMusic();
+            warroomAudio.PauseMusic();
         }
 
         _screenController.RewindVideo();
@@ -135,11 +135,11 @@ public class ExtraContentController : MonoBehaviour
             DimmCanvasGroup(_controlButtonsCanvasGroup, 1f, 0.5f);
         }
 
-        WarroomAudioManager warroomManager = Singleton<ATManager>.Instance as WarroomAudioManager;
+        WarroomAudioManager warroomAudio = Singleton<ATManager>.Instance as WarroomAudioManager;
 
-        if (warroomManager)
+        if (warroomAudio)
         {
-            warroomManager.ResumeMusic();
+            warroomAudio.ResumeMusic();
         }
 
         _GalleryBG.SetActive(true);

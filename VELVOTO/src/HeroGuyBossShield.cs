@@ -82,11 +82,11 @@ public class HeroGuyBossShield : BossProjectiles
     /// Never ends by itself; only StopAllCoroutines stops it. Spins 300 degrees per second around
     /// local z.
     /// </summary>
-    IEnumerator SpinAroundLocalAxis(Vector3 vector, float spinAngleDelta)
+    IEnumerator SpinAroundLocalAxis(Vector3 axis, float spinAngleDelta)
     {
         while (true)
         {
-            _visibleGO.transform.Rotate(vector, spinAngleDelta * Time.deltaTime, Space.Self);
+            _visibleGO.transform.Rotate(axis, spinAngleDelta * Time.deltaTime, Space.Self);
             yield return null;
         }
     }

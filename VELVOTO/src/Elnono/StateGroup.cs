@@ -11,9 +11,9 @@ namespace Elnono
         void Awake()
         {
             Transform[] list = gameObject.GetComponentsInChildren<Transform>();
-            foreach (Transform transform in list)
+            foreach (Transform tr in list)
             {
-                transform.gameObject.SetActive(false);
+                tr.gameObject.SetActive(false);
             }
         }
     }

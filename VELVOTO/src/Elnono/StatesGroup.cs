@@ -16,9 +16,9 @@ namespace Elnono
         virtual protected void HidelAllPanels()
         {
             Transform[] list = gameObject.GetComponentsInChildren<Transform>();
-            foreach (Transform transform in list)
+            foreach (Transform tr in list)
             {
-                transform.gameObject.SetActive(false);
+                tr.gameObject.SetActive(false);
             }
         }
     }
