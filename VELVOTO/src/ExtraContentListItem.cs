@@ -21,8 +21,7 @@ public class ExtraContentListItem : MonoBehaviour
 
         if (_itemID.Contains("BOOSTER"))
         {
-            int count = PlayerProgress.GetBoosterCount();
-            bUnlocked = count > 0;
+            bUnlocked = PlayerProgress.GetBoosterCount() > 0;
         }
         else
         {

@@ -353,8 +353,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
     public float GetLevelTiming()
     {
         string levelName = GetLongCharacterLevelName();
-        float retVal = PlayerProgress.GetLevelTiming(levelName);
-        return retVal;
+        return PlayerProgress.GetLevelTiming(levelName);
     }
     #endregion
     
@@ -496,7 +495,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         float val   = 0.0f;
         if(SuperMeterPoints >= 0 && SuperMeterPoints <= 15)
         {
-            val = DalvarenMath.MapRange((float)(SuperMeterPoints),
+            val = DalvarenMath.MapRange(SuperMeterPoints,
                                        0.0f,
                                        15.0f,
                                        Constants.Gameplay.SuperMeter.FirstSegmentFillBounds[0],
@@ -504,7 +503,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         }
         else if(SuperMeterPoints > 15 && SuperMeterPoints <= 30)
         {
-            val = DalvarenMath.MapRange((float)(SuperMeterPoints),
+            val = DalvarenMath.MapRange(SuperMeterPoints,
                                        16.0f,
                                        30.0f,
                                        Constants.Gameplay.SuperMeter.SecondSegmentFillBounds[0],
@@ -512,7 +511,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         }
         else if(SuperMeterPoints > 30 && SuperMeterPoints <= 45)
         {
-            val = DalvarenMath.MapRange((float)(SuperMeterPoints),
+            val = DalvarenMath.MapRange(SuperMeterPoints,
                                        31.0f,
                                        45.0f,
                                        Constants.Gameplay.SuperMeter.ThrirdSegmentFillBounds[0],
@@ -591,15 +590,11 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         string characterID  = CurrentCharacter.ToString();
         string levelName    = currentLevelScreen.GetCurrentLevelName();
 
-        string longName     = null;
-
         StringBuilder sb   = new StringBuilder();
         sb.Append(characterID);
         sb.Append(".");
         sb.Append(levelName);
-        longName = sb.ToString();
-
-        return longName;
+        return sb.ToString();
     }
     #endregion
 }
