@@ -178,10 +178,10 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         
         // Each kill adds 5 meter points, or 9 with a booster. Bonus time is 1.5 s times the
         // multiplier for the HUD's filled segments. Example: a multiplier of 2 gives 3 s.
-        int scoreToAdd = UsingBooster? 9: 5;
+        int scoreToAdd = UsingBooster? Constants.Gameplay.SuperMeter.PointsPerEnemyWithBooster: Constants.Gameplay.SuperMeter.PointsPerEnemy;
         AddScoreToSuperMeter(scoreToAdd);
         int filledSegments = BaseBehaviourSingleton<InGameUIManager>.Instance.filledSegments;
-        float bonusTimerToAdd = 1.5f;
+        float bonusTimerToAdd = Constants.Gameplay.TimeGrantedByEachKill;
 
         if (UsingBooster)
         {
@@ -416,7 +416,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         if(_shouldUseSuperMeter)
         {		
             StopCoroutine("SuperMeterDrainRoutine");
-            if(SuperMeterPoints == 45)
+            if(SuperMeterPoints == Constants.Gameplay.SuperMeter.MaxPointCount)
             {
                 PlayerController.Instance.SuperMeterState   = ESuperMeterState.Showing;
             }
@@ -425,7 +425,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
                 SuperMeterAddScore_internal(count);
                 // This test is always true, so the drain restarts after every kill on a meter that
                 // is not full.
-                if(SuperMeterPoints != 0 || SuperMeterPoints != 45)
+                if(SuperMeterPoints != 0 || SuperMeterPoints != Constants.Gameplay.SuperMeter.MaxPointCount)
                 {
                     StartCoroutine("SuperMeterDrainRoutine");
                 }
@@ -438,10 +438,10 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         if(_shouldUseSuperMeter)
         {
             StopCoroutine("SuperMeterDrainRoutine");
-            SuperMeterPoints = 45;
+            SuperMeterPoints = Constants.Gameplay.SuperMeter.MaxPointCount;
             PlayerController.Instance.SuperMeterState   = ESuperMeterState.Showing;
             
-            float val           = (float)SuperMeterPoints / 45.0f;
+            float val           = (float)SuperMeterPoints / Constants.Gameplay.SuperMeter.MaxPointCount;
             BaseBehaviourSingleton<InGameUIManager>.Instance.SetSuperMeterValue(val);            
         }
     }
@@ -452,10 +452,10 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
     /// </summary>
     IEnumerator SuperMeterDrainRoutine()
     {        
-        yield return new WaitForSeconds(5.0f);
+        yield return new WaitForSeconds(Constants.Gameplay.SuperMeter.DrainDelay);
         
         
-        if(SuperMeterPoints == 45)
+        if(SuperMeterPoints == Constants.Gameplay.SuperMeter.MaxPointCount)
         {
             PlayerController.Instance.SuperMeterState   = ESuperMeterState.Showing;
             yield break;
@@ -474,7 +474,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
         while(SuperMeterPoints > limit)
         {
             SuperMeterAddScore_internal(-1);
-            yield return new WaitForSeconds(1.5f);
+            yield return new WaitForSeconds(Constants.Gameplay.SuperMeter.TimeRequiredForDrainingOnePoint);
         }
         
         if(SuperMeterPoints == 0)
@@ -490,7 +490,7 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
     void SuperMeterAddScore_internal(int count)
     {
         SuperMeterPoints   += count;
-        SuperMeterPoints    = Mathf.Clamp(SuperMeterPoints, 0, 45);
+        SuperMeterPoints    = Mathf.Clamp(SuperMeterPoints, 0, Constants.Gameplay.SuperMeter.MaxPointCount);
         
         float val   = 0.0f;
         if(SuperMeterPoints >= 0 && SuperMeterPoints <= 15)
@@ -509,11 +509,11 @@ public class GameplayManager : TorbeDor.Singleton<GameplayManager>
                                        Constants.Gameplay.SuperMeter.SecondSegmentFillBounds[0],
                                        Constants.Gameplay.SuperMeter.SecondSegmentFillBounds[1]);                        
         }
-        else if(SuperMeterPoints > 30 && SuperMeterPoints <= 45)
+        else if(SuperMeterPoints > 30 && SuperMeterPoints <= Constants.Gameplay.SuperMeter.MaxPointCount)
         {
             val = DalvarenMath.MapRange(SuperMeterPoints,
                                        31.0f,
-                                       45.0f,
+                                       Constants.Gameplay.SuperMeter.MaxPointCount,
                                        Constants.Gameplay.SuperMeter.ThrirdSegmentFillBounds[0],
                                        Constants.Gameplay.SuperMeter.ThrirdSegmentFillBounds[1]);
         }
