@@ -30,7 +30,7 @@ public class DummyNoPowerEnemy : EnemyBase
 			// destroy controlled body after 5 seconds if dead
 			Invoke (() => {
 				Destroy (controlledBody);
-			}, 5.0f);
+			}, Constants.Gameplay.EnemyDeathDestroyTime);
 			
 		}
 	}

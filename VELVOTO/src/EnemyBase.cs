@@ -33,7 +33,7 @@ public class EnemyBase : BaseBehaviour, Actor
     protected bool _bDied;
     protected Color _initialColor;
 
-    protected int healthPoints = 100;
+    protected int healthPoints = Constants.Gameplay.NormalEnemyHealth;
 
     protected Vector3 _forceDirection;
 
@@ -223,7 +223,7 @@ public class EnemyBase : BaseBehaviour, Actor
 
             // filledSegments indexes SuperMeterTimeMultiplier, so it must stay within that array's
             // bounds. The bonus is 1.5 times the multiplier for the current segment count.
-            float bonus = 1.5f * Constants.Gameplay.SuperMeterTimeMultiplier[InGameUIManager.Instance.filledSegments];
+            float bonus = Constants.Gameplay.TimeGrantedByEachKill * Constants.Gameplay.SuperMeterTimeMultiplier[InGameUIManager.Instance.filledSegments];
                   
             GameplayManager.Instance.AddBonusTime(bonus);
 
@@ -231,7 +231,7 @@ public class EnemyBase : BaseBehaviour, Actor
             Invoke(() =>
             {
                 Destroy(controlledBody);
-            }, 5.0f);
+            }, Constants.Gameplay.EnemyDeathDestroyTime);
         }
     }
 
