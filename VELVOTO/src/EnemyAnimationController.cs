@@ -28,7 +28,7 @@ public class EnemyAnimationController : MonoBehaviour
     public void PlayRandomDeathAnimation()
     {
         // Random.Range with ints excludes the upper bound, so DeathID is 0 to 7.
-        int deathType = Random.Range(0, 8);
+        int deathType = Random.Range(0, Constants.Animations.DeathAnimationCount);
         _animator.SetInteger(_deathID, deathType);
         _animator.SetTrigger(_dieID);
     }

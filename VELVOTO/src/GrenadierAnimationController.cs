@@ -19,8 +19,8 @@ public class GrenadierAnimationController : MonoBehaviour
     private float _currentSpeed;
 
 
-    private float _movementSpeedUpdateDelay = 0.4f;
-    private float _idle2runTransitionSpeed = 1.0f;
+    private float _movementSpeedUpdateDelay = Constants.Animations.Grenadier.AnimationUpdateDelay;
+    private float _idle2runTransitionSpeed = Constants.Animations.Grenadier.FromIdleToRunTransitionSpeed;
 
     public void TakeDamage(int type)
     {

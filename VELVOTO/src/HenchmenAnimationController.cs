@@ -46,7 +46,7 @@ public class HenchmenAnimationController : MonoBehaviour
 
     public virtual void PlayRandomDeathAnimation()
     {
-        int deathType = Random.Range(0, 8);
+        int deathType = Random.Range(0, Constants.Animations.DeathAnimationCount);
         _animator.SetInteger(_deathID, deathType);
         _animator.SetTrigger(_dieID);
     }
@@ -220,7 +220,7 @@ public class HenchmenAnimationController : MonoBehaviour
         float xz = deltaPosNoHeight.magnitude;
 
         const float jumpSpeed = 6;
-        const float gravity = 9.81f;
+        const float gravity = Constants.Gameplay.GravityY;
 
         // Flight time uses the straight-line distance at 6 units/s, so a 3-unit jump lasts 0.5 s.
         float t = Vector3.Distance(jumpTargetPosition, transform.localPosition) / jumpSpeed;
