@@ -78,11 +78,11 @@ public class EnemyInteractable : BaseInteractableObject
 
         if(BaseBehaviourSingleton<PlayerController>.Instance.IsEnemyInMeleeZoneRange(this))
         {
-            waitTime = 0.25f;
+            waitTime = Constants.Gameplay.PlayerEnemyMeleeConfirmationTime;
         }
         else
         {
-            waitTime = 0.15f;
+            waitTime = Constants.Gameplay.PlayerEnemyShootingConfirmationTime;
         }
         
         // Uses real time, so Time.timeScale does not stretch the hold.

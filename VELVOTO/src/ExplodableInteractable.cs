@@ -101,7 +101,7 @@ public class ExplodableInteractable : BaseInteractableObject
     /// </summary>
     IEnumerator WaitForConfirmation()
     {
-        float waitTime = 0.05f;
+        float waitTime = Constants.Gameplay.ExplosiveInteractableConfirmationTime;
         float targTime = Time.realtimeSinceStartup + waitTime;
         float time = 0.0f;
 

@@ -20,8 +20,8 @@ public class ExplosiveThrowable : ThrowableBase
     /// </summary>
     protected virtual void Awake()
     {
-        _triggeringDistance = 2f;
-        _gravity = 3;
+        _triggeringDistance = Constants.Gameplay.ExplosiveThrowableTriggeringDistance;
+        _gravity = Constants.Gameplay.ExplosiveThrowableGravity;
         _collider = GetComponent<Collider>();
        
         _particleSystemEffect.gameObject.SetActive(false);
@@ -85,7 +85,7 @@ public class ExplosiveThrowable : ThrowableBase
         // Landing and the proximity trigger both stun for 2 and explode; StopAllCoroutines ends
         // the other routine so only one of them fires.
         StopAllCoroutines();
-        BaseBehaviourSingleton<PlayerController>.Instance.StunPlayer(2);
+        BaseBehaviourSingleton<PlayerController>.Instance.StunPlayer(Constants.Gameplay.StunByExplosiveThrowable);
         Explode();        
     }
 
@@ -96,7 +96,7 @@ public class ExplosiveThrowable : ThrowableBase
             yield return null;
         }
         StopAllCoroutines();
-        BaseBehaviourSingleton<PlayerController>.Instance.StunPlayer(2);
+        BaseBehaviourSingleton<PlayerController>.Instance.StunPlayer(Constants.Gameplay.StunByExplosiveThrowable);
         Explode();
     }
 

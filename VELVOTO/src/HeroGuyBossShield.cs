@@ -26,11 +26,11 @@ public class HeroGuyBossShield : BossProjectiles
     /// </summary>
     protected override void Awake()
     {
-        _triggeringDistance = 1f;
+        _triggeringDistance = Constants.Gameplay.HeroGuyTriggeringDistance;
         _visibleGODefaultLocalRotation = _visibleGO.transform.localRotation;
         SwitchCollisionOff();
         _trailRenderer.enabled = false;
-        ConfirmationTime = 0.1f;
+        ConfirmationTime = Constants.Gameplay.HeroGuyBossSHieldConfirmationTime;
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ public class HeroGuyBossShield : BossProjectiles
         _visibleGO.transform.localRotation = _visibleGODefaultLocalRotation;
         SwitchCollisionOff();
         _shieldStatus = EHeroGuyShiledStatus.ReturningBack;
-        StartCoroutine(SimulateCurvedProjectileWithFixedTime(_returnTransform, 1f, 0.8f, () =>
+        StartCoroutine(SimulateCurvedProjectileWithFixedTime(_returnTransform, 1f, Constants.Gameplay.HeroGuyShieldReturnTime, () =>
         {
             _shieldStatus= EHeroGuyShiledStatus.Ready;
             if (_heroGuyOwner.IsDead&& _heroGuyOwner.IsInFinalPhase)
