@@ -44,7 +44,7 @@ public class GameplayActionAreaStateController: BaseStateMachineBehaviour
 
    
     float _waveTime = 0;
-    float _timeForClearingAA = 30.0f;
+    float _timeForClearingAA = Constants.Gameplay.DefaultTimerValue;
     float _actionAreaTime = 0;
     
     protected Coroutine _delayedEnterRoutine = null;
