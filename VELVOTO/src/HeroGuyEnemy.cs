@@ -100,9 +100,7 @@ public class HeroGuyEnemy : BossEnemy
 			                                                                                     , new ActionNode(_sMB.GetRandomAvailibleRangedPosition)))));
 		}
 
-		var instance = new BehaviourTreeInstance(rootNode, this);
-
-		return instance;
+		return new BehaviourTreeInstance(rootNode, this);
 	}
 
 	/// <summary>

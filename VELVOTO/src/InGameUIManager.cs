@@ -171,8 +171,7 @@ public class InGameUIManager : BaseBehaviourSingleton<InGameUIManager> {
     {
         if (_mainHUDPanel != null && _mainHUDPanel.SuperMeter != null)
         {
-            SuperMeter SM = _mainHUDPanel.SuperMeter;
-            SM.Reset();
+            _mainHUDPanel.SuperMeter.Reset();
             _mainHUDPanel.SuperPowerArrowState = ESuperMeterState.Hidden;
             StopCoroutine("SuperMeterValueUpdateRoutine");
         }

@@ -27,8 +27,6 @@ public class MobileMeleeEnemy : MeleeEnemy
 		                                                   , new ActionNode(_mCB.Aim))
 		                                , new ActionNode(_mB.RunToFreeMeleePosition));
 
-		var instance = new BehaviourTreeInstance(rootNode, this);
-
-		return instance;
+		return new BehaviourTreeInstance(rootNode, this);
 	}
 }

@@ -25,9 +25,7 @@ public class MobileShooterEnemy : EnemyBase
 		                                                   , new ActionNode(_rCB.Aim))
 		                                , new ActionNode(_mB.RunToShootingPosition));
 
-		var instance = new BehaviourTreeInstance(rootNode, this);
-
-		return instance;
+		return new BehaviourTreeInstance(rootNode, this);
 	}
 
 	/// <summary>
