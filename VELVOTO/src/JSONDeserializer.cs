@@ -38,15 +38,15 @@ public class JSONDeserializer {
         if (searchObject.ContainsKey(searchTargetName))
             return searchObject[searchTargetName];
 
-        foreach (object obj in searchObject.Values) {
-            var searchSubject1 = obj as Dictionary<string, object>;
-            if (searchSubject1 != null) {
-                var found = Search(searchSubject1, searchTargetName);
+        foreach (object value in searchObject.Values) {
+            var nestedObject = value as Dictionary<string, object>;
+            if (nestedObject != null) {
+                var found = Search(nestedObject, searchTargetName);
                 if (found != null)
                     return found;
             }
 
-            var searchSubjects = obj as Dictionary<string, object>[];
+            var searchSubjects = value as Dictionary<string, object>[];
             if (searchSubjects != null) {
                 foreach (var searchSubject in searchSubjects) {
                     var found = Search(searchSubject, searchTargetName);

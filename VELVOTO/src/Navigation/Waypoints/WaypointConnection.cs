@@ -18,17 +18,17 @@ namespace Navigation.Waypoints
 		/// Connections are undirected: (a, b) equals (b, a), so List.Contains finds a duplicate in
 		/// either order.
 		/// </summary>
-		public bool Equals(WaypointConnection obj)
+		public bool Equals(WaypointConnection other)
 		{
-			if(obj == null)
+			if(other == null)
 			{
 				return false;
 			}
-			if(wpIndexOne == obj.wpIndexOne && wpIndexTwo == obj.wpIndexTwo)
+			if(wpIndexOne == other.wpIndexOne && wpIndexTwo == other.wpIndexTwo)
 			{
 				return true;
 			}
-			if(wpIndexTwo == obj.wpIndexOne && wpIndexOne == obj.wpIndexTwo)
+			if(wpIndexTwo == other.wpIndexOne && wpIndexOne == other.wpIndexTwo)
 			{
 				return true;
 			}
