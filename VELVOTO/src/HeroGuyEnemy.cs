@@ -171,8 +171,8 @@ public class HeroGuyEnemy : BossEnemy
 	{
 		_hRCB                                 = GetComponent<HeroGuyRangedCombatBehaviours>();
 		_sMB                                  = GetComponent<SpacemanMovementBehaviours>();
-		_sMB.tauntWaitDuration  = 1.0f;
-		_bossIntroWaitTime                    = 6f;
+		_sMB.tauntWaitDuration  = Constants.Animations.HeroGuyTauntAnimationDuration;
+		_bossIntroWaitTime                    = Constants.Animations.HeroGuyIntroDuration;
 		
 		base.Awake();
 

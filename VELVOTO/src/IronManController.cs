@@ -67,7 +67,7 @@ public class IronManController : PlayerController
         // first activation.
         if (!_superPowerTimer.IsRunning == true)
         {
-            _superPowerTimer.StartTimer(7.0f, true, HandleSuperPowerOver);
+            _superPowerTimer.StartTimer(Constants.Gameplay.IronManSuperPowerDuration, true, HandleSuperPowerOver);
         }
 
         // Stops any earlier gaze routine first, so two routines never damage the same enemy twice

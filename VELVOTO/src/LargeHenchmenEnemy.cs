@@ -24,7 +24,7 @@ public class LargeHenchmenEnemy : MobileMeleeEnemy
 	{
 		base.Awake();
 
-		healthPoints = 300;
+		healthPoints = Constants.Gameplay.LargeEnemyHealth;
 	}
 
 	/// <summary>
@@ -68,7 +68,7 @@ public class LargeHenchmenEnemy : MobileMeleeEnemy
 			Invoke(new Action(() =>
 			{
 				_isRecoveringAfterHit = false;
-			}), 1.5f);
+			}), Constants.Gameplay.EnemyAfterHitRecoveryTime);
 		}
 		else
 		{
@@ -78,7 +78,7 @@ public class LargeHenchmenEnemy : MobileMeleeEnemy
 
 	public override void StunPlayer()
 	{
-		PlayerController.Instance.StunPlayer(2f);
+		PlayerController.Instance.StunPlayer(Constants.Gameplay.StunByLargeHenchmenDuration);
 	}
 
 	protected override BehaviourTreeInstance CreateBehaviour()
