@@ -68,7 +68,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
             LargeHenchmenEnemy largeEnemy = _enemyBase as LargeHenchmenEnemy;
 
             GameTimer gameTimer = new GameTimer(this);
-            gameTimer.StartTimer(3.0f);
+            gameTimer.StartTimer(Constants.Gameplay.EnemyWaitForPlayerResponceTime);
             while (gameTimer.IsRunning && !largeEnemy.IsRecoveringAfterHit)
             {
                 yield return null;
@@ -131,7 +131,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
         // to the target. A value of 0.8 or more means the target lies within about 37 degrees of
         // the view centre.
         float dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
-        if (dot >= 0.8f)
+        if (dot >= Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs)
         {
             return new ExecutionResult(true);
         }
@@ -146,7 +146,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
     {
         float dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
         // Runs while the target lies within about 37 degrees of the view centre.
-        while (dot >= 0.8f)
+        while (dot >= Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs)
         {
             dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
             yield return new WaitForEndOfFrame();
@@ -197,7 +197,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
             float dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
             // Before each punch, waits until the player looks at the enemy and is neither super
             // targeting nor performing a super power.
-            while (dot < 0.8f || BaseBehaviourSingleton<PlayerController>.Instance.IsInSuperTargeting || BaseBehaviourSingleton<PlayerController>.Instance.IsPerformingSuperPower)
+            while (dot < Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs || BaseBehaviourSingleton<PlayerController>.Instance.IsInSuperTargeting || BaseBehaviourSingleton<PlayerController>.Instance.IsPerformingSuperPower)
             {
                 dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
                 yield return null;
@@ -213,7 +213,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
             // The attack window ends on any health change, after 3 real seconds, or when the
             // player looks away. Each pass covers one frame, so unscaledDeltaTime adds up real
             // time even while slowed.
-            while (initialHealthPoints == _enemyBase.GetHealthPoints && attackTime < 3.0f && dot >= 0.8f)
+            while (initialHealthPoints == _enemyBase.GetHealthPoints && attackTime < 3.0f && dot >= Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs)
             {
                 dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
                 yield return new WaitForEndOfFrame();
@@ -221,7 +221,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
             }
             // Reaching here because health changed is the only case that leaves the interactable
             // and time warp alone.
-            if(attackTime >= 3.0f || dot < 0.8f)
+            if(attackTime >= 3.0f || dot < Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs)
             {
                 if (enemy.MeleeInteractable.IsActive)
                 {
@@ -283,7 +283,7 @@ public class MeleeCombatBehaviours : CombatBehaviours
                 && !BaseBehaviourSingleton<PlayerController>.Instance.IsPerformingSuperPower)
             {
                 float dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
-                while (dot < 0.8f || BaseBehaviourSingleton<PlayerController>.Instance.IsInSuperTargeting || BaseBehaviourSingleton<PlayerController>.Instance.IsPerformingSuperPower)
+                while (dot < Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs || BaseBehaviourSingleton<PlayerController>.Instance.IsInSuperTargeting || BaseBehaviourSingleton<PlayerController>.Instance.IsPerformingSuperPower)
                 {
                     dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
                     yield return null;
@@ -296,13 +296,13 @@ public class MeleeCombatBehaviours : CombatBehaviours
 
                 float attackTime = 0.0f;
                 float initialHealthPoints = _enemyBase.GetHealthPoints;
-                while (initialHealthPoints == _enemyBase.GetHealthPoints && attackTime < 3.0f && dot >= 0.8f)
+                while (initialHealthPoints == _enemyBase.GetHealthPoints && attackTime < 3.0f && dot >= Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs)
                 {
                     dot = Vector3.Dot(PersistentCameraManager.Instance.MainCamera.transform.forward, (_enemyBase.ShootingTarget.position - PersistentCameraManager.Instance.MainCamera.transform.position).normalized);
                     yield return new WaitForEndOfFrame();
                     attackTime += Time.unscaledDeltaTime;
                 }
-                if (attackTime >= 3.0f || dot < 0.8f)
+                if (attackTime >= 3.0f || dot < Constants.Gameplay.RequiredPlayerLookEnemyPositionDotProductAbs)
                 {
                     if (enemy.MeleeInteractable.IsActive)
                     {

@@ -109,7 +109,7 @@ public class MovementBehaviours : BehavioursBase
             Debug.Log("Start Running");
             // Target distance from the player is 1.65 ± 0.5, so between 1.15 and 2.15 units, along
             // the current line from the player to the enemy.
-            Vector3 destination = CalculateDestination(1.6500001f, 0.5f);
+            Vector3 destination = CalculateDestination(1.6500001f, Constants.Gameplay.NavAgentDestinationPositionVariation);
 
             if (waypointSet != null)
             {
@@ -148,7 +148,7 @@ public class MovementBehaviours : BehavioursBase
     {
         // 2.5 plus the 0.25 stopping distance set in Awake gives a 2.75-unit melee range.
         if ((transform.position - BaseBehaviourSingleton<PlayerController>.Instance.transform.position).magnitude
-            <= 2.5f + _navMeshAgent.stoppingDistance)
+            <= Constants.Gameplay.MeleeCombatDistance + _navMeshAgent.stoppingDistance)
         {
             if (!_animationController.IsInMeleeMode)
             {
@@ -289,7 +289,7 @@ public class MovementBehaviours : BehavioursBase
             }
             // 0.25 matches the stopping distance set in Awake, so this treats reaching the agent's
             // stopping point as reaching the waypoint.
-            while (_navMeshAgent.enabled == false || Vector3.Distance(transform.position, _navMeshAgent.pathEndPosition) > 0.25f)
+            while (_navMeshAgent.enabled == false || Vector3.Distance(transform.position, _navMeshAgent.pathEndPosition) > Constants.Gameplay.WaypointReachDistance)
             {
                 yield return new WaitForSecondsRealtime(_enemyBase.deltaTime);
             }
@@ -342,10 +342,10 @@ public class MovementBehaviours : BehavioursBase
         base.Awake();
         _navMeshAgent = _enemyBase.controlledBody.GetComponent<NavMeshAgent>();
         _rangedCombatBehaviours = _enemyBase.controlledBody.GetComponent<RangedCombatBehaviours>();
-        _navMeshAgent.stoppingDistance = 0.25f;
-        _navMeshAgent.speed = 4.0f;
-        _navMeshAgent.acceleration = 15.0f;
-        _navMeshAgent.angularSpeed = 250.0f;
+        _navMeshAgent.stoppingDistance = Constants.Gameplay.NavAgentStoppingDistance;
+        _navMeshAgent.speed = Constants.Gameplay.RegularNavAgentSpeed;
+        _navMeshAgent.acceleration = Constants.Gameplay.NavAgentAcceleration;
+        _navMeshAgent.angularSpeed = Constants.Gameplay.NavAgentAngularSpeed;
         _navMeshAgent.enabled = false;
 
     }
