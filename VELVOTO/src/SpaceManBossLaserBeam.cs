@@ -10,8 +10,8 @@ public class SpaceManBossLaserBeam : BossProjectiles
     /// </summary>
     protected virtual void Awake()
     {
-        _triggeringDistance = 1f;
-        _gravity = 2f;
+        _triggeringDistance = Constants.Gameplay.SpaceManBeamTriggeringDistance;
+        _gravity = Constants.Gameplay.SpaceManBeamGravity;
         base.Awake();
     }
 
@@ -28,7 +28,7 @@ public class SpaceManBossLaserBeam : BossProjectiles
             yield return null;
         }
         StopAllCoroutines();
-        BaseBehaviourSingleton<PlayerController>.Instance.StunPlayer(2);
+        BaseBehaviourSingleton<PlayerController>.Instance.StunPlayer(Constants.Gameplay.StunBySpaceManBeam);
         DestroyObject();
     }
 

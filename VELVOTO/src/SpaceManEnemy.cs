@@ -203,9 +203,9 @@ public class SpaceManEnemy : BossEnemy {
         _sRCB = GetComponent<SpaceManRangedCombatBehaviours>();
         _sMB = GetComponent<SpacemanMovementBehaviours>();
 
-        _sMB.tauntWaitDuration = 6f;
+        _sMB.tauntWaitDuration = Constants.Animations.SpaceManTauntAnimationDuration;
 
-        _bossIntroWaitTime = 8f;
+        _bossIntroWaitTime = Constants.Animations.SpaceManIntroDuration;
 
         // Last valid index of SpaceManHealth: with three entries the phases run 0 to 2 and 2 is
         // final.

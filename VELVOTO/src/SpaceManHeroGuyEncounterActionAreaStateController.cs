@@ -24,7 +24,7 @@ public class SpaceManHeroGuyEncounterActionAreaStateController : SMBossLevelFirs
 
         }
 
-        yield return new WaitForSeconds(1.0f);
+        yield return new WaitForSeconds(Constants.Gameplay.BossLevelFirstEncounterWaitTime);
 
         var boss = (BossEnemy)SpawnBoss();
 
