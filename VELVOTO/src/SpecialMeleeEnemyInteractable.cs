@@ -36,7 +36,7 @@ public class SpecialMeleeEnemyInteractable : InteractableObject {
         _timer.OnTimerRanOut += Deactivate;
         // Assumes the camera manager already exists when Awake runs.
         lookAtComponent.target = TorbeDor.Singleton<PersistentCameraManager>.Instance.MainCamera.transform;
-        ConfirmationTime = 0.25f;
+        ConfirmationTime = Constants.Gameplay.SpecialMeleeConfirmationTime;
     }
 
     public void Activate()

@@ -35,13 +35,13 @@ public class TravelInteractable : BaseInteractableObject
 
     IEnumerator WaitForConfirmation()
     {
-        float targTime = Time.realtimeSinceStartup + 0.5f;
+        float targTime = Time.realtimeSinceStartup + Constants.Gameplay.PlayerTravelConfirmationTime;
 
         while (Time.realtimeSinceStartup < targTime)
         {
             // For example, 0.25 s into the wait gives 0.5.
-            float progress = Mathf.Clamp01(1.0f - (targTime - Time.realtimeSinceStartup) / 0.5f);
-            InGameUIManager.Instance.SetProgressValue(progress,0.5f);
+            float progress = Mathf.Clamp01(1.0f - (targTime - Time.realtimeSinceStartup) / Constants.Gameplay.PlayerTravelConfirmationTime);
+            InGameUIManager.Instance.SetProgressValue(progress,Constants.Gameplay.PlayerTravelConfirmationTime);
             yield return null;
         }
 

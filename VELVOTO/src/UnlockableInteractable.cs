@@ -27,7 +27,7 @@ public class UnlockableInteractable : BaseInteractableObject
     IEnumerator WaitForConfirmation()
     {
         float time = 0.0f;
-        float waitTime = 0.5f;
+        float waitTime = Constants.Gameplay.UnlockableInteractableConfitmationTime;
         // Uses scaled Time.time, unlike the other confirms, so slow motion lengthens the wait and
         // a time scale of zero stalls it.
         float targTime = Time.time + waitTime;
