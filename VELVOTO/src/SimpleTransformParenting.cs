@@ -50,9 +50,7 @@ public class SimpleTransformParenting : MonoBehaviour
 			return;
 		}
 
-		var up = _offset;
-
-		transform.position = Parent.position + (Parent.rotation * up);
+		transform.position = Parent.position + (Parent.rotation * _offset);
 		transform.rotation = Parent.rotation * _rotation;
 
 	}

@@ -134,8 +134,7 @@ public class SpaceManEnemy : BossEnemy {
             );
         }
           
-        BehaviourTreeInstance instance = new BehaviourTreeInstance(node, this);
-        return instance;
+        return new BehaviourTreeInstance(node, this);
 	}
 
     // Turns hand laser on and off

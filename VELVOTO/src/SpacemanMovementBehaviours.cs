@@ -113,8 +113,7 @@ public class SpacemanMovementBehaviours : BossMovementBehaviours
             if (secondDistance - (firstDistance / 5f) < firstDistance)
             {
                 // The upper bound of the integer overload is exclusive, so this gives 0 or 1.
-                int random = Random.Range(0, 2);
-                return validPositions[random];
+                return validPositions[Random.Range(0, 2)];
             }
         }
 

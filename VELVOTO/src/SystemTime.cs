@@ -10,8 +10,7 @@ public static class SystemTime
         {
 	        double unpausedTime = System.DateTime.Now.Ticks;
 	        // One tick is 100 nanoseconds, so ticks times 1e-7 gives seconds since year one.
-	        double result = unpausedTime * 0.00000010000;
-	        return result;
+	        return unpausedTime * 0.00000010000;
         }
     }
 
