@@ -39,31 +39,31 @@ public class TelmevioMainPanel : DefaultPanel
     /// </summary>
     private void Initialize()
     {
-        int numCounter = 0;
+        int unlockedCount = 0;
 
         if (LockedContentManager.IsUnlocked("HeroGuy.SECRET") != 0)
         {
-            numCounter++;
+            unlockedCount++;
         }
 
         if (LockedContentManager.IsUnlocked("CharacterBP") != 0)
         {
-            numCounter++;
+            unlockedCount++;
         }
 
         if (LockedContentManager.IsUnlocked("SpaceMan.SECRET") != 0)
         {
-            numCounter++;
+            unlockedCount++;
         }
 
         int boosterCount = PlayerProgress.GetBoosterCount();
 
         if (boosterCount > 0)
         {
-            numCounter++;
+            unlockedCount++;
         }
 
-        _unlockedCounterText.text = "UNLOCKED CONTENT " + numCounter + "/4";
+        _unlockedCounterText.text = "UNLOCKED CONTENT " + unlockedCount + "/4";
 
         // With no boosters, the lock shows and the count text hides; otherwise the reverse.
         _boosterLock.SetActive(boosterCount == 0);

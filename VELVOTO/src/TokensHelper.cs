@@ -13,17 +13,17 @@ public class TokensHelper : MonoBehaviour {
 			return;
 		}
 		// One entry per token, with 1 meaning found; _tokens is read by the same index.
-		var arr = new int[3];
-		var lbl = Singleton<GameplayManager>.Instance.GetLongCharacterLevelName();
-		if (PlayerProgress.GetFoundCollectiblesArray(arr, lbl))
+		var collectibles = new int[3];
+		var levelName = Singleton<GameplayManager>.Instance.GetLongCharacterLevelName();
+		if (PlayerProgress.GetFoundCollectiblesArray(collectibles, levelName))
 		{
-			var b = false;
+			var isFound = false;
 			for (int i = 0; i < _tokens.Length; i++)
 			{
-				b = arr[i] == 1? true : false;
+				isFound = collectibles[i] == 1? true : false;
 				// Found tokens are hidden and unfound ones shown; if loading fails, visibility is
 				// left unchanged.
-				_tokens[i].SetActive(!b);
+				_tokens[i].SetActive(!isFound);
 			}
 		}
 	}

@@ -28,10 +28,10 @@ public class TutorialNavPointStateBehaviour : BaseStateMachineBehaviour
         // Waits one frame before looking up the gameplay helper and its travel points.
         yield return null;
 
-        var _gameplayHelper = Constants.Scene.GetHelperInContent<GameplayHelper>();
-        var tp = _gameplayHelper.GetTravelPointByID(ActionAreaID);
+        var gameplayHelper = Constants.Scene.GetHelperInContent<GameplayHelper>();
+        var tp = gameplayHelper.GetTravelPointByID(ActionAreaID);
 
-        _gameplayHelper.HideAllTravelPoints();
+        gameplayHelper.HideAllTravelPoints();
 
         _currentTravelPoint = tp;
 
