@@ -26,11 +26,11 @@ public class HeroGuyBossShield : BossProjectiles
     /// </summary>
     protected override void Awake()
     {
-        _triggeringDistance = 1f;
+        _triggeringDistance = Constants.Gameplay.HeroGuyTriggeringDistance;
         _visibleGODefaultLocalRotation = _visibleGO.transform.localRotation;
         SwitchCollisionOff();
         _trailRenderer.enabled = false;
-        ConfirmationTime = 0.1f;
+        ConfirmationTime = Constants.Gameplay.HeroGuyBossSHieldConfirmationTime;
     }
 
     /// <summary>
@@ -82,11 +82,11 @@ public class HeroGuyBossShield : BossProjectiles
     /// Never ends by itself; only StopAllCoroutines stops it. Spins 300 degrees per second around
     /// local z.
     /// </summary>
-    IEnumerator SpinAroundLocalAxis(Vector3 vector, float spinAngleDelta)
+    IEnumerator SpinAroundLocalAxis(Vector3 axis, float spinAngleDelta)
     {
         while (true)
         {
-            _visibleGO.transform.Rotate(vector, spinAngleDelta * Time.deltaTime, Space.Self);
+            _visibleGO.transform.Rotate(axis, spinAngleDelta * Time.deltaTime, Space.Self);
             yield return null;
         }
     }
@@ -113,7 +113,7 @@ public class HeroGuyBossShield : BossProjectiles
         _visibleGO.transform.localRotation = _visibleGODefaultLocalRotation;
         SwitchCollisionOff();
         _shieldStatus = EHeroGuyShiledStatus.ReturningBack;
-        StartCoroutine(SimulateCurvedProjectileWithFixedTime(_returnTransform, 1f, 0.8f, () =>
+        StartCoroutine(SimulateCurvedProjectileWithFixedTime(_returnTransform, 1f, Constants.Gameplay.HeroGuyShieldReturnTime, () =>
         {
             _shieldStatus= EHeroGuyShiledStatus.Ready;
             if (_heroGuyOwner.IsDead&& _heroGuyOwner.IsInFinalPhase)

@@ -134,8 +134,7 @@ public class SpaceManEnemy : BossEnemy {
             );
         }
           
-        BehaviourTreeInstance instance = new BehaviourTreeInstance(node, this);
-        return instance;
+        return new BehaviourTreeInstance(node, this);
 	}
 
     // Turns hand laser on and off
@@ -203,9 +202,9 @@ public class SpaceManEnemy : BossEnemy {
         _sRCB = GetComponent<SpaceManRangedCombatBehaviours>();
         _sMB = GetComponent<SpacemanMovementBehaviours>();
 
-        _sMB.tauntWaitDuration = 6f;
+        _sMB.tauntWaitDuration = Constants.Animations.SpaceManTauntAnimationDuration;
 
-        _bossIntroWaitTime = 8f;
+        _bossIntroWaitTime = Constants.Animations.SpaceManIntroDuration;
 
         // Last valid index of SpaceManHealth: with three entries the phases run 0 to 2 and 2 is
         // final.
