@@ -30,7 +30,7 @@ public class SMBossLevelFirstBossEncounterActionAreaStateController : GameplayAc
 
         }
 
-        yield return new WaitForSeconds(1.0f);
+        yield return new WaitForSeconds(Constants.Gameplay.BossLevelFirstEncounterWaitTime);
 
         // A direct cast: a boss prefab that is not a BossanovaEnemy throws here instead of
         // yielding null.
