@@ -30,12 +30,12 @@ public abstract class BossProjectiles : ThrowableBase
         // Range formula R = v²·sin(2θ)/g solved for v², so this holds a squared speed and is
         // square-rooted below. Distance 10, angle 45, gravity 10 gives 100, speed 10, Vx ≈ 7.07,
         // flight ≈ 1.41 s.
-        float squaredVelocity = targetDistance / (Mathf.Sin(2 * Mathf.Abs(curveAngle) * Mathf.Deg2Rad) / _gravity);
+        float projectileVelocity = targetDistance / (Mathf.Sin(2 * Mathf.Abs(curveAngle) * Mathf.Deg2Rad) / _gravity);
         Debug.LogWarning("Gravity " + _gravity);
-        Debug.LogWarning("projectile velocity " + squaredVelocity);
-        float Vx = Mathf.Sqrt(squaredVelocity) * Mathf.Cos(Mathf.Abs(curveAngle) * Mathf.Deg2Rad);
+        Debug.LogWarning("projectile velocity " + projectileVelocity);
+        float Vx = Mathf.Sqrt(projectileVelocity) * Mathf.Cos(Mathf.Abs(curveAngle) * Mathf.Deg2Rad);
 
-        float Vy = Mathf.Sqrt(squaredVelocity) * Mathf.Sin(Mathf.Abs(curveAngle) * Mathf.Deg2Rad);
+        float Vy = Mathf.Sqrt(projectileVelocity) * Mathf.Sin(Mathf.Abs(curveAngle) * Mathf.Deg2Rad);
         float flightDuration = targetDistance / Vx;
 
         transform.rotation = Quaternion.LookRotation(target.position - transform.position);
