@@ -19,7 +19,7 @@ public class CharSelectionController : MonoBehaviour
     [HideInInspector] public bool IsFullyOpen;
 
     private float _fillValue;
-    private int _defaultLayerMask = -1;
+    private int _defaultLayer = -1;
 
     public float FillValue
     {
@@ -43,7 +43,7 @@ public class CharSelectionController : MonoBehaviour
     
     public void Initialize(Character charType, CharacterSelectionCustomizationScriptableObject customization)
     {
-        _defaultLayerMask = gameObject.layer;
+        _defaultLayer = gameObject.layer;
 
         character = charType;
         _baseImage.sprite = customization.BaseIcon;

@@ -31,14 +31,14 @@ public class NavPointStateBehaviour : BaseStateMachineBehaviour
         // Waits one frame for the scene helper and travel points to be ready.
         yield return null;
 
-        GameplayHelper _gameplayHelper = Constants.Scene.GetHelperInContent<GameplayHelper>();
-        ActionAreaNavPoint tp = _gameplayHelper.GetTravelPointByID(ActionAreaID);
+        GameplayHelper gameplayHelper = Constants.Scene.GetHelperInContent<GameplayHelper>();
+        ActionAreaNavPoint tp = gameplayHelper.GetTravelPointByID(ActionAreaID);
 
         _currentTravelPoint = tp;
 
         // Hides every travel point first, then re-enables only this point's children, so only
         // those stay selectable.
-        _gameplayHelper.HideAllTravelPoints();
+        gameplayHelper.HideAllTravelPoints();
         
         // tp is not null-checked, so an ActionAreaID with no matching point throws here.
         tp.ActivateChildDestinations();

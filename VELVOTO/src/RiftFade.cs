@@ -87,7 +87,7 @@ public class RiftFade : Singleton<RiftFade>
         // Without the jump, the lerp still begins at _startColor on the first frame after the
         // delay.
         if (_jumpToStartColor == true)
-            _renderer.material.color = _renderer.material.color = _startColor;
+            _renderer.material.color = _startColor;
 
         yield return new WaitForSeconds(_delay);
 
